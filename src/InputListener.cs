@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InputListener : MonoBehaviour
+{
+    public InputListenerType m_Type = InputListenerType.Background;
+}

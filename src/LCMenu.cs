@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LCMenu : MonoBehaviour {
+	
+	
+	public LCMenu():base() {
+	
+	}
+}
