@@ -91,7 +91,7 @@ public class AI_Bull : AI_BossBase
     private void OnUpdateState_Idle()
     {
         // 스킬 캐스팅 등, 명령이 실행중일때는 멈춰있어야 함
-        if (m_Logic.Order.Type == OrderType.Invalid)
+        if (m_Logic.Order.Type == OrderType.None)
         {
             float stomp = 0.0f;
             float headButt = 0.0f;
@@ -206,7 +206,7 @@ public class AI_Bull : AI_BossBase
 
             float sqrTargetDistance = LogicalVector2.CalcSqrDistance( m_TargetLogic.Position, m_Logic.Position );
 
-            if ( m_Logic.Order.Type == OrderType.Invalid )
+            if ( m_Logic.Order.Type == OrderType.None )
             {
                 LogicalVector2 positionDistance = LogicalVector2.InvalidValue;
                 // Near the target it wanders in a random direction; farther away it drifts toward

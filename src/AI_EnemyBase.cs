@@ -92,6 +92,14 @@ public abstract class AI_EnemyBase : AI
             m_OnEnterStateDelegates[m_State]();
         }
     }
+
+    /// <summary>
+    /// Each AI names its states with its own nested enum; the member's value is the state ID.
+    /// </summary>
+    public void SetState(Enum state)
+    {
+        SetState(Convert.ToInt32(state));
+    }
 	
 	private void Flee()
 	{

@@ -55,7 +55,7 @@ public class AI_JakoRange : AI_EnemyBase
         
         // Fires again only after the previous order has finished, so a cast in progress is not
         // interrupted.
-        if (m_Logic.Order.Type == OrderType.Invalid)
+        if (m_Logic.Order.Type == OrderType.None)
         {            
             m_Logic.IssueOrder(new Order(OrderType.Skill, 0, new Target(m_TargetLogic)));
         }

@@ -146,7 +146,7 @@ public class BuyPCUIListener : LCEventListenerC, IPopup
 
 		Profile_GameItem itemProfile = ProfileDB.FindGameItemProfile(PCProfile.GrowthLinkedItemID);
 		int component = itemProfile.Pricing_ID;
-		Data_GameItemPrice GameItemPriceData = DataDB.FindeGameItemPrice(component);
+		Data_GameItemPrice GameItemPriceData = DataDB.FindeGameItemPrice(component, 0);
 
 		// The shop shows level-1 stats.
 		int lv = 1;

@@ -44,7 +44,7 @@ public class CharCell : LCEventListenerC {
 					}
 					break;
 			}
-		} else if(eventType == TouchEventType.Slide_Enter) {
+		} else if(eventType == TouchEventType.MouseEnter) {
 			switch((BTN_ID)eventID) {
 				case BTN_ID.CharacterBtn: 
 					Select();

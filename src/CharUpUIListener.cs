@@ -1,9 +1,5 @@
 using System.Collections;
-using LC.Tools;
 using UnityEngine;
-using TextDB = LC.DB.TextDatabase;
-using DataDB = LC.DB.DataDatabase;
-using ProfileDB = LC.DB.ProfileDatabase;
 
 /// <summary>
 /// Level-up panel for one hero: shows current stats counting up from the last shown values, the

@@ -16,6 +16,12 @@ public enum AnimationID
     Groggy,
     Collect,
 
+    Skill,
+    Unique01,
+    Unique02,
+    SFX_REWIND,
+    WAIT,
+
     Count
 }
 
@@ -55,18 +61,6 @@ public enum GlobalEffectSide
 {
     Floor,
     Front,
-    Count
-}
-
-public enum BattleCinematicType
-{
-    Normal,
-    Mosquito,
-    UFO,
-    Infinite,
-    Crowded,
-    Elephant,
-
     Count
 }
 
@@ -222,6 +216,7 @@ public enum CharUIState
 
 public enum IAP_PlatformCode
 {
+    None,
     APPLE,
     APPLE_JP,
     GOOGLEPLAY_US,

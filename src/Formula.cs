@@ -21,7 +21,7 @@ public class Formula
 	
 	public	static	float	CalcMoveSpeed( Data_Object data, int level, float statMultiplier = 1.0f )
 	{
-		float multiplier = GameConstants.GrowthMultipliers[ ( int )data.GrowthFactorGrade[( int )ObjectStat.Speed] ][level];
+		float multiplier = GameConstants.GrowthMultipliers[ ( int )data.GrowthFactorGrade[( int )ObjectStat.Move] ][level];
 		// The seed is held between -0.5 and 0.5, so the cosine below spans the full range from
 		// minus the cap to plus the cap and never goes past it.
 		float seed       = Mathf.Clamp( ( multiplier - 1 ) / ( GameConstants.MoveSpeedSeedCap * 2 ), -0.5f, 0.5f );
@@ -29,7 +29,7 @@ public class Formula
 		// plus the cap.
 		float speedBonus = 1 + (GameConstants.MoveSpeedBonusCap * Mathf.Cos( ( 1.5f + seed ) * Mathf.PI ));
 		// The result is a distance per fixed step, not per second.
-		float moveSppedOneFrame = ( data.InitialStat[( int )ObjectStat.Speed] * speedBonus ) * GameConstants.FixedTimeStep;
+		float moveSppedOneFrame = ( data.InitialStat[( int )ObjectStat.Move] * speedBonus ) * GameConstants.FixedTimeStep;
 		return moveSppedOneFrame * statMultiplier;
 	}
 	

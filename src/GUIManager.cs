@@ -263,7 +263,7 @@ public class GUIManager : LCEventListenerC, ILogicalObject
 			Vector3 targetPos = reservedPCInfo.gameObject.transform.position;
 			targetPos.z = 70.0f;
 			
-			GameObject effect = ObjectPool.GetByPrefabName( effectName );
+			GameObject effect = ObjectPool.GetByPrefabName( effectName, false );
 			effect.transform.position = startPos;
 		
 			LCEffectorExC effector = effect.GetComponent<LCEffectorExC>();

@@ -146,7 +146,7 @@ public class GUI_LoadingScreen : MonoBehaviour {
         if (m_TxtStageTitle != null)
         {
             // Assumes a profile exists for the stage ID.
-            ProfileStage stage = ProfileDB.FindStageProfile(data.ID);
+            Profile_Stage stage = ProfileDB.FindStageProfile(data.ID);
             m_TxtStageTitle.Text = TextDB.FindText(stage.Name);			
             int val = m_TxtStageTitle.Text.Length - m_TitleMaxLangth;
             if (val > 0)

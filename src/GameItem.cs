@@ -215,38 +215,3 @@ public class GameItem
 		}
 	}
 }
-
-public enum GameItemMergeType
-{
-	Currency,
-	Character,
-	Flag,
-}
-
-/// <summary>
-/// Count must stay last; it sizes the amount arrays and the saved field count.
-/// </summary>
-public enum GameItemAddReason
-{
-    Obtain,
-    Bonus,
-    Migration,
-    CrackGuard,
-    Reward,
-    Count,
-}
-
-public enum GameItemSubtractReason
-{
-    Consume,
-    Locked,
-    Stolen,
-    CrackGuard,
-    Count,
-}
-
-public enum GameItemSetReason
-{
-    GamePlay,
-    CrackGuard,
-}

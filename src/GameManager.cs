@@ -1004,7 +1004,7 @@ public class GameManager : MessageHandler, ILogicalObject
 
         //BackgroundImage Load
         AssetBundle backgroundBundle = null;
-        if (GameConstants.MarketType == GameMarketType.GooglePlay) //googlePlay
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay) //googlePlay
         {
 
             string obbPath = GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath());
@@ -1016,7 +1016,7 @@ public class GameManager : MessageHandler, ILogicalObject
                 backgroundBundle = www.assetBundle;
             }
         }
-        if (GameConstants.MarketType == GameMarketType.GooglePlay)
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay)
         {
             m_FarPlane = CreatePlane(0, VisualConstants.BackgroundFarPlaneZ, m_Data.FarTexture, 0, backgroundBundle);
         }
@@ -1031,7 +1031,7 @@ public class GameManager : MessageHandler, ILogicalObject
         LoadingScreen.SetProgress(0.3f);
         yield return 0;
 
-        if (GameConstants.MarketType == GameMarketType.GooglePlay)
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay)
         {
             m_PlayablePlane = CreatePlane(m_Data.GroundPosition, VisualConstants.BackgroundGroundPlaneZ, m_Data.GroundTexture, 1, backgroundBundle);
         }
@@ -1048,7 +1048,7 @@ public class GameManager : MessageHandler, ILogicalObject
 
         // Unload(false) frees the bundle while keeping the textures already assigned to the
         // planes.
-        if (GameConstants.MarketType == GameMarketType.GooglePlay && backgroundBundle != null)
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay && backgroundBundle != null)
         {
             backgroundBundle.Unload(false);
         }
@@ -1220,7 +1220,7 @@ public class GameManager : MessageHandler, ILogicalObject
         Debug.Log("BGM Loader");
         // Only Google Play builds load the bundle from the expansion file; elsewhere it stays null
         // and every change is skipped.
-        if(GameConstants.MarketType == GameMarketType.GooglePlay) //googlePlay
+        if(GameConstants.MarketType == AndroidMarketType.GooglePlay) //googlePlay
         {
             
             string obbPath = GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath());
@@ -1482,21 +1482,21 @@ public class GameManager : MessageHandler, ILogicalObject
         // 16 slots indexed by StageHandlerType. Unassigned slots stay null and ExecuteStageHandler
         // skips them.
         m_StageHandlerDelegates = new List<StageHandlerDelegate>(new StageHandlerDelegate[16]);
-        m_StageHandlerDelegates[(int)StageHandlerType.Test] = StageHandler_Test;
-        m_StageHandlerDelegates[(int)StageHandlerType.TutorialInit] = StageHandler_TutorialInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.ElephantInit] = StageHandler_ElephantInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.MoqInit] = StageHandler_MoqInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.test] = StageHandler_Test;
+        m_StageHandlerDelegates[(int)StageHandlerType.tutorialInit] = StageHandler_TutorialInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.elephantInit] = StageHandler_ElephantInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.moqInit] = StageHandler_MoqInit;
         m_StageHandlerDelegates[(int)StageHandlerType.UFOInit] = StageHandler_UFOInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.BusInit] = StageHandler_BusInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.DevilRoomInit] = StageHandler_DevilRoomInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.OverCrowdedInit] = StageHandler_OverCrowdedInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.TrapBoxInit] = StageHandler_TrapBoxInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.DolharubangInit] = StageHandler_DolharubangInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.EatInit] = StageHandler_EatInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.EatInitAustin] = StageHandler_EatInitAustin;
-        m_StageHandlerDelegates[(int)StageHandlerType.InfiniteInit] = StageHandler_InfiniteInit;
-        m_StageHandlerDelegates[(int)StageHandlerType.EatFasterEP4Init] = StageHandler_EatFasterEP4Init;
-        m_StageHandlerDelegates[(int)StageHandlerType.SaveFatherEP4Init] = StageHandler_SaveFatherEP4Init;
+        m_StageHandlerDelegates[(int)StageHandlerType.busInit] = StageHandler_BusInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.devilRoomInit] = StageHandler_DevilRoomInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.crowedInit] = StageHandler_OverCrowdedInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.trap_box_init] = StageHandler_TrapBoxInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.dolharubangInit] = StageHandler_DolharubangInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.eatInit] = StageHandler_EatInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.eatInitAustin] = StageHandler_EatInitAustin;
+        m_StageHandlerDelegates[(int)StageHandlerType.infiniteInit] = StageHandler_InfiniteInit;
+        m_StageHandlerDelegates[(int)StageHandlerType.eatFasterEP4Init] = StageHandler_EatFasterEP4Init;
+        m_StageHandlerDelegates[(int)StageHandlerType.saveFatherEP4Init] = StageHandler_SaveFatherEP4Init;
     }
 
 
@@ -1808,7 +1808,7 @@ public class GameManager : MessageHandler, ILogicalObject
                 {
                     // The hint appears only once the PC has stopped, and it hides again as soon as
                     // the PC moves.
-                    if (lc.Order.Type == OrderType.StopMove)
+                    if (lc.Order.Type == OrderType.None)
                     {
                         m_TutorialManager.gameObject.SetActiveRecursively(true);
                         Vector3 pcScreenPosition = LogicalVector2.ConvertToScreenPosition(lc.Position);
@@ -1834,7 +1834,7 @@ public class GameManager : MessageHandler, ILogicalObject
                         }
                     }
                 }
-                if (lc.Order.Type != OrderType.StopMove)
+                if (lc.Order.Type != OrderType.None)
                 {
                     m_TutorialManager.gameObject.SetActiveRecursively(false);
                 }
@@ -1891,9 +1891,9 @@ void WaveHandler_TutorialPreHowToAttack()
             {
                 if (m_HowToAttack_Started == false)
                 {
-                    if (monster[0].Order.Type == OrderType.StopMove)
+                    if (monster[0].Order.Type == OrderType.None)
                     {
-                        if (pc.Order.Type == OrderType.StopMove)
+                        if (pc.Order.Type == OrderType.None)
                         {
                             m_TutorialManager.gameObject.SetActiveRecursively(true);
                             m_HowToAttack_Started = true;
@@ -1916,7 +1916,7 @@ void WaveHandler_TutorialPreHowToAttack()
                 }
                 else
                 {
-                    if (pc.Order.Type != OrderType.StopMove)
+                    if (pc.Order.Type != OrderType.None)
                     {
                         m_TutorialManager.gameObject.SetActiveRecursively(false);
                     }
@@ -1997,13 +1997,13 @@ void WaveHandler_TutorialPreHowToAttack()
 
         if (!m_HowToForceAttack_Started)
         {
-            if (pc.Order.Type == OrderType.StopMove)
+            if (pc.Order.Type == OrderType.None)
             {
                 bool foundMonderster = true;
 
                 foreach (LogicComponent lc in m_ObjectManager.EnemyList)
                 {
-                    if (lc.Order.Type != OrderType.StopMove)
+                    if (lc.Order.Type != OrderType.None)
                     {
                         foundMonderster = false;
                         break;
@@ -2039,7 +2039,7 @@ void WaveHandler_TutorialPreHowToAttack()
             if (m_HowToForceAttack_Finished == false)
             {
                 // Any order after the hint ends the lesson and locks force attack again.
-                if (pc.Order.Type != OrderType.StopMove)
+                if (pc.Order.Type != OrderType.None)
                 {
                     m_HowToForceAttack_Finished = true;
                     m_InputManager.m_ForceAttackCastable = false;
@@ -2094,7 +2094,7 @@ void WaveHandler_TutorialPreHowToAttack()
 
         if (m_HowToUseSkill_Started == false)
         {
-            if (pc.Order.Type == OrderType.StopMove)
+            if (pc.Order.Type == OrderType.None)
             {
                 m_GUIManager.m_Skill1Castable = true;
                 m_TutorialManager.gameObject.SetActiveRecursively(true);
@@ -2147,7 +2147,7 @@ void WaveHandler_TutorialPreHowToAttack()
 
         if (m_HowToTag_Started == false)
         {
-            if (pc.Order.Type == OrderType.StopMove)
+            if (pc.Order.Type == OrderType.None)
             {
                 m_TutorialManager.gameObject.SetActiveRecursively(true);
                 m_TutorialManager.ConnectTutorialBtn(m_GUIManager.m_ReservedPCInfos[0].m_TagButton.gameObject.GetComponent<LCButtonC>());
@@ -3030,7 +3030,7 @@ void WaveHandler_TutorialPreHowToAttack()
             List<LogicComponent> enemyList = new List<LogicComponent>(m_ObjectManager.EnemyList);
             foreach (LogicComponent lc in enemyList)
             {
-                if (lc.Type >= ObjectType.Boss && lc.IsAlive)
+                if (lc.Type >= ObjectType.Unit && lc.IsAlive)
                 {
                     lc.Kill(null, ImpactType.None);
                 }

@@ -48,7 +48,7 @@ public class GlobalVariables
 	public static LogicalVector2 ClippingPosition(LogicComponent component, LogicalVector2 position)
 	{
 		// Types ordered before animal in ColliderType are returned unclamped.
-		if (component.Type < ColliderType.animal)
+		if (component.Type < ObjectType.Unit)
 			return position;
 		
 		float boundary = component.BodyRadius;

@@ -119,7 +119,7 @@ public class IAPHandler
 			"InAPP:Attempt:",
 			KeyChain.IntKeyToStringKey(IAPProfile.ID)));
 
-		if(GameConstants.MarketType == AndroidMarketType.Google)
+		if(GameConstants.MarketType == AndroidMarketType.GooglePlay)
 		{
 			if(false == RRInappBillingPluginKit.BuyProduct(DataDB.IAPPricing[iapID].IAP_ID))
 			{

@@ -148,7 +148,7 @@ public class LCRanking : MonoBehaviour {
 	public static int GameCenterRankingIDToLCRankingIndex(string gamecenterID) {
 		switch (gamecenterID) {
 			case "AvP_RankElephant": return (int)RankingType.Elephant;
-			case "AvP_RankInfinite": return (int)RankingType.Infinite;
+			case "AvP_RankInfinite": return (int)RankingType.Endless;
 		}
 		
 		return -1;

@@ -436,7 +436,7 @@ public class LogicComponent : MessageHandler, ILogicalObject
         Send(new MessageHit(source, this, impactType, totalDamage, isCritical));
     }
 
-    public void Regeneration_Health(float HealthRegenPoint, bool allowRevive)
+    public void Regeneration_Health(float HealthRegenPoint, bool allowRevive = false)
     {
         if (!IsAlive && !allowRevive)
             return;

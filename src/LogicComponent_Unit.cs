@@ -33,12 +33,12 @@ public class LogicComponent_Unit : LogicComponent_Deliverer
 
 	public override float CalcCriticalRate()
 	{
-		return Formula.CalcCriticalRate(m_Data, m_GrowthLevel, m_StatMultiplier[(int)StatType.Critical], m_CalculatedStatBonus[(int)StatBonusType.Critical]);
+		return Formula.CalcCriticalRate(m_Data, m_GrowthLevel, m_StatMultiplier[(int)StatType.Critical], m_CalculatedStatBonus[(int)ObjectCalculatedStat.CriticalRate]);
 	}
 
 	public override float CalcCriticalMultiplier()
 	{
-		return Formula.CalcCriticalMultiplier(m_Data, m_GrowthLevel, m_StatMultiplier[(int)StatType.Critical], m_CalculatedStatBonus[(int)StatBonusType.CriticalDamage]);
+		return Formula.CalcCriticalMultiplier(m_Data, m_GrowthLevel, m_StatMultiplier[(int)StatType.Critical], m_CalculatedStatBonus[(int)ObjectCalculatedStat.CriticalMultiplier]);
 	}
 
 	public override float CalcAttackSpeedRate()

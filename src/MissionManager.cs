@@ -225,8 +225,8 @@ public class MissionManager
     /// <summary>
     /// 업적달성 체크(클리어 여부, 적 킬 수, 몇 분 안에 클리어 했는지, 특정 스테이지 클리어 등)
     /// </summary>
-    public static void CheckMissionComplete(MissionCheckSituation situation, bool isCleared,
-        float endTime)
+    public static void CheckMissionComplete(MissionCheckSituation situation, bool isCleared = false,
+        float endTime = 0f)
     {
         // Counts only missions that became cleared during this call, so a platform sync is
         // triggered only by new completions.

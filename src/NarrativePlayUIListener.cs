@@ -124,7 +124,7 @@ public class NarrativePlayUIListener : LCEventListenerC
 
             m_Controller.ChangeUI(UI_STATE.StageSelect);
 
-            if (GameConstants.MarketType == MarketType.GOOGLEPLAY)
+            if (GameConstants.MarketType == AndroidMarketType.GooglePlay)
             {
                 if (m_ImageBundle != null)
                 {
@@ -169,7 +169,7 @@ public class NarrativePlayUIListener : LCEventListenerC
     {
         // On Google Play, images come only from the expansion bundle; this returns null until
         // Co_NarrativeAnimation has loaded it.
-        if (GameConstants.MarketType == MarketType.GOOGLEPLAY)
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay)
         {
             if (m_ImageBundle != null)
             {
@@ -188,7 +188,7 @@ public class NarrativePlayUIListener : LCEventListenerC
 
     IEnumerator Co_NarrativeAnimation(int index)
     {
-        if (GameConstants.MarketType == MarketType.GOOGLEPLAY)
+        if (GameConstants.MarketType == AndroidMarketType.GooglePlay)
         {
             if (m_ImageBundle == null)
             {

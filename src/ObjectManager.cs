@@ -58,13 +58,13 @@ public class ObjectManager : MonoBehaviour, ILogicalObject
 
 		m_ObjectList = new List<LogicComponent>();
 		m_ObjectListByType = new List<List<LogicComponent>>();
-		for ( int i = 0; i < (int)ObjectType.Max; ++i )
+		for ( int i = 0; i < (int)ObjectType.Count; ++i )
 		{
 			m_ObjectListByType.Add(new List<LogicComponent>());
 		}
 
 		m_ObjectListByOwner = new List<List<LogicComponent>>();
-		for ( int i = 0; i < (int)OwnerType.Max; ++i )
+		for ( int i = 0; i < (int)OwnerType.Count; ++i )
 		{
 			m_ObjectListByOwner.Add(new List<LogicComponent>());
 		}

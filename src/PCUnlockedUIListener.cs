@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using LC.Tools;
 
-using TextDB = LC.DB.TextDatabase;
-using ProfileDB = LC.DB.ProfileDatabase;
-using DataDB = LC.DB.DataDatabase;
 
 /// <summary>
 /// Popup that presents each newly unlocked hero in turn and grants each one level 1 as it is shown.

@@ -129,7 +129,7 @@ public class Player_PC : Player
 
         // Only units of type PC_Attack or above, or with a positive targeting priority, get melee
         // slots, and RemoveObject must use the same test.
-        if (lc.Type >= OwnerType.PC_Attack ||
+        if (lc.Type >= ObjectType.Unit ||
             lc.Data.TargettingPriority > 0)
         {
 
@@ -154,7 +154,7 @@ public class Player_PC : Player
 
     public override void RemoveObject(LogicComponent lc)
     {
-        if (lc.Type >= OwnerType.PC_Attack ||
+        if (lc.Type >= ObjectType.Unit ||
             lc.Data.TargettingPriority > 0)
         {
             int sCount = 0;

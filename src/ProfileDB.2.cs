@@ -251,11 +251,11 @@ public class Profile_Mission
 	/// <summary>
 	/// The enum values used here must stay within the six slots of CheckOn, or the setter throws.
 	/// </summary>
-	public bool XML_check_on_upgrade			{ set { CheckOn[(int)MissionCheckType.Upgrade] = value; } }
-	public bool XML_check_on_gamble				{ set { CheckOn[(int)MissionCheckType.Gamble] = value; } }
-	public bool XML_check_on_IAP				{ set { CheckOn[(int)MissionCheckType.IAP] = value; } }
-	public bool XML_check_on_stage_end			{ set { CheckOn[(int)MissionCheckType.StageEnd] = value; } }
-	public bool XML_check_on_credit				{ set { CheckOn[(int)MissionCheckType.Credit] = value; } }
+	public bool XML_check_on_upgrade			{ set { CheckOn[(int)MissionCheckSituation.OnUpgrade] = value; } }
+	public bool XML_check_on_gamble				{ set { CheckOn[(int)MissionCheckSituation.OnGamble] = value; } }
+	public bool XML_check_on_IAP				{ set { CheckOn[(int)MissionCheckSituation.OnIAP] = value; } }
+	public bool XML_check_on_stage_end			{ set { CheckOn[(int)MissionCheckSituation.OnStageEnd] = value; } }
+	public bool XML_check_on_credit				{ set { CheckOn[(int)MissionCheckSituation.OnCredit] = value; } }
 }
 
 // =============================================================================

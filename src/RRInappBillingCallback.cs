@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
-using Market = GameDefines.Market;
+using Market = LocationType;
 
 
 public class RRInappBillingCallback : MonoBehaviour
@@ -73,7 +73,7 @@ public class RRInappBillingCallback : MonoBehaviour
 		form.AddField("paymentTime", date);
 		form.AddField("transactionId", transactionId);
 		
-		if( GameConstants.Location == Market.GlobalMap )
+		if( GameConstants.Location == Market.US )
 		{
 			if( UserStatus.Language == LanguageType.En_US )
 				form.AddField("paymentGateway", (int)GameDefines.PaymentGateway.GoogleEn);
@@ -173,7 +173,7 @@ public class RRInappBillingCallback : MonoBehaviour
 		form.AddField("paymentTime", date);
 		form.AddField("transactionId", transactionId);
 		
-		if( GameConstants.Location == Market.GlobalMap )
+		if( GameConstants.Location == Market.US )
 		{
 			if( UserStatus.Language == LanguageType.En_US )
 				form.AddField("paymentGateway", (int)GameDefines.PaymentGateway.GoogleEn);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VisualRepresentation;
 public class Shadow : MonoBehaviour 
 {
 	private MeshFilter m_MeshFilter;

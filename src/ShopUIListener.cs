@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using CallbackDefs;
 
 public class ShopUIListener : LCEventListenerC, IPopup
 {
@@ -135,7 +134,7 @@ public class ShopUIListener : LCEventListenerC, IPopup
 		
 		CheckRestore();
 		
-		if( GameConstants.Location == GameConstants.LOCATION.LOCATION_KOREA )
+		if( GameConstants.Location == LocationType.KR )
 		{
 			m_BtnMetaps.m_MeshRenderer.enabled = false;
 			m_BtnMetaps.m_BoxCollider.enabled = false;
@@ -304,7 +303,7 @@ public class ShopUIListener : LCEventListenerC, IPopup
 					
 					string text = string.Format( "{0}\n\n{1}{2}\n{3}{4}", confirmText, productText, m_ItemName, priceText, m_SelectItemData.Price );
 					
-					if( m_SelectItemData.PlatformCode == IAP_PlatformCode.FENVORA ) {
+					if( m_SelectItemData.PlatformCode == IAP_PlatformCode.LOADCOMPLETE ) {
 						text += "Crystal";
 					}
 					else {
@@ -404,7 +403,7 @@ public class ShopUIListener : LCEventListenerC, IPopup
 		
 		IAPHandler.IAPProfile = m_SelectItemProfile;
 		
-		if( m_SelectItemData.PlatformCode == IAP_PlatformCode.FENVORA ) {
+		if( m_SelectItemData.PlatformCode == IAP_PlatformCode.LOADCOMPLETE ) {
 			IAP_Handler_Type type = ( IAP_Handler_Type )System.Enum.Parse( typeof( IAP_Handler_Type ),
 																		m_SelectItemData.IAP_ID );
 			if( m_SelectItemData.CurrencyType == CurrencyCode.PPP ) {
@@ -430,7 +429,7 @@ public class ShopUIListener : LCEventListenerC, IPopup
 	public void RestoreItem()
 	{
 		if( Application.internetReachability != NetworkReachability.NotReachable ) {	
-			if( GameConstants.MarketType == AndroidMarketType.AppStore ) {
+			if( GameConstants.MarketType == AndroidMarketType.GooglePlay ) {
 	    		RRInappBillingPluginKit.Restore();
 			}
 			else if( GameConstants.MarketType == AndroidMarketType.OllehMarket ) {

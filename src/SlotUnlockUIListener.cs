@@ -1,9 +1,5 @@
 using UnityEngine;
-using LC.Tools;
 
-using TextDB = LC.DB.TextDatabase;
-using ProfileDB = LC.DB.ProfileDatabase;
-using DataDB = LC.DB.DataDatabase;
 
 /// <summary>
 /// Popup that buys the second or third character slot with coins and crystals.

@@ -21,7 +21,7 @@ public class State_Dying : IObjectState
         m_IsOrderable = false;
         // Only types at or above MainPcUnit carry Data_Unit, so the cast is guarded here; other
         // types keep the 2-second default timer.
-        if (m_Logic.Data.Type >= ObjectType.MainPcUnit)
+        if (m_Logic.Data.Type >= ObjectType.Unit)
         {
             // 死亡动画的时间是在Data_Unit里，所以FloatPCs不用管。
             m_Data = (Data_Unit)m_Logic.Data;

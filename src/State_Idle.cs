@@ -18,7 +18,7 @@ public class State_Idle : IObjectState
     public override void Update()
     {
         // Any valid order moves the unit into Order, which then forwards it to Chase.
-        if (m_Logic.Order.Type != OrderType.Invalid)
+        if (m_Logic.Order.Type != OrderType.None)
             m_Logic.Transition(ObjectState.Order);
     }
     

@@ -44,7 +44,7 @@ public class State_IdleDropObject : IObjectState
 
 
         // 소멸 시간 - Pop시간
-        if (m_FadingCinematicType != CinematicType.Invalid)
+        if (m_FadingCinematicType != CinematicType.None)
         {
             // The fade starts one cinematic length before removal, so it ends as the item
             // disappears. For example, a 10s life with a 1.5s cinematic fires at 8.5s. If the
@@ -112,7 +112,7 @@ public class State_IdleDropObject : IObjectState
         foreach (LogicComponent logicComponent in aliveEnemyObjects)
         {
             // Only unit types carry Data_Unit; lower types are skipped before the cast.
-            if (logicComponent.Data.Type >= ObjectType.MainPcUnit)
+            if (logicComponent.Data.Type >= ObjectType.Unit)
             {
                 Data_Unit logicCharacter = (Data_Unit)logicComponent.Data;
                 if (logicCharacter != null && logicCharacter.IsPickupDropObject)

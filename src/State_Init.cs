@@ -86,7 +86,7 @@ public class State_Init : IObjectState
 			m_Logic.StatMultiplier[i] = 1.0f;
 		}
 		
-		for ( int i=0 ; i<( int )ObjectStat.PerkIndivisualStatCount ; i++ )
+		for ( int i=0 ; i<( int )ObjectCalculatedStat.Count ; i++ )
 		{
 			m_Logic.CalculatedStatBonus[i] = 0.0f;
 		}
@@ -133,8 +133,8 @@ public class State_Init : IObjectState
 			m_Logic.StateList[( int )ObjectState.Life]   = new State_LifeArea( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Alive]  = new State_AliveArea( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Idle]   = new State_IdleArea( m_Logic );
-			m_Logic.StateList[( int )ObjectState.ActionDeliverer] = new State_ActionDeliverer( m_Logic );
-			m_Logic.StateList[( int )ObjectState.DyingDeliverer]  = new State_DyingDeliverer( m_Logic );
+			m_Logic.StateList[( int )ObjectState.Action] = new State_ActionDeliverer( m_Logic );
+			m_Logic.StateList[( int )ObjectState.Dying]  = new State_DyingDeliverer( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Removing]    = new State_Removing( m_Logic );
 			break;
 			
@@ -148,10 +148,10 @@ public class State_Init : IObjectState
 			m_Logic.StateList[( int )ObjectState.Cast]   = new State_Cast( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Waiting]= new State_Waiting( m_Logic );
 			m_Logic.StateList[( int )ObjectState.PreAction]= new State_PreAction( m_Logic );
-			m_Logic.StateList[( int )ObjectState.ActionDeliverer] = new State_ActionDeliverer( m_Logic );
+			m_Logic.StateList[( int )ObjectState.Action] = new State_ActionDeliverer( m_Logic );
 			m_Logic.StateList[( int )ObjectState.PostAction]      = new State_PostActionProjectile( m_Logic );
 			m_Logic.StateList[( int )ObjectState.GarbageFollowUp] = new State_GarbageFollowUp( m_Logic );
-			m_Logic.StateList[( int )ObjectState.DyingDeliverer]  = new State_DyingDeliverer( m_Logic );
+			m_Logic.StateList[( int )ObjectState.Dying]  = new State_DyingDeliverer( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Removing]    = new State_Removing( m_Logic );
 			break;
 		
@@ -187,7 +187,7 @@ public class State_Init : IObjectState
 			m_Logic.StateList[( int )ObjectState.TaggingOut]    = new State_TaggingOut( m_Logic );
 			m_Logic.StateList[( int )ObjectState.TaggingIn]   = new State_TaggingIn( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Assisting]= new State_Assisting( m_Logic );
-			m_Logic.StateList[( int )ObjectState.Reserved] = new State_Reserved( m_Logic );
+			m_Logic.StateList[( int )ObjectState.ReservedState] = new State_Reserved( m_Logic );
 			m_Logic.StateList[( int )ObjectState.AliveReserved] = new State_AliveReserved( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Dying]    = new State_Dying( m_Logic );
 			m_Logic.StateList[( int )ObjectState.Corpse]   = new State_Corpse( m_Logic );
@@ -380,10 +380,10 @@ public class State_Init : IObjectState
 					m_Logic.InterruptAvoidCount++;
 				
 				if( perk.BonusCriticalRate != 0 )
-					m_Logic.CalculatedStatBonus[( int )ObjectStat.CriticalRate] += perk.BonusCriticalRate;
+					m_Logic.CalculatedStatBonus[( int )ObjectCalculatedStat.CriticalRate] += perk.BonusCriticalRate;
 				
 				if( perk.BonusCriticalMultiplier != 0 )
-					m_Logic.CalculatedStatBonus[( int )ObjectStat.CriticalMultiplier] += perk.BonusCriticalMultiplier;
+					m_Logic.CalculatedStatBonus[( int )ObjectCalculatedStat.CriticalMultiplier] += perk.BonusCriticalMultiplier;
 				
 				if( perk.BonusHealthReplenish != 0 )
 					m_Logic.HealthRegenerationRate += perk.BonusHealthReplenish;

@@ -16,7 +16,7 @@ public class StoreKitEventListener : MonoBehaviour
 	
 	void OnEnable()
 	{
-		if( GameConstants.MarketType == AndroidMarketType.Server )
+		if( GameConstants.MarketType == AndroidMarketType.GooglePlay )
 		{
 			RRInappBillingCallback.purchaseSuccessful += purchaseSuccessful;
 			RRInappBillingCallback.restoreTransaction += restoreTransaction;
@@ -48,7 +48,7 @@ public class StoreKitEventListener : MonoBehaviour
 
 	void OnDisable()
 	{
-		if( GameConstants.MarketType == AndroidMarketType.Server )
+		if( GameConstants.MarketType == AndroidMarketType.GooglePlay )
 		{
 			RRInappBillingCallback.purchaseSuccessful -= purchaseSuccessful;
 			RRInappBillingCallback.restoreTransaction -= restoreTransaction;

@@ -111,7 +111,7 @@ public class TitleUIListener : LCEventListenerC
 		
 		// Only one social button is used per location: Kakao builds hide the KakaoLink button, all
 		// others hide the Facebook one.
-		if(GameConstants.Location == Location.Kakao)
+		if(GameConstants.Location == LocationType.KR)
 		{
 			m_BtnKakaoLink.m_MeshRenderer.enabled = false;
 			m_BtnKakaoLink.m_BoxCollider.enabled = false;
@@ -127,7 +127,7 @@ public class TitleUIListener : LCEventListenerC
 	public override void OnEvent (int eventID, TouchEventType eventType)
 	{
 		//CLICK
-		if(eventType == TouchEventType.Up)
+		if(eventType == TouchEventType.TouchEnd_MouseUp)
 		{
 			switch((Btn_ID)eventID)
 			{
@@ -165,7 +165,7 @@ public class TitleUIListener : LCEventListenerC
 				{
 					// The GameCenter button opens the social link for the location rather than
 					// Game Center itself.
-					if(GameConstants.Location == Location.Kakao)
+					if(GameConstants.Location == LocationType.KR)
 						ConnectKakaoLink();
 					else
 						ConnectFacebook();
@@ -231,7 +231,7 @@ public class TitleUIListener : LCEventListenerC
 	
 	void ConnectKakaoLink()
 	{
-		if(GameConstants.Location == Location.Kakao)
+		if(GameConstants.Location == LocationType.KR)
 		{
 			int titleId = KeyChain.StringKeyToIntKey("TEXT_KAKAOTALK_INVITE_TITLE");
 			int descId = KeyChain.StringKeyToIntKey("TEXT_KAKAOTALK_INVITE_DESC");
@@ -306,7 +306,7 @@ public class TitleUIListener : LCEventListenerC
 	public void SetGameCenterButton()
 	{
 		string resourcePath;
-		if(GameConstants.Location == Location.Kakao)
+		if(GameConstants.Location == LocationType.KR)
 			resourcePath = "Textures/GUI/ui_title_kakao";
 		else
 			resourcePath = "Textures/GUI/ui_title_facebook";

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Dictionaries;
 
 public partial class TriggerManager : MessageHandler, ILogicalObject
 {

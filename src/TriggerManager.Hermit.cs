@@ -17,7 +17,7 @@ public partial class TriggerManager : MessageHandler
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_HermitSpinChargeStart] = new SkillHandlerDelegate(SkillHandler_HermitSpinChargeStart) ;
 		// The prickle handler is registered as a message handler, so it runs with a hit message
 		// rather than a skill target.
-		m_MessageSkillHandlerDelegates[(int)KeyChain.BUFF_HermitPrickle] = new MessageSkillHandlerDelegate(SkillHandler_HermitPrickleBuff) ;
+		m_MessageSkillHandlerDelegates[(int)SkillHandlerType.HermitPrickleBuff] = new MessageSkillHandlerDelegate(SkillHandler_HermitPrickleBuff) ;
 	}
 	
 	public void SkillHandler_HermitCrushLoop(LogicComponent lc, Target target)

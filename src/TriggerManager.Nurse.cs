@@ -10,13 +10,13 @@ public partial class TriggerManager : MessageHandler
 	{
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_ShootWaterTrap] = new SkillHandlerDelegate(SkillHandler_ShootWaterTrap) ;
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_IntoxicateWater] = new SkillHandlerDelegate(SkillHandler_WaterIntoxicate) ;
-		m_BuffSkillHandlerDelegates[(int)KeyChain.BUFF_Water_Poison] = new BuffSkillHandlerDelegate(SkillHandler_PoisonWater) ;	
+		m_BuffSkillHandlerDelegates[(int)SkillHandlerType.PoisonWater] = new BuffSkillHandlerDelegate(SkillHandler_PoisonWater) ;	
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_IssueOrderWaterTrapExplode] = new SkillHandlerDelegate(SkillHandler_IssueOrderWaterTrapExplode) ;
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_SeduceNearby] = new SkillHandlerDelegate(SkillHandler_SeduceNearby) ;
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_WaterGround] = new SkillHandlerDelegate(SkillHandler_WaterGround) ;
 		m_SkillHandlerDelegates[(int)KeyChain.SKILL_FirstAid] = new SkillHandlerDelegate(SkillHandler_FirstAid) ;		
 		m_BuffSkillHandlerDelegates[(int)KeyChain.BUFF_FirstAidHeal] = new BuffSkillHandlerDelegate(SkillHandler_NurseHealOverTime) ;	
-		m_BuffSkillHandlerDelegates[(int)KeyChain.BUFF_Charm] = new BuffSkillHandlerDelegate(SkillHandler_CharmDamageOverTime) ;	
+		m_BuffSkillHandlerDelegates[(int)SkillHandlerType.CharmDamageOverTime] = new BuffSkillHandlerDelegate(SkillHandler_CharmDamageOverTime) ;	
 	}
 	
 	public void SkillHandler_FirstAid(LogicComponent lc, Target target)

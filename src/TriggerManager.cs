@@ -481,18 +481,18 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
 	
 	public void InitSkillHandler_Andro()
 	{
-		m_SkillHandlerDelegates[(int)SkillHandlerType.HEADSPIN] = this.SkillHandler_AndroHeadspin;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.HEADSPIN_START] = this.SkillHandler_AndroHeadspinStart;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.EVERNOTE_SHOOT] = this.SkillHandler_AndroEvernote;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.ELEPHANT_RUSH] = this.SkillHandler_ElephantRush;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.ELEPHANT_DAMAGE] = this.SkillHandler_ElephantDamage;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.ELEPHANT_DISAPPEAR] = this.SkillHandler_ElephantDisappear;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.TWITTER_SHOOT] = this.SkillHandler_AndroTwitter;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLUEBIRD_FLY] = this.SkillHandler_BluebirdFly;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLUEBIRD_DAMAGE] = this.SkillHandler_BluebirdDamage;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLUEBIRD_DISAPPEAR] = this.SkillHandler_BluebirdDisappear;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.DROPBOX] = this.SkillHandler_AndroDropBox;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.SUMMON_RANDOM_MONSTER] = this.SkillHandler_SummonRandomMonster;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.AndroHeadspin] = this.SkillHandler_AndroHeadspin;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.AndroHeadspinStart] = this.SkillHandler_AndroHeadspinStart;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.AndroEvernote] = this.SkillHandler_AndroEvernote;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.ElephantRush] = this.SkillHandler_ElephantRush;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.ElephantDamage] = this.SkillHandler_ElephantDamage;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.ElephantDisappear] = this.SkillHandler_ElephantDisappear;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.AndroTwitter] = this.SkillHandler_AndroTwitter;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BluebirdFly] = this.SkillHandler_BluebirdFly;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BluebirdDamage] = this.SkillHandler_BluebirdDamage;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BluebirdDisappear] = this.SkillHandler_BluebirdDisappear;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.AndroDropbox] = this.SkillHandler_AndroDropBox;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.SummonRandomMonster] = this.SkillHandler_SummonRandomMonster;
 	}
 
 	public void SkillHandler_AndroHeadspinStart(LogicComponent lc, Target target)
@@ -678,17 +678,17 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
 	}
 	public void InitSkillHandler_Bladegirl()
 	{
-		m_SkillHandlerDelegates[(int)SkillHandlerType.DOUBLE_BLADE1] = this.SkillHandler_DoubleBlade1;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.DOUBLE_BLADE2] = this.SkillHandler_DoubleBlade2;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLADEFORCE1] = this.SkillHandler_BladeForce1;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLADEFORCE_MOVE_SLOWER] = this.SkillHandler_BladeForceMoveSlower;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLADEFORCE_MOVE] = this.SkillHandler_BladeForceMove;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLADEFORCE_DAMAGE] = this.SkillHandler_BladeForceDamage;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.BLADEFORCE_DISAPPEAR] = this.SkillHandler_BladeForceDisappear;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.VAMPIRIC_LOCK] = this.SkillHandler_VampiricBladeLock;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.VAMPIRIC_BLADE1] = this.SkillHandler_VampiricBlade1;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.VAMPIRIC_BLADE2] = this.SkillHandler_VampiricBlade2;
-		m_SkillHandlerDelegates[(int)SkillHandlerType.PHANTOM_BLADE] = this.SkillHandler_PhantomBlade;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.DoubleBlade1] = this.SkillHandler_DoubleBlade1;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.DoubleBlade2] = this.SkillHandler_DoubleBlade2;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BladeForce1] = this.SkillHandler_BladeForce1;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BladeForceMoveSlower] = this.SkillHandler_BladeForceMoveSlower;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BladeForceMove] = this.SkillHandler_BladeForceMove;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BladeForceDamage] = this.SkillHandler_BladeForceDamage;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.BladeForceDisappear] = this.SkillHandler_BladeForceDisappear;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.VampiricBladeLock] = this.SkillHandler_VampiricBladeLock;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.VampiricBlade1] = this.SkillHandler_VampiricBlade1;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.VampiricBlade2] = this.SkillHandler_VampiricBlade2;
+		m_SkillHandlerDelegates[(int)SkillHandlerType.PhantomBlade] = this.SkillHandler_PhantomBlade;
 	}
 	
 	public void SkillHandler_DoubleBlade1(LogicComponent lc, Target target)

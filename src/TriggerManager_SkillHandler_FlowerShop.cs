@@ -77,7 +77,7 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
         OwnerType opponent = GameConstants.GetOpponentOwner(lc.Owner);
         // A 20 by 160 rectangle 60 units ahead. Each y edge is then moved 10 units inward, which
         // shortens its height to 140 if LeftTop.y is the smaller edge.
-        LogicalRect area = LogicalRect.CreateSkillRectArea(lc, ObjectDirection.Front, _width: 20, _height: 160, _distance: 60);
+        LogicalRect area = LogicalRect.CreateSkillRectArea(lc, ObjectDirection.Front, width: 20, height: 160, margin: 60);
         area.LeftTop.y += 10f;
         area.RightBottom.y -= 10f;
 

@@ -85,7 +85,7 @@ public class UIController : MonoBehaviour
 		// 한번도 구매 복원을 하지 않은 사용자의 경우 강제 구매 복원
 		if ( UserStatus.IsUseRestore == false )
 		{
-			if ( IAPHandler.FreeIAP == false && GameConstants.MarketType == AndroidMarketType.Google )
+			if ( IAPHandler.FreeIAP == false && GameConstants.MarketType == AndroidMarketType.GooglePlay )
 			{
 				RRInappBillingPluginKit.Restore();
 			}
@@ -306,7 +306,7 @@ public class UIController : MonoBehaviour
 	{
 		Debug.Log("BGM Loader");
 	    
-		if ( GameConstants.MarketType == AndroidMarketType.Google ) // 구글 마켓일 경우
+		if ( GameConstants.MarketType == AndroidMarketType.GooglePlay ) // 구글 마켓일 경우
 		{
 			
 			string obbPath = GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath());

@@ -116,7 +116,7 @@ public class UpgradeUIListener : LCEventListenerC, IPopup
                     break;
             }
         }
-        else if (eventType == TouchEventType.Down)
+        else if (eventType == TouchEventType.TouchBegan_MouseDown)
         {
             switch ((Button_ID)eventID)
             {

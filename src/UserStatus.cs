@@ -122,7 +122,7 @@ public class UserStatus
     /// </summary>
 	public static void OnKeyValueLoaded(IKeyValueStorage rawStorage)
 	{
-        if (rawStorage == null || rawStorage.Type != KeyValueStorage.eType.Progress)
+        if (rawStorage == null || rawStorage.Type != KeyValueType.Progress)
 			return;
 		
 		// The cast relies on the Progress type check above.
@@ -273,7 +273,7 @@ public class UserStatus
     /// </summary>
 	public static void OnKeyValueSaved(IKeyValueStorage rawStorage)
 	{
-        if (rawStorage == null || rawStorage.Type != KeyValueStorage.eType.Progress)
+        if (rawStorage == null || rawStorage.Type != KeyValueType.Progress)
 			return;
 		
 		ProgressStorage storage = (ProgressStorage)rawStorage;

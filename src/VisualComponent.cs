@@ -129,7 +129,7 @@ public class VisualComponent : MessageHandler {
 			m_ColliderPosition = m_Collider.center;
 		}
 
-		if (m_LogicComponent.Data.ShadowModel != ObjectShadowModel.Disabled) {
+		if (m_LogicComponent.Data.ShadowModel != ShadowType.None) {
 			m_Shadow = ObjectPool.GetByPrefabName("FX_Shadow", false);
 			m_Shadow.transform.parent = gameObject.transform;
 			m_Shadow.transform.localPosition = new Vector3(0, 0, VisualConstants.ShadowAreaNearZ);
@@ -640,7 +640,7 @@ public class VisualComponent : MessageHandler {
 		m_TargetPosition = targetPosition;
 		m_MoveSpeed = speed;
 
-		if (moveType == ObjectMoveType.Normal) {
+		if (moveType == ObjectMoveType.Chasing) {
 			SetAnimation(AnimationID.Move, false);
 		}
 	}
@@ -769,7 +769,7 @@ public class VisualComponent : MessageHandler {
 		}
 
 		if (messageHit.IsCritical) {
-			if (m_LogicComponent.Owner == ObjectOwner.Player) {
+			if (m_LogicComponent.Owner == OwnerType.Player) {
 				AddEffect(ObjectEffectPart.Chest, ObjectEffectSide.Front, "EFFECT_OUCH", true);
 			} else {
 				AddEffect(ObjectEffectPart.Chest, ObjectEffectSide.Front, "EFFECT_CRITICAL", true);
@@ -836,7 +836,7 @@ public class VisualComponent : MessageHandler {
 			duration = messageAirborne.Duration - backSpareTime - spareTime;
 		}
 
-		m_AirborneTimer = new GameTimer(duration, nInterval: 0, fBeginProgress: spareTime);
+		m_AirborneTimer = new GameTimer(duration, loopCount: 0, delay: spareTime);
 		// A non-zero StartProgress advances the timer at once so the unit starts partway through
 		// the arc, not on the ground.
 		UpdateAirborne(duration * messageAirborne.StartProgress);

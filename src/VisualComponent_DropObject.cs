@@ -53,8 +53,8 @@ public class VisualComponent_DropObject : VisualComponent
                 Process_MessageAirborne(new MessageAirborne(
                     height: VisualConstants.ScreenSize.y,
                     duration: m_CinematicDuration,
-                    hangTimeRatioFromPeak: 0.5f,
-                    bounceOnLanding: false
+                    startProgress: 0.5f,
+                    allowRandom: false
                 ));
                 break;
 

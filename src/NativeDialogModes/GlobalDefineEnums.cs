@@ -1136,7 +1136,8 @@ public enum WantedType
 public enum LocationType
 {
 	KR,
-	JP
+	JP,
+	US
 }
 
 public enum Shop_Tab_Type

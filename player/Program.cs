@@ -1,0 +1,247 @@
+// The start: does the Unity player's part. Builds the first scene from the scene table, runs the
+// frame loop (UnityEngine.PlayerLoop) and reads typed commands from standard input or a file.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Program
+{
+	/// <summary>
+	/// The scenes: per object, a recipe line "Object/Child: Components field[N]" as in the prefab
+	/// recipes. A class that is not in the build is left out with a warning. The camera object
+	/// "Main Camera" is tagged MainCamera.
+	/// </summary>
+	static readonly Dictionary<string, string[]> s_Scenes = new Dictionary<string, string[]>
+	{
+		{ "OOBDownloadScene", new string[] { "Main Camera: Camera", "OOBDownloadScene: OOBDownloadScene" } },
+		{ "LoadingScene", new string[] { "Main Camera: Camera", "LoadingScene: LoadingScene m_LoadingMessages[8]" } },
+		// UIController's four panels and the cash bar they share.
+		{ "UIScene", new string[] { "Main Camera: Camera", "DataInitializer: DataInitializer", "UIController: UIController",
+			"UIController/Title: TitleUIListener", "UIController/StageSelect: StageUIListener", "UIController/CharacterSelect: CharUIListener",
+			"UIController/Narrative: NarrativePlayUIListener", "UIController/CashInfo: CashInfoUIListener",
+			"LCUIControllerC: LCUIControllerC", "CameraSetManager: CameraSetManager", "StoreKitEventListener: StoreKitEventListener",
+			"MetapsRewardCallback: MetapsRewardCallback" } },
+		// TriggerManager.Init hangs the stage on transform.parent, so it sits on a child.
+		{ "TestScene", new string[] { "Main Camera: Camera AudioSource", "DataInitializer: DataInitializer", "Battle/TriggerManager: TriggerManager" } },
+		{ "AnimationTest", new string[] { "Main Camera: Camera", "AnimationPlayManager: AnimationPlayManager" } },
+		// Developer scenes, opened by name on the command line.
+		{ "FPSTestManager", new string[] { "Main Camera: Camera AudioSource", "Battle/FPSTestManager: FPSTestManager" } },
+		{ "MeshTestScene", new string[] { "Main Camera: Camera", "MeshTestScene: MeshTestScene" } },
+		{ "ReplayTriggerManager", new string[] { "Main Camera: Camera AudioSource", "Battle/ReplayTriggerManager: ReplayTriggerManager" } },
+		{ "FPSCounter", new string[] { "Main Camera: Camera", "FPSCounter: FPSCounter" } },
+	};
+
+	// Arguments: an optional scene name to start with, an optional file of commands.
+	public static void Main(string[] args)
+	{
+		PlayerLoop.LoadScene = LoadScene;
+		string scene = FirstScene();
+		TextReader input = Console.In;
+		foreach (string arg in args)
+		{
+			if (s_Scenes.ContainsKey(arg))
+			{
+				scene = arg;
+			}
+			else
+			{
+				input = new StreamReader(arg);
+			}
+		}
+		LoadScene(scene);
+		string line;
+		while (!PlayerLoop.HasQuit && (line = input.ReadLine()) != null)
+		{
+			Command(line);
+		}
+		if (!PlayerLoop.HasQuit)
+		{
+			PlayerLoop.Quit();
+		}
+	}
+
+	// The OBB download scene comes first in the Google Play build.
+	static string FirstScene()
+	{
+		Type constants = Type.GetType("GameConstants");
+		FieldInfo field = constants == null ? null : constants.GetField("MarketType");
+		PropertyInfo property = constants == null ? null : constants.GetProperty("MarketType");
+		object market = field != null ? field.GetValue(null) : property != null ? property.GetValue(null) : null;
+		return market != null && market.ToString() == "GooglePlay" ? "OOBDownloadScene" : "LoadingScene";
+	}
+
+	public static void LoadScene(string name)
+	{
+		string[] recipe;
+		if (!s_Scenes.TryGetValue(name, out recipe))
+		{
+			Debug.LogError("Level '" + name + "' is not in the scene table");
+			return;
+		}
+		List<GameObject> roots = PlayerLoop.Build(recipe, true);
+		foreach (GameObject root in roots)
+		{
+			if (root.name == "Main Camera")
+			{
+				root.tag = "MainCamera";
+			}
+		}
+		foreach (GameObject root in roots)
+		{
+			PlayerLoop.Wake(root);
+		}
+	}
+
+	static void Command(string line)
+	{
+		string[] w = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		int count;
+		TouchPhase phase;
+		float x, y;
+		KeyCode key;
+		if (w.Length == 0)
+		{
+			return;
+		}
+		if (w[0] == "frames" && w.Length == 2 && int.TryParse(w[1], out count))
+		{
+			Frames(count);
+		}
+		else if (w[0] == "event" && (w.Length == 3 || w.Length == 4))
+		{
+			Event(w);
+		}
+		else if (w[0] == "touch" && w.Length == 4 && Enum.TryParse(w[1], true, out phase)
+			&& float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			&& float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+		{
+			Input.FeedTouch(phase, new Vector2(x, y));
+			Frames(1);
+		}
+		else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], out key))
+		{
+			Input.FeedKey(key);
+			Frames(1);
+		}
+		else if (w[0] == "dialog" && w.Length == 2)
+		{
+			Dialog(w[1]);
+		}
+		else if (w[0] == "screen" && w.Length == 1)
+		{
+			foreach (Object t in Object.FindObjectsOfType(typeof(Transform)))
+			{
+				if (((Transform)t).parent == null)
+				{
+					Show((Transform)t, "");
+				}
+			}
+		}
+		else if (w[0] == "quit" && w.Length == 1)
+		{
+			PlayerLoop.Quit();
+		}
+		else
+		{
+			Console.WriteLine("Unknown command: " + line);
+		}
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !PlayerLoop.HasQuit; i++)
+		{
+			PlayerLoop.Step();
+		}
+	}
+
+	// A button press: OnEvent on the active listener, the id from the listener's own button enum.
+	static void Event(string[] w)
+	{
+		Type type = Type.GetType(w[1]);
+		Object[] found = type == null ? new Object[0] : Object.FindObjectsOfType(type);
+		LCEventListenerC listener = found.Length > 0 ? found[0] as LCEventListenerC : null;
+		int id = -1;
+		int number;
+		TouchEventType kind = TouchEventType.Down_And_Up;
+		if (listener == null)
+		{
+			Console.WriteLine("No active listener " + w[1]);
+			return;
+		}
+		if (int.TryParse(w[2], out number))
+		{
+			id = number;
+		}
+		else
+		{
+			foreach (Type nested in type.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (nested.IsEnum && Array.IndexOf(Enum.GetNames(nested), w[2]) >= 0)
+				{
+					id = Convert.ToInt32(Enum.Parse(nested, w[2]));
+				}
+			}
+		}
+		if (id < 0 || (w.Length == 4 && !Enum.TryParse(w[3], out kind)))
+		{
+			Console.WriteLine("No button " + w[2] + (w.Length == 4 ? " or event type " + w[3] : "") + " in " + w[1]);
+			return;
+		}
+		try
+		{
+			listener.OnEvent(id, kind);
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("Exception: " + e);
+		}
+	}
+
+	// The device's part of a native dialog: the user's answer (AndroidDialog is a plugin stand-in).
+	static void Dialog(string answer)
+	{
+		Type dialog = Type.GetType("AndroidDialog");
+		MethodInfo answerOpen = dialog == null ? null : dialog.GetMethod("AnswerOpen");
+		Type result = answerOpen == null ? null : answerOpen.GetParameters()[0].ParameterType;
+		if (result == null || !Enum.IsDefined(result, answer))
+		{
+			Console.WriteLine("No dialog answer " + answer);
+			return;
+		}
+		answerOpen.Invoke(null, new object[] { Enum.Parse(result, answer) });
+	}
+
+	// An active object that runs a script or shows a text, with the texts; then its active children.
+	static void Show(Transform t, string indent)
+	{
+		string line = indent + t.name;
+		bool shown = t.GetComponent(typeof(MonoBehaviour)) != null;
+		foreach (string textClass in new string[] { "UnityEngine.TextMesh", "LCTextC", "LCTextLineC" })
+		{
+			Type type = Type.GetType(textClass);
+			Component c = type == null ? null : t.GetComponent(type);
+			PropertyInfo text = c == null ? null : type.GetProperty(textClass == "UnityEngine.TextMesh" ? "text" : "Text");
+			if (text != null)
+			{
+				line += " \"" + text.GetValue(c) + "\"";
+				shown = true;
+			}
+		}
+		if (shown)
+		{
+			Console.WriteLine(line);
+		}
+		foreach (Transform child in t)
+		{
+			if (child.gameObject.activeInHierarchy)
+			{
+				Show(child, indent + "  ");
+			}
+		}
+	}
+}

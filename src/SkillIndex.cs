@@ -1,0 +1,7 @@
+/// <summary>
+/// Index of a helper unit's skill in its skill list.
+/// </summary>
+public enum SkillIndex
+{
+	Active01,
+}

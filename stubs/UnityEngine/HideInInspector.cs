@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.HideInInspector: a serialized field the Inspector does not show (so no scene wires it).
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+}

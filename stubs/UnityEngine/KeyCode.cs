@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.KeyCode (keys; Escape is the Android back key).
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		Escape = 27,
+	}
+}
