@@ -7,6 +7,10 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
+		Material()
+		{
+		}
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;
