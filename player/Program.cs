@@ -21,17 +21,22 @@ public static class Program
 		{ "LoadingScene", new string[] { "Main Camera: Camera", "LoadingScene: LoadingScene m_LoadingMessages[8]" } },
 		// UIController's four panels and the cash bar they share.
 		{ "UIScene", new string[] { "Main Camera: Camera", "DataInitializer: DataInitializer", "UIController: UIController",
-			"UIController/Title: TitleUIListener", "UIController/StageSelect: StageUIListener", "UIController/CharacterSelect: CharUIListener",
+			"UIController/Title: TitleUIListener", "UIController/StageSelect: StageUIListener", "UIController/CharacterSelect: CharUIListener m_BuyPCPopup=None",
 			"UIController/Narrative: NarrativePlayUIListener", "UIController/CashInfo: CashInfoUIListener",
+			// The team slots start empty: the code puts a cell in m_Cell.
+			"UIController/CharacterSelect/m_SwipeController: CharViewController",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot0: CharSlot MeshRenderer BoxCollider m_Cell=None",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot1: CharSlot MeshRenderer BoxCollider m_Cell=None",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot2: CharSlot MeshRenderer BoxCollider m_Cell=None",
 			"LCUIControllerC: LCUIControllerC", "CameraSetManager: CameraSetManager", "StoreKitEventListener: StoreKitEventListener",
 			"MetapsRewardCallback: MetapsRewardCallback" } },
 		// TriggerManager.Init hangs the stage on transform.parent, so it sits on a child.
 		{ "TestScene", new string[] { "Main Camera: Camera AudioSource", "DataInitializer: DataInitializer", "Battle/TriggerManager: TriggerManager" } },
 		{ "AnimationTest", new string[] { "Main Camera: Camera", "AnimationPlayManager: AnimationPlayManager" } },
 		// Developer scenes, opened by name on the command line.
-		{ "FPSTestManager", new string[] { "Main Camera: Camera AudioSource", "Battle/FPSTestManager: FPSTestManager" } },
+		{ "FPSTestManager", new string[] { "Main Camera: Camera AudioSource", "DataInitializer: DataInitializer", "Battle/FPSTestManager: FPSTestManager" } },
 		{ "MeshTestScene", new string[] { "Main Camera: Camera", "MeshTestScene: MeshTestScene" } },
-		{ "ReplayTriggerManager", new string[] { "Main Camera: Camera AudioSource", "Battle/ReplayTriggerManager: ReplayTriggerManager" } },
+		{ "ReplayTriggerManager", new string[] { "Main Camera: Camera AudioSource", "DataInitializer: DataInitializer", "Battle/ReplayTriggerManager: ReplayTriggerManager" } },
 		{ "FPSCounter", new string[] { "Main Camera: Camera", "FPSCounter: FPSCounter" } },
 	};
 
@@ -67,11 +72,7 @@ public static class Program
 	// The OBB download scene comes first in the Google Play build.
 	static string FirstScene()
 	{
-		Type constants = Type.GetType("GameConstants");
-		FieldInfo field = constants == null ? null : constants.GetField("MarketType");
-		PropertyInfo property = constants == null ? null : constants.GetProperty("MarketType");
-		object market = field != null ? field.GetValue(null) : property != null ? property.GetValue(null) : null;
-		return market != null && market.ToString() == "GooglePlay" ? "OOBDownloadScene" : "LoadingScene";
+		return GameConstants.MarketType == AndroidMarketType.GooglePlay ? "OOBDownloadScene" : "LoadingScene";
 	}
 
 	public static void LoadScene(string name)
@@ -103,6 +104,7 @@ public static class Program
 		TouchPhase phase;
 		float x, y;
 		KeyCode key;
+		AndroidDialogResult answer;
 		if (w.Length == 0)
 		{
 			return;
@@ -127,9 +129,10 @@ public static class Program
 			Input.FeedKey(key);
 			Frames(1);
 		}
-		else if (w[0] == "dialog" && w.Length == 2)
+		else if (w[0] == "dialog" && w.Length == 2 && Enum.TryParse(w[1], out answer))
 		{
-			Dialog(w[1]);
+			// The device's part: the user answers the open native dialog.
+			AndroidDialog.AnswerOpen(answer);
 		}
 		else if (w[0] == "screen" && w.Length == 1)
 		{
@@ -159,13 +162,16 @@ public static class Program
 		}
 	}
 
-	// A button press: OnEvent on the active listener, the id from the listener's own button enum.
+	// A button press: OnEvent on the active listener (Class#N: the N-th active one, from 0, where a
+	// list shows several, e.g. shop items), the id from the listener's own button enum.
 	static void Event(string[] w)
 	{
-		Type type = Type.GetType(w[1]);
+		string[] spec = w[1].Split('#');
+		int index = 0;
+		Type type = spec.Length <= 2 && (spec.Length == 1 || int.TryParse(spec[1], out index)) ? Type.GetType(spec[0]) : null;
 		Object[] found = type == null ? new Object[0] : Object.FindObjectsOfType(type);
-		LCEventListenerC listener = found.Length > 0 ? found[0] as LCEventListenerC : null;
-		int id = -1;
+		LCEventListenerC listener = index >= 0 && found.Length > index ? found[index] as LCEventListenerC : null;
+		int id = int.MinValue;
 		int number;
 		TouchEventType kind = TouchEventType.Down_And_Up;
 		if (listener == null)
@@ -187,7 +193,7 @@ public static class Program
 				}
 			}
 		}
-		if (id < 0 || (w.Length == 4 && !Enum.TryParse(w[3], out kind)))
+		if (id == int.MinValue || (w.Length == 4 && !Enum.TryParse(w[3], out kind)))
 		{
 			Console.WriteLine("No button " + w[2] + (w.Length == 4 ? " or event type " + w[3] : "") + " in " + w[1]);
 			return;
@@ -202,37 +208,17 @@ public static class Program
 		}
 	}
 
-	// The device's part of a native dialog: the user's answer (AndroidDialog is a plugin stand-in).
-	static void Dialog(string answer)
-	{
-		Type dialog = Type.GetType("AndroidDialog");
-		MethodInfo answerOpen = dialog == null ? null : dialog.GetMethod("AnswerOpen");
-		Type result = answerOpen == null ? null : answerOpen.GetParameters()[0].ParameterType;
-		if (result == null || !Enum.IsDefined(result, answer))
-		{
-			Console.WriteLine("No dialog answer " + answer);
-			return;
-		}
-		answerOpen.Invoke(null, new object[] { Enum.Parse(result, answer) });
-	}
-
 	// An active object that runs a script or shows a text, with the texts; then its active children.
 	static void Show(Transform t, string indent)
 	{
 		string line = indent + t.name;
-		bool shown = t.GetComponent(typeof(MonoBehaviour)) != null;
-		foreach (string textClass in new string[] { "UnityEngine.TextMesh", "LCTextC", "LCTextLineC" })
-		{
-			Type type = Type.GetType(textClass);
-			Component c = type == null ? null : t.GetComponent(type);
-			PropertyInfo text = c == null ? null : type.GetProperty(textClass == "UnityEngine.TextMesh" ? "text" : "Text");
-			if (text != null)
-			{
-				line += " \"" + text.GetValue(c) + "\"";
-				shown = true;
-			}
-		}
-		if (shown)
+		TextMesh mesh = t.GetComponent<TextMesh>();
+		LCTextC text = t.GetComponent<LCTextC>();
+		LCTextLineC lines = t.GetComponent<LCTextLineC>();
+		line += mesh != null ? " \"" + mesh.text + "\"" : "";
+		line += text != null ? " \"" + text.Text + "\"" : "";
+		line += lines != null ? " \"" + lines.Text + "\"" : "";
+		if (t.GetComponent<MonoBehaviour>() != null || mesh != null)
 		{
 			Console.WriteLine(line);
 		}

@@ -4,6 +4,7 @@ public class FPSTestManager : TriggerManager
 {
 	void Start()
 	{
+		Init();
 		// Hides the game's GUI hierarchy so only these test buttons are drawn.
 		m_GUIManager.gameObject.SetActiveRecursively(false);
 	}

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ReplayTriggerManager : TriggerManager
 {
-    public static string filename;
+    public static string filename = "Replay.xml";
 
     private List<int> m_OldSelectedCharacters;
     private int m_ReplayCursor;

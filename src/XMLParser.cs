@@ -1,6 +1,4 @@
-using UnityEngine;
 using System;
-using System.Collections;
 using System.Text;
 
 /// <summary>
@@ -73,9 +71,9 @@ public class XMLParser
 	}
 
 	/// <summary>
-	/// Reads "name attr="value" ... >" or "... />" from i (just after the '<'), adds the new node to
-	/// the current node's list of that name and, unless it is self-closing, makes it the current
-	/// node. Returns the index after the tag.
+	/// Reads a start tag (name, attributes, then "&gt;" or "/&gt;") from i, just after its opening
+	/// bracket; adds the new node to the current node's list of that name and, unless it is
+	/// self-closing, makes it the current node. Returns the index after the tag.
 	/// </summary>
 	int ParseStartTag(string content, int i, XMLNodeList openNodes, ref XMLNode currentNode)
 	{

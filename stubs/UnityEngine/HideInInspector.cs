@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.HideInInspector: a serialized field the Inspector does not show (so no scene wires it).
+// Stand-in for UnityEngine.HideInInspector: a serialized field the Inspector does not show.
 using System;
 
 namespace UnityEngine

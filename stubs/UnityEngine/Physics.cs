@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics (ray picking against enabled, axis-aligned BoxColliders).
+// Stand-in for UnityEngine.Physics (ray picking against enabled BoxColliders).
 namespace UnityEngine
 {
 	public static class Physics
@@ -35,21 +35,24 @@ namespace UnityEngine
 		}
 
 		// Slab test against the box: center and size scaled by the lossy scale, around the world
-		// position, axis aligned. A ray that starts inside the box does not hit it, as in Unity.
+		// position, the ray turned into the box's rotation. A ray that starts inside the box does
+		// not hit it, as in Unity.
 		static bool Intersect(Ray ray, BoxCollider box, out float enter)
 		{
 			Vector3 scale = box.transform.lossyScale;
 			Vector3 center = box.center;
 			center.Scale(scale);
-			center = box.transform.position + center;
 			Vector3 size = box.size;
 			size.Scale(scale);
+			Quaternion turn = box.transform.rotation.Inverse;
+			Vector3 rayOrigin = turn.Turn(ray.origin - box.transform.position);
+			Vector3 rayDirection = turn.Turn(ray.direction);
 			enter = -Mathf.Infinity;
 			float exit = Mathf.Infinity;
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float origin = ray.origin[axis];
-				float direction = ray.direction[axis];
+				float origin = rayOrigin[axis];
+				float direction = rayDirection[axis];
 				float half = Mathf.Abs(size[axis]) * 0.5f;
 				float min = center[axis] - half;
 				float max = center[axis] + half;

@@ -1,7 +1,7 @@
-// The engine's frame loop and object life cycle (what the Unity player runs): messages, coroutines,
-// end-of-frame destroys and level loads, and the building of scene objects and prefabs from recipes.
+// Stand-in for the Unity player loop: frames, messages, coroutines, destroys, level loads, scenes and prefabs from recipes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -334,9 +334,9 @@ namespace UnityEngine
 		// ---- Scene objects and prefabs from recipes ----
 
 		/// <summary>
-		/// Builds objects from recipe lines "Root/Child/Path: CompA CompB field[N]" (a token
-		/// field[N] gives that array field N entries), then fills the null serialized fields as
-		/// Unity's deserialisation would. Nothing is woken: a scene's roots go to Wake, a prefab
+		/// Builds objects from recipe lines "Root/Child/Path: CompA CompB field[N] field=None" (a token
+		/// field[N] gives that array field N entries, field=None leaves that reference unset as the
+		/// prefab left it, rotation=X,Y,Z turns the object), then fills the other null serialized fields as Unity's deserialisation would. Nothing is woken: a scene's roots go to Wake, a prefab
 		/// (inScene false) stays a template for Instantiate.
 		/// </summary>
 		public static List<GameObject> Build(IEnumerable<string> lines, bool inScene)
@@ -344,6 +344,7 @@ namespace UnityEngine
 			List<GameObject> roots = new List<GameObject>();
 			List<Component> built = new List<Component>();
 			List<KeyValuePair<GameObject, string>> sizes = new List<KeyValuePair<GameObject, string>>();
+			List<KeyValuePair<GameObject, string>> unset = new List<KeyValuePair<GameObject, string>>();
 			foreach (string line in lines)
 			{
 				int colon = line.IndexOf(':');
@@ -360,6 +361,15 @@ namespace UnityEngine
 					if (token.EndsWith("]"))
 					{
 						sizes.Add(new KeyValuePair<GameObject, string>(go, token));
+					}
+					else if (token.EndsWith("=None"))
+					{
+						unset.Add(new KeyValuePair<GameObject, string>(go, token.Substring(0, token.Length - 5)));
+					}
+					else if (token.StartsWith("rotation="))
+					{
+						string[] euler = token.Substring(9).Split(',');
+						go.transform.m_LocalRotation = Quaternion.Euler(new Vector3(float.Parse(euler[0], CultureInfo.InvariantCulture), float.Parse(euler[1], CultureInfo.InvariantCulture), float.Parse(euler[2], CultureInfo.InvariantCulture)));
 					}
 					else if (type == null || !typeof(Component).IsAssignableFrom(type))
 					{
@@ -386,7 +396,7 @@ namespace UnityEngine
 			List<Component> listed = new List<Component>(built);
 			for (int i = 0; i < built.Count; i++)
 			{
-				Fill(built[i], listed, built);
+				Fill(built[i], listed, built, unset);
 			}
 			return roots;
 		}
@@ -417,13 +427,24 @@ namespace UnityEngine
 		}
 
 		// The game's public fields (hidden ones too: Unity serializes them, and editor code may set them).
-		static void Fill(Component c, List<Component> listed, List<Component> built)
+		static void Fill(Component c, List<Component> listed, List<Component> built, List<KeyValuePair<GameObject, string>> unset)
 		{
+			// A mesh filter's mesh and a renderer's material are missing art: blank placeholders, the
+			// mesh a grid of four rows of four vertices (the bars index the first two rows, the tutorial's
+			// range mesh the inner corners 5, 6, 9 and 10).
+			if (c is MeshFilter && ((MeshFilter)c).sharedMesh == null)
+			{
+				((MeshFilter)c).sharedMesh = new Mesh { vertices = new Vector3[16], uv = new Vector2[16] };
+			}
+			if (c is Renderer && ((Renderer)c).sharedMaterial == null)
+			{
+				((Renderer)c).sharedMaterial = new Material((Shader)null);
+			}
 			for (Type t = c.GetType(); t.Namespace != "UnityEngine"; t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (!Object.IsSerialized(f))
+					if (!Object.IsSerialized(f) || unset.Exists(u => ReferenceEquals(u.Key, c.gameObject) && u.Value == f.Name))
 					{
 						continue;
 					}
@@ -521,7 +542,7 @@ namespace UnityEngine
 				built.Add(made);
 				if (named == null && (game || t == typeof(TextMesh)))
 				{
-					child.Attach(typeof(MeshRenderer));
+					built.Add(child.Attach(typeof(MeshRenderer)));
 				}
 				if (named == null && game)
 				{

@@ -46,5 +46,17 @@ namespace UnityEngine
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
+
+		// The vector turned by the rotation (for the ray picking of turned colliders).
+		internal Vector3 Turn(Vector3 v)
+		{
+			Quaternion r = this * new Quaternion(v.x, v.y, v.z, 0f) * new Quaternion(-x, -y, -z, w);
+			return new Vector3(r.x, r.y, r.z);
+		}
+
+		internal Quaternion Inverse
+		{
+			get { return new Quaternion(-x, -y, -z, w); }
+		}
 	}
 }

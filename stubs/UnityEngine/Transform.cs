@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform: the object hierarchy, with world position and scale through the parents.
-// Rotation is only held: nothing in the game reads it back, so positions ignore it.
+// Rotation is only held: nothing in the game reads it back, so positions ignore it; only the ray
+// picking turns a collider by it.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -23,6 +24,11 @@ namespace UnityEngine
 		{
 			get { return m_LocalScale; }
 			set { m_LocalScale = value; }
+		}
+
+		internal Quaternion rotation
+		{
+			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
 		}
 
 		internal Vector3 lossyScale

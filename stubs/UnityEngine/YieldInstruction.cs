@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.YieldInstruction and what a coroutine may yield: WaitForSeconds,
-// WaitForFixedUpdate, WaitForEndOfFrame, Coroutine and AsyncOperation.
+// Stand-in for UnityEngine.YieldInstruction, WaitForSeconds, WaitForFixedUpdate, WaitForEndOfFrame, Coroutine, AsyncOperation.
 using System.Collections;
 
 namespace UnityEngine

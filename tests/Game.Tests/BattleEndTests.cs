@@ -1,0 +1,249 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The end of a battle: victory and its result screen, defeat and the revive offer, the HUD's
+/// pause, retry and quit, and the missions checked when a stage ends.
+/// </summary>
+public class BattleEndTests
+{
+	static readonly int s_Farmer = KeyChain.StringKeyToIntKey("PC_FARMER");
+	static readonly int s_FlowerShop = KeyChain.StringKeyToIntKey("PC_FLOWERSHOP");
+	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
+
+	// The game keeps its state in statics, which other tests of this process change: each battle
+	// here runs in its own load of the game (and of these tests), as a fresh start would.
+	class FreshGame : AssemblyLoadContext
+	{
+		protected override Assembly Load(AssemblyName name)
+		{
+			if (name.Name == "Game" || name.Name == "Game.Tests")
+			{
+				return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+			}
+			return null;
+		}
+	}
+
+	static void InAFreshGame(string scenario)
+	{
+		Assembly tests = new FreshGame().LoadFromAssemblyPath(typeof(BattleEndTests).Assembly.Location);
+		try
+		{
+			tests.GetType("BattleEndTests").GetMethod(scenario, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+	}
+
+	// The game's own start-up (DataInitializer.Awake) over a fresh data folder.
+	static void LoadGameData()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		new GameObject("DataInitializer").AddComponent<DataInitializer>();
+	}
+
+	// The save as written to the data folder (the game's own encoding).
+	static string SavedUserData(string folder)
+	{
+		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"))));
+	}
+
+	// The start's menu path to the first battle stage (the tutorial, with its forced team).
+	const string ToTheFirstStage = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 60; event StageUIListener -1; frames 10; "
+		+ "event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; "
+		+ "event StageUIListener -1; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30";
+
+	// In this process: the stage and team as the team screen hands them over, TestScene loaded, the
+	// tap to begin, a fixed random seed (as a replay sets it) and frames until the stage has ended.
+	static GameManager PlayUntilTheEnd(string stage, params int[] team)
+	{
+		LoadGameData();
+		PlayerLoop.LoadScene = Program.LoadScene;
+		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
+		UserStatus.SelectedPlayerCharacters.Clear();
+		UserStatus.SelectedPlayerCharacters.AddRange(team);
+		Application.LoadLevel("TestScene");
+		Frames(2);
+		UnityEngine.Random.seed = 7;
+		Frames(200);
+		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		return UntilTheEnd();
+	}
+
+	// The mission totals as last saved.
+	static int SavedKills()
+	{
+		int kills = 0;
+		foreach (int count in KeyValueManager.MissionStorage.AccumulatedData.KillCountList.Values)
+		{
+			kills += count;
+		}
+		return kills;
+	}
+
+	static GameManager UntilTheEnd()
+	{
+		for (int i = 0; i < 30000 && !TriggerManager.GameManagerInstance.IsGameEnd; i++)
+		{
+			PlayerLoop.Step();
+		}
+		Assert.True(TriggerManager.GameManagerInstance.IsGameEnd, "wave " + TriggerManager.GameManagerInstance.WaveIndex + " init " + TriggerManager.GameManagerInstance.IsInitialized + " pcs " + TriggerManager.ObjectManagerInstance.PCList.Count + " scale " + Time.timeScale);
+		return TriggerManager.GameManagerInstance;
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			PlayerLoop.Step();
+		}
+	}
+
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return (T)UnityEngine.Object.FindObjectsOfType(typeof(T))[0];
+	}
+
+	[Fact]
+	public void TheHudPausesRetriesAndGoesBackToTheStageMap()
+	{
+		string data = Start.NewDataFolder();
+		string output = Start.Run(ToTheFirstStage + "; event GUIManager Pause TouchBegan_MouseDown; frames 5; screen; "
+			+ "event GUIManager Resume; frames 5; event GUIManager Retry; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30; "
+			+ "event GUIManager BackToStage; frames 200; screen", data);
+
+		Assert.DoesNotContain("Exception:", output);
+		string paused = output.Substring(output.IndexOf("m_PauseScreen"));
+		Assert.Contains("m_TxtStageTitle \"Farm Lessons\"", paused.Substring(0, 300));
+		Assert.Contains("m_TxtCrystal \"+0\"", paused.Substring(0, 400));
+		// Retry loaded the stage again (a second trial); the quit went back to the stage map.
+		Assert.Contains("STAGE_EP1_TEXAS_FARM_1\t2\t0", SavedUserData(data));
+		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output.Substring(output.LastIndexOf("PersistenceObject")));
+	}
+
+	[Fact]
+	public void AWonStageShowsItsRatingSavesTheClearAndGoesOnToTheNextStage()
+	{
+		InAFreshGame(nameof(WonStage));
+	}
+
+	static void WonStage()
+	{
+		LoadGameData();
+		KeyValueManager.Save();
+		int killsBefore = SavedKills();
+		int deathsBefore = KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount;
+		GameManager game = PlayUntilTheEnd("STAGE_EP1_TEXAS_FARM_2", s_Farmer, s_Football);
+		// A normal stage rates the clear time: a point off per second over the standard time, at most 90.
+		int expected = 100 - Mathf.Clamp(Mathf.CeilToInt(game.SavedTime) - game.Data.StandardTime, 0, 90);
+		Frames(600);
+
+		ResultGUIListener result = Find<ResultGUIListener>();
+		Assert.Equal(expected, game.StarRating);
+		Assert.Equal(expected + "%", result.m_TxtRating.Text);
+		Assert.True(result.m_BtnGotoMain.gameObject.active);
+		Assert.True(result.m_BtnRetry.gameObject.active);
+		string saved = SavedUserData(Application.persistentDataPath);
+		Assert.Contains("<LastClearedStageID>STAGE_EP1_TEXAS_FARM_2</LastClearedStageID>", saved);
+		Assert.Contains("STAGE_EP1_TEXAS_FARM_2\t1\t1\t" + game.Score + "\t" + expected + "\t", saved);
+		// The battle's kills and fallen PCs went to the missions, which took them in at the end.
+		Assert.True(game.KillCount > 0);
+		Assert.Equal(killsBefore + game.KillCount, SavedKills());
+		Assert.Equal(deathsBefore + game.PCDeathCount, KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount);
+
+		result.OnEvent(2, TouchEventType.Down_And_Up);
+		Frames(2);
+		Assert.Equal(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_ROAD"), GlobalVariables.StageID);
+		Assert.NotSame(game, TriggerManager.GameManagerInstance);
+	}
+
+	[Fact]
+	public void ALostStageOffersARevivePaidInCrystalsThenShowsTheDefeat()
+	{
+		InAFreshGame(nameof(LostStage));
+	}
+
+	static void LostStage()
+	{
+		LoadGameData();
+		int crystals = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal);
+		int clears = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2")).ClearCount;
+		GameManager game = PlayUntilTheEnd("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
+		Frames(150);
+		ReviveGUIListener revive = Find<ReviveGUIListener>();
+		Assert.True(revive.Enabled);
+		Assert.Equal("10", revive.m_TxtCost.Text);
+
+		revive.OnEvent(0, TouchEventType.Down_And_Up);
+		Assert.False(game.IsGameEnd);
+		Assert.Equal(crystals - 10, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
+
+		UntilTheEnd();
+		Frames(600);
+		ResultGUIListener result = Find<ResultGUIListener>();
+		Assert.False(revive.Enabled);
+		Assert.True(result.m_BtnRetry.gameObject.active);
+		Assert.Equal(clears, UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2")).ClearCount);
+	}
+
+	[Fact]
+	public void TheRevivePriceIsTwoThirdsOfTheTeamsCrystalPriceButAtLeastTen()
+	{
+		InAFreshGame(nameof(RevivePrice));
+	}
+
+	static void RevivePrice()
+	{
+		// Farmer at level 20 (40 crystals) and Football at level 1 (2): 65 % of 42 is 27.
+		LoadGameData();
+		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey("ITEM_CHARACTER_LEVEL_FARMER")).AddValue(GameItemAddReason.Obtain, 19);
+		PlayerLoop.LoadScene = Program.LoadScene;
+		GlobalVariables.StageID = KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2");
+		UserStatus.SelectedPlayerCharacters.Clear();
+		UserStatus.SelectedPlayerCharacters.AddRange(new int[] { s_Farmer, s_Football });
+		Application.LoadLevel("TestScene");
+		Frames(200);
+		Assert.Equal(27, TriggerManager.GameManagerInstance.ReviveCostCrystal);
+	}
+
+	static bool IsCleared(string mission)
+	{
+		return MissionManager.MissionList[KeyChain.StringKeyToIntKey(mission)].Status.IsCleared;
+	}
+
+	// One stage run as GameManager reports it to the missions: counters cleared at the start, checked at the end.
+	static void PlayStage(string stage, bool cleared, int kills, params int[] team)
+	{
+		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
+		UserStatus.SelectedPlayerCharacters.Clear();
+		UserStatus.SelectedPlayerCharacters.AddRange(team);
+		MissionManager.OnStartGame();
+		MissionManager.AddKillCount(KeyChain.StringKeyToIntKey("CYCLOID_BASIC2"), kills);
+		MissionManager.OnEndGame(cleared, 60f);
+	}
+
+	[Fact]
+	public void TheFirstStepsMissionNeedsTheTutorialStageWon()
+	{
+		InAFreshGame(nameof(FirstSteps));
+	}
+
+	static void FirstSteps()
+	{
+		LoadGameData();
+
+		PlayStage("STAGE_EP1_TEXAS_FARM_2", true, 0, s_Farmer);
+		Assert.False(IsCleared("MISSION_FIRST_STEPS"));
+
+		PlayStage("STAGE_EP1_TEXAS_FARM_1", true, 0, s_Farmer);
+		Assert.True(IsCleared("MISSION_FIRST_STEPS"));
+	}
+}

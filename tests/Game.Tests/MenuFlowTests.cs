@@ -1,0 +1,318 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The menu jobs from the start: title, credits, daily bonus, episode and stage select, the story
+/// stage, the tutorial start, team select, and what the save keeps across a restart.
+/// </summary>
+public class MenuFlowTests
+{
+	// The title's tap-to-start; the stage screen's GO and EPISODE buttons (BUTTON_ID).
+	const string TapToStart = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30";
+	const string OpenDailyBonus = "event DailyBonusUIListener 0; frames 60";
+	const string ClaimDailyBonus = OpenDailyBonus + "; event RewardUIListener 0; frames 5";
+	const string Go = "event StageUIListener -1";
+	const string Episodes = "event StageUIListener -3";
+	const string PlayStory = "frames 120; event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 30";
+
+	// The save as the game wrote it (EncUserData.bytes: RC4, written as a bit string).
+	static string ReadSave(string folder)
+	{
+		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
+		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits));
+	}
+
+	static void WriteSave(string folder, string xml)
+	{
+		File.WriteAllText(Path.Combine(folder, "EncUserData.bytes"), StringEncoder.ByteToBinaryString(new RC4StringEncoder().EncryptString(xml)));
+	}
+
+	// A save after the opening story, with the stages' records and flags edited as given.
+	static string SaveAfterStory(Func<string, string> edit)
+	{
+		string folder = Start.NewDataFolder();
+		Start.Run(TapToStart + "; " + ClaimDailyBonus + "; " + Go + "; " + PlayStory, folder);
+		WriteSave(folder, edit(ReadSave(folder)));
+		return folder;
+	}
+
+	static string Stage(string xml, string stage, string record)
+	{
+		return Regex.Replace(xml, "<Item>" + stage + "\t[^<]*</Item>", "<Item>" + stage + "\t" + record + "</Item>");
+	}
+
+	static string Field(string xml, string name, string value)
+	{
+		return Regex.Replace(xml, "<" + name + ">[^<]*</" + name + ">", "<" + name + ">" + value + "</" + name + ">");
+	}
+
+	static int Today
+	{
+		get { return DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day; }
+	}
+
+	[Fact]
+	public void TheFirstStartFetchesTheExpansionFileAndWritesANewSave()
+	{
+		string folder = Start.NewDataFolder();
+		string output = Start.Run("frames 100; screen", folder);
+
+		Assert.Contains("main expansion file fetched", output);
+		Assert.Contains("m_TxtMoney \"99,999,999\"", output);
+		Assert.DoesNotContain("Exception", output);
+		Assert.True(File.Exists(Path.Combine(folder, "EncUserData.bytes")));
+		Assert.Contains("\"paymentUUID\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+	}
+
+	[Fact]
+	public void TheTitleKeepsTheSoundTogglesAnswersTheBackKeyAndStarts()
+	{
+		string folder = Start.NewDataFolder();
+		string output = Start.Run("frames 100; event TitleUIListener BGM TouchEnd_MouseUp; event TitleUIListener SFX TouchEnd_MouseUp; "
+			+ "key Escape; dialog NO; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30; screen", folder);
+
+		Assert.Contains("AndroidDialog: Quit?", output);
+		Assert.Contains("No button pressed", output);
+		Assert.Contains("\n  StageSelect\n", output);
+		string prefs = File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json"));
+		Assert.Contains("\"IsBGMOn\":\"i:0\"", prefs);
+		Assert.Contains("\"IsSFXOn\":\"i:0\"", prefs);
+
+		// Yes quits the game.
+		output = Start.Run("frames 100; key Escape; dialog YES; frames 1; screen", folder);
+		Assert.DoesNotContain("\n  Title\n", output);
+	}
+
+	[Fact]
+	public void TheCreditsShowOneCellPerCreditsRowAndCloseToTheTitle()
+	{
+		string output = Start.Run("frames 100; event TitleUIListener Info TouchEnd_MouseUp; frames 30; screen; "
+			+ "event CreditUIListener 0; frames 5; screen");
+
+		string credits = output.Substring(output.IndexOf("CreditUI(Clone)"));
+		Assert.Equal(4, Regex.Matches(credits.Substring(0, credits.IndexOf("DataInitializer")), "CreditItem\\(Clone\\)").Count);
+		Assert.Contains("m_TxtName \"A. Director\"", credits);
+		Assert.Contains("m_TxtPosition \"Sound\"", credits);
+		Assert.Contains("\n  Title\n", credits.Substring(credits.IndexOf("DataInitializer")));
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
+	public void TheDailyBonusIsPaidOnTheFirstStageSelectOfTheDayOnly()
+	{
+		string folder = Start.NewDataFolder();
+		string output = Start.Run(TapToStart + "; " + OpenDailyBonus + "; screen", folder);
+
+		Assert.Contains("m_TxtRewardType \"Daily bonus\"", output);
+		Assert.Contains("m_TxtCoin \"+500\"", output);
+		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
+		string save = ReadSave(folder);
+		Assert.Contains("<DailyEventDate>" + Today + "</DailyEventDate>", save);
+		Assert.Contains("<DailyEventCount>1</DailyEventCount>", save);
+
+		// The same day again: no popup, nothing paid.
+		output = Start.Run(TapToStart + "; screen", folder);
+		Assert.DoesNotContain("UI_Popup_DailyReward(Clone)", output);
+		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
+	}
+
+	[Theory]
+	[InlineData(3, 4, "+2000", "+0")]
+	[InlineData(7, 1, "+500", "+0")]
+	public void TheDailyCounterStepsOnANewDayAndWrapsAfterSeven(int count, int next, string coin, string crystal)
+	{
+		string folder = Start.NewDataFolder();
+		Start.Run("frames 100", folder);
+		string save = ReadSave(folder);
+		save = Field(Field(save, "DailyEventDate", (Today - 1).ToString()), "DailyEventCount", count.ToString());
+		WriteSave(folder, save);
+
+		string output = Start.Run(TapToStart + "; " + OpenDailyBonus + "; screen", folder);
+
+		Assert.Contains("m_TxtCoin \"" + coin + "\"", output);
+		Assert.Contains("m_TxtCrystal \"" + crystal + "\"", output);
+		Assert.Contains("<DailyEventCount>" + next + "</DailyEventCount>", ReadSave(folder));
+	}
+
+	[Fact]
+	public void StageSelectOpensOnTheOpeningStoryAndEpisodeTwoIsLocked()
+	{
+		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; screen; " + Episodes + "; frames 30; screen");
+
+		Assert.Contains("m_TxtStageName \"Strange Lights\"", output);
+		Assert.Contains("m_TxtEpisodeTitle \"Ep.1 Texas\"", output);
+		string stages = output.Substring(output.IndexOf("\n  StageSelect\n"));
+		Assert.Equal(5, Regex.Matches(stages.Substring(0, stages.IndexOf("m_NextBtn")), "UI_Btn_Stage\\(Clone\\)").Count);
+		string episodes = output.Substring(output.IndexOf("UI_EpisodeSelect(Clone)"));
+		// Episode 1 is open and tells its story; episode 2 shows only its requirement.
+		Assert.Contains("m_TxtDesc \"Aliens land on a farm.\"", episodes);
+		Assert.Matches("m_TxtDesc \"\"\n\\s+m_TextObj \"\"\n\\s+m_TxtName \"Ep.2 City\"", episodes);
+		Assert.Contains("m_TxtEpisodeTitle \"Clear episode 1\"", episodes);
+	}
+
+	[Fact]
+	public void EpisodeTwoUnlocksOnceEpisodeOnesLastStageIsCleared()
+	{
+		string folder = SaveAfterStory(xml => Stage(xml, "STAGE_EP1_TEXAS_BARN", "1\t1\t900\t90\tFalse\tTrue"));
+
+		string output = Start.Run(TapToStart + "; " + Episodes + "; frames 60; screen", folder);
+
+		string episodes = output.Substring(output.IndexOf("UI_EpisodeSelect(Clone)"));
+		Assert.Contains("m_TxtDesc \"The aliens reach the city.\"", episodes);
+	}
+
+	[Fact]
+	public void TheStoryStagePlaysItsChaptersAndCountsAsCleared()
+	{
+		string folder = Start.NewDataFolder();
+		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; " + Go + "; frames 120; screen; "
+			+ "event NarrativePlayUIListener Next; frames 120; screen; event NarrativePlayUIListener Next; frames 120; "
+			+ "event NarrativePlayUIListener Next; frames 30; screen", folder);
+
+		Assert.Contains("\n  Narrative\n    m_NarrativeText \"A quiet night on the farm.\"", output);
+		Assert.Contains("m_NarrativeText \"Lights fall from the sky.\"", output);
+		// Back on stage select with the next stage chosen.
+		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
+		string save = ReadSave(folder);
+		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", save);
+		Assert.Contains("<LastStageID>STAGE_EP1_TEXAS_FARM_1</LastStageID>", save);
+		Assert.Contains("<LastClearedStageID>STAGE_EP1_OPENING_NARRATIVE</LastClearedStageID>", save);
+	}
+
+	[Fact]
+	public void TheTutorialStageStartsTheBattleWithItsForcedTeam()
+	{
+		string folder = SaveAfterStory(xml => xml);
+
+		string output = Start.Run(TapToStart + "; " + Go + "; frames 5; screen", folder);
+
+		Assert.Contains("  TriggerManager", output);
+		Assert.DoesNotContain("\n  StageSelect\n", output.Substring(output.LastIndexOf("DataInitializer")));
+		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>", ReadSave(folder).Replace("\r", ""));
+	}
+
+	[Fact]
+	public void TeamSelectFillsTheSavedTeamAndStartsTheBattle()
+	{
+		// The tutorial cleared: its forced team is the saved one, but only the farmer is owned.
+		string folder = SaveAfterStory(xml => Field(Stage(xml, "STAGE_EP1_TEXAS_FARM_1", "1\t1\t500\t90\tFalse\tTrue"), "IsGambleTutorial", "False")
+			.Replace("<SelectedPlayerCharacterList>\n\t\t<Item></Item>\n\t\t<Item></Item>", "<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>"));
+
+		string output = Start.Run(TapToStart + "; event StageUIListener 2; " + Go + "; frames 10; screen; event CharUIListener GoToPlay; frames 5; screen", folder);
+
+		string team = output.Substring(output.IndexOf("\n  CharacterSelect\n"));
+		Assert.Contains("m_CharSlot0\n        m_BtnUnlock\n        UI_CharCell(Clone)", team);
+		Assert.Contains("m_CharSlot1\n        m_BtnUnlock\n      m_CharSlot2", team);
+		Assert.Contains("m_TextPCInfo0 \"Farmer\"", team);
+		Assert.Contains("  TriggerManager", team);
+		Assert.DoesNotContain("at CharUIListener.GoToPlay", output);
+		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>", ReadSave(folder).Replace("\r", ""));
+	}
+
+	[Fact]
+	public void ChoosingSwappingAndRemovingMembersKeepsTheTeamAndTheListApart()
+	{
+		CharUIListener team = new GameObject("CharacterSelect").AddComponent<CharUIListener>();
+		team.m_StageStatus = new StageStatus(0);
+		team.m_StageStatus.IsTeamMissionCleared = true;
+		team.TeamMember = new int[] { -1, -1, -1 };
+		team.NonTeamMember.Add(0, 11);
+		team.NonTeamMember.Add(0, 12);
+		team.NonTeamMember.Add(1, 13);
+
+		// Choose: the list entry moves into an empty slot.
+		team.Switch(0, 0);
+		Assert.Equal(new int[] { 11, -1, -1 }, team.TeamMember);
+		Assert.Equal(new int[] { 12, 13 }, new int[] { team.NonTeamMember[0], team.NonTeamMember[1] });
+		Assert.Equal(1, team.m_TeamCount);
+
+		// Onto a filled slot: the member goes back to the list in the newcomer's place.
+		team.Switch(0, 0);
+		Assert.Equal(new int[] { 12, -1, -1 }, team.TeamMember);
+		Assert.Equal(11, team.NonTeamMember[0]);
+		Assert.Equal(1, team.m_TeamCount);
+
+		// Swap two slots, then remove one: it returns to the list.
+		team.Switch(1, 2);
+		team.ChangeTeamMember(0, 2);
+		Assert.Equal(new int[] { 13, -1, 12 }, team.TeamMember);
+		team.RemoveTeamMember(2);
+		Assert.Equal(new int[] { 13, -1, -1 }, team.TeamMember);
+		Assert.Equal(1, team.m_TeamCount);
+		Assert.Equal(2, team.NonTeamMember.Count);
+	}
+
+	[Fact]
+	public void AStageOpensWhenAStageLinkedToItIsClearedOrItStartsTheCurrentEpisode()
+	{
+		if (UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_OPENING_NARRATIVE")) == null)
+		{
+			if (ProfileDB.StageProfile == null || ProfileDB.StageProfile.Count == 0)
+			{
+				DataDB.InitAll();
+				TextDB.Init();
+				ProfileDB.Init();
+			}
+			KeyChain.InitSpecialKeys();
+			UserStatus.Init();
+		}
+		StageStatus story = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_OPENING_NARRATIVE"));
+		StageStatus farm1 = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_1"));
+		StageStatus farm2 = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2"));
+		StageStatus city1 = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP2_CITY_1"));
+		int episode = UserStatus.LastEpisodeID;
+		StageStatus[] stages = new StageStatus[] { story, farm1, farm2, city1 };
+		StageStatus[] kept = Array.ConvertAll(stages, status => new StageStatus(status));
+		foreach (StageStatus status in stages)
+		{
+			status.Init(new StageStatus(status.StageID));
+		}
+		try
+		{
+			UserStatus.LastEpisodeID = KeyChain.StringKeyToIntKey("EPISODE_1");
+			Assert.Equal(StageState.Unlocked, story.State);
+			Assert.Equal(StageState.Locked, farm1.State);
+			Assert.Equal(StageState.Locked, city1.State);
+
+			// Tried but not cleared opens nothing.
+			story.TrialCount = 1;
+			Assert.Equal(StageState.Locked, farm1.State);
+
+			story.ClearCount = 1;
+			Assert.Equal(StageState.Cleared, story.State);
+			Assert.Equal(StageState.Unlocked, farm1.State);
+			Assert.Equal(StageState.Locked, farm2.State);
+
+			// The first stage of the episode being looked at is open.
+			UserStatus.LastEpisodeID = KeyChain.StringKeyToIntKey("EPISODE_2");
+			Assert.Equal(StageState.Unlocked, city1.State);
+		}
+		finally
+		{
+			for (int i = 0; i < stages.Length; i++)
+			{
+				stages[i].Init(kept[i]);
+			}
+			UserStatus.LastEpisodeID = episode;
+		}
+	}
+
+	[Fact]
+	public void ProgressSoundAndTheDayOfTheBonusSurviveARestart()
+	{
+		string folder = Start.NewDataFolder();
+		Start.Run("frames 100; event TitleUIListener BGM TouchEnd_MouseUp; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30; "
+			+ ClaimDailyBonus + "; " + Go + "; " + PlayStory, folder);
+
+		string output = Start.Run(TapToStart + "; screen", folder);
+
+		Assert.DoesNotContain("UI_Popup_DailyReward(Clone)", output);
+		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
+		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
+		Assert.Contains("\"IsBGMOn\":\"i:0\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", ReadSave(folder));
+	}
+}

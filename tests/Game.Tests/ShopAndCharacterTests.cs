@@ -1,0 +1,368 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The character, wheel and shop jobs from the start: upgrade, buying a locked character, the
+/// detail popup, the wheel, the shop (in-game and real-money items, restore), not-enough -> shop,
+/// and what the save keeps of them; then the price rows and the wheel's weighted pick.
+/// </summary>
+public class ShopAndCharacterTests
+{
+	const string TapToStart = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30";
+	const string ClaimDailyBonus = "event DailyBonusUIListener 0; frames 5; event RewardUIListener 0; frames 5";
+	// The stage screen's GO (BUTTON_ID.GO) on the saved last stage, a battle stage: team select.
+	const string ToTeamSelect = TapToStart + "; " + ClaimDailyBonus + "; event StageUIListener -1; frames 10";
+	const string OpenShop = TapToStart + "; " + ClaimDailyBonus + "; event CashInfoUIListener Shop; frames 5";
+
+	// A save after the story and the tutorial (the battle stage TEXAS_FARM_2 is next), the farmer
+	// owned at level 1 and in the team, with the given coins and crystals.
+	static string SaveAtTeamSelect(int coins, int crystals)
+	{
+		string xml = "<DATA version=\"1\">\n"
+			+ "\t<Language>0</Language>\n\t<AccumulatedPayment>0</AccumulatedPayment>\n"
+			+ "\t<LastClearedStageID>STAGE_EP1_TEXAS_FARM_1</LastClearedStageID>\n\t<LastStageID>STAGE_EP1_TEXAS_FARM_2</LastStageID>\n"
+			+ "\t<LastEpisodeID>EPISODE_1</LastEpisodeID>\n\t<KakaoEventDate>0</KakaoEventDate>\n\t<DailyEventDate>0</DailyEventDate>\n"
+			+ "\t<DailyEventCount>0</DailyEventCount>\n\t<IsBuyEpisodeTutorial>False</IsBuyEpisodeTutorial>\n\t<IsGambleTutorial>False</IsGambleTutorial>\n"
+			+ "\t<IsFirstStart>False</IsFirstStart>\n\t<IsGetFaceBookReward>False</IsGetFaceBookReward>\n\t<IsUseRestore>False</IsUseRestore>\n"
+			+ "\t<LCRankingAuthID></LCRankingAuthID>\n\t<LCRankingNickName></LCRankingNickName>\n"
+			+ "\t<GameItemList>\n"
+			+ "\t\t<Item>CURRENCY_COIN\t" + coins + "\t0\t0\t0\t0\t0\t0\t0\t0</Item>\n"
+			+ "\t\t<Item>CURRENCY_CRYSTAL\t" + crystals + "\t0\t0\t0\t0\t0\t0\t0\t0</Item>\n"
+			+ "\t\t<Item>ITEM_CHARACTER_LEVEL_FARMER\t1\t0\t0\t0\t0\t0\t0\t0\t0</Item>\n"
+			+ "\t</GameItemList>\n\t<EpisodeStatusList>\n\t</EpisodeStatusList>\n"
+			+ "\t<StageProgressList>\n"
+			+ "\t\t<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\tFalse\tTrue</Item>\n"
+			+ "\t\t<Item>STAGE_EP1_TEXAS_FARM_1\t1\t1\t500\t90\tFalse\tTrue</Item>\n"
+			+ "\t</StageProgressList>\n"
+			+ "\t<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>\n\t\t<Item></Item>\n\t</SelectedPlayerCharacterList>\n"
+			+ "</DATA>";
+		string folder = Start.NewDataFolder();
+		File.WriteAllText(Path.Combine(folder, "EncUserData.bytes"), StringEncoder.ByteToBinaryString(new RC4StringEncoder().EncryptString(xml)));
+		return folder;
+	}
+
+	static string ReadSave(string folder)
+	{
+		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
+		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits)).Replace("\r", "");
+	}
+
+	// What is left of a game item in the save: the added amounts less the subtracted ones.
+	static int Remain(string save, string item)
+	{
+		string[] fields = Regex.Match(save, "<Item>" + item + "\t([^<]*)</Item>").Groups[1].Value.Split('\t');
+		int[] amounts = fields.Select(int.Parse).ToArray();
+		return amounts.Take(5).Sum() - amounts.Skip(5).Sum();
+	}
+
+	// The last shown value of a text, e.g. Shown(output, "m_TxtMoney") = "1,500".
+	static string Shown(string output, string text)
+	{
+		return Regex.Matches(output, "\n *" + text + " \"([^\"]*)\"").Last().Groups[1].Value;
+	}
+
+	[Fact]
+	public void UpgradingACharacterTakesTheNextLevelsPriceAndRaisesItsLevel()
+	{
+		string folder = SaveAtTeamSelect(6000, 25);
+
+		string output = Start.Run(ToTeamSelect + "; event CharInfoUIListener LevelUp; frames 5; event UpgradeUIListener LevelUp; frames 60; "
+			+ "event UpgradeUIListener LevelUp; frames 60; screen", folder);
+
+		// Level 1 -> 2 costs the count-1 row (500, 2), 2 -> 3 the count-2 row (1000, 4); the daily bonus gave 500.
+		string save = ReadSave(folder);
+		Assert.Equal(3, Remain(save, "ITEM_CHARACTER_LEVEL_FARMER"));
+		Assert.Equal(6000 + 500 - 1500, Remain(save, "CURRENCY_COIN"));
+		Assert.Equal(25 - 6, Remain(save, "CURRENCY_CRYSTAL"));
+		Assert.Contains("GA Design event: Item:CharacterLevel:ITEM_CHARACTER_LEVEL_FARMER:3", output);
+		Assert.Equal("LV. 3", Shown(output, "m_TextPCInfo6"));
+		Assert.Equal("LV. 3  >>  4", Shown(output, "m_TxtPCInfos6"));
+	}
+
+	[Fact]
+	public void AnUpgradeWithTooFewCoinsShowsNotEnoughWhichLeadsToTheShop()
+	{
+		string folder = SaveAtTeamSelect(0, 1);
+
+		string output = Start.Run(ToTeamSelect + "; event CharInfoUIListener LevelUp; frames 5; event UpgradeUIListener LevelUp; frames 5; screen; "
+			+ "event NotEnoughUIListener GetMoney; frames 5; screen", folder);
+
+		string notEnough = output.Substring(output.IndexOf("UI_Popup_NotEnough(Clone)"));
+		Assert.Contains("m_TxtError \"Not enough coins or crystals.\"", notEnough);
+		Assert.Contains("\nShopUI(Clone)", notEnough);
+		string save = ReadSave(folder);
+		Assert.Equal(1, Remain(save, "ITEM_CHARACTER_LEVEL_FARMER"));
+		Assert.Equal(500, Remain(save, "CURRENCY_COIN"));
+	}
+
+	[Fact]
+	public void BuyingALockedCharacterTakesRowZerosPriceAndUnlocksIt()
+	{
+		string folder = SaveAtTeamSelect(6000, 25);
+
+		// The fourth cell is the florist, locked.
+		string output = Start.Run(ToTeamSelect + "; event CharCell#3 CharacterBtn TouchEnd_MouseUp; frames 5; screen; event BuyPCUIListener BuyPC; frames 5", folder);
+
+		Assert.Equal("Florist", Shown(output, "m_TextPCInfo0"));
+		Assert.Equal("5000", Shown(output, "m_TxtMoneyCost"));
+		string save = ReadSave(folder);
+		Assert.Equal(1, Remain(save, "ITEM_CHARACTER_LEVEL_FLOWERSHOP"));
+		Assert.Equal(6000 + 500 - 5000, Remain(save, "CURRENCY_COIN"));
+		Assert.Equal(25 - 20, Remain(save, "CURRENCY_CRYSTAL"));
+	}
+
+	[Fact]
+	public void TheDetailPopupShowsTheSelectedCharacter()
+	{
+		string output = Start.Run(ToTeamSelect + "; event CharUIListener Detail; frames 5; screen; event CharDetailUIListener 0; frames 5; screen", SaveAtTeamSelect(6000, 25));
+
+		string detail = output.Substring(output.IndexOf("UI_CharDetail(Clone)"));
+		Assert.Contains("m_TxtPCFullName \"THE FARMER\"", detail);
+		Assert.Contains("m_TxtSkillFullName1 \"Scarecrow\"", detail);
+		Assert.Contains("\n  CharacterSelect\n", output.Substring(output.LastIndexOf("DataInitializer")));
+	}
+
+	[Fact]
+	public void ASwipeSpinsTheWheelTakesTheCostAndPaysThePrizeTimesTheMultiplier()
+	{
+		string folder = Start.NewDataFolder();
+
+		// Cost 1000 x 2; a fast swipe from the wheel's centre (screen 480,335).
+		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; event CashInfoUIListener Gamble; frames 5; "
+			+ "event CrystalExchangeUIListener CostUp; event CrystalExchangeUIListener CostUp; event CrystalExchangeUIListener CostDown; frames 5; screen; "
+			+ "touch began 480 335; touch moved 600 335; touch ended 720 335; frames 600; screen", folder);
+
+		Assert.Equal("2000", Shown(output, "m_TxtCostValue"));
+		string prize = Regex.Match(output, "GA Design event: Lab:GambleResult:(coin|crystal)_([0-9]+)").Value;
+		Assert.NotEqual("", prize);
+		Match won = Regex.Match(prize, "(coin|crystal)_([0-9]+)");
+		int amount = int.Parse(won.Groups[2].Value) * 2;
+		string save = ReadSave(folder);
+		Assert.Equal(99999999 + 500 - 2000 + (won.Groups[1].Value == "coin" ? amount : 0), Remain(save, "CURRENCY_COIN"));
+		Assert.Equal(99999999 + (won.Groups[1].Value == "crystal" ? amount : 0), Remain(save, "CURRENCY_CRYSTAL"));
+	}
+
+	[Fact]
+	public void AnInGameShopItemIsPaidInCrystalsAndGivesItsCoins()
+	{
+		string folder = Start.NewDataFolder();
+
+		// The third item: 5000 coins for 30 crystals.
+		Start.Run(OpenShop + "; event ShopItem#2 0; event ShopUIListener Buy; frames 5", folder);
+
+		string save = ReadSave(folder);
+		Assert.Equal(99999999 + 500 + 5000, Remain(save, "CURRENCY_COIN"));
+		Assert.Equal(99999999 - 30, Remain(save, "CURRENCY_CRYSTAL"));
+	}
+
+	[Fact]
+	public void ARealMoneyItemGoesToTheStoreWhichAnswersUnpaid()
+	{
+		string folder = Start.NewDataFolder();
+
+		string output = Start.Run(OpenShop + "; event ShopItem#0 0; event ShopUIListener Buy; frames 5", folder);
+
+		Assert.Contains("RRInappBillingPluginKit.BuyProduct coins_10000", output);
+		Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", output);
+		Assert.Equal(99999999 + 500, Remain(ReadSave(folder), "CURRENCY_COIN"));
+	}
+
+	[Fact]
+	public void RestoreRestoresNothing()
+	{
+		string folder = Start.NewDataFolder();
+
+		string output = Start.Run(OpenShop + "; event ShopUIListener Restore; frames 5", folder);
+
+		// The first restore is the automatic one of a player who never restored (UIController.Start).
+		Assert.Equal(2, Regex.Matches(output, "RRInappBillingPluginKit.Restore\n").Count);
+		Assert.Contains("<IsUseRestore>False</IsUseRestore>", ReadSave(folder));
+		Assert.Equal(0, Remain(ReadSave(folder), "ITEM_COIN_DOUBLER"));
+	}
+
+	[Fact]
+	public void PurchasesAndUpgradesSurviveARestart()
+	{
+		string folder = SaveAtTeamSelect(6000, 25);
+		Start.Run(ToTeamSelect + "; event CharCell#3 CharacterBtn TouchEnd_MouseUp; frames 5; event BuyPCUIListener BuyPC; frames 5; "
+			+ "event CharInfoUIListener LevelUp; frames 5; event UpgradeUIListener LevelUp; frames 60", folder);
+
+		// The florist's cell now selects the florist instead of offering to buy it.
+		string output = Start.Run(TapToStart + "; event StageUIListener -1; frames 10; screen; event CharCell#1 CharacterBtn TouchEnd_MouseUp; frames 5; screen", folder);
+
+		string team = output.Substring(output.IndexOf("\n  CharacterSelect\n"));
+		Assert.Contains("m_TextPCInfo6 \"LV. 2\"", team);
+		Assert.Equal("1,000", Shown(team, "m_TxtMoney"));
+		Assert.Equal("3", Shown(team, "m_TxtCrystal"));
+		Assert.DoesNotContain("UI_Popup_BuyPC(Clone)", output);
+		Assert.Equal("Florist", Shown(output, "m_TextPCInfo0"));
+	}
+
+	[Fact]
+	public void ALevelCostsTheRowOfTheCurrentLevelAndACharacterCostsRowZero()
+	{
+		DataDB.InitAll();
+		TextDB.Init();
+		ProfileDB.Init();
+		KeyChain.InitSpecialKeys();
+		int pricing = ProfileDB.FindGameItemProfile(ProfileDB.FindPCProfile(KeyChain.PC_Farmer).GrowthLinkedItemID).Pricing_ID;
+
+		Data_GameItemPrice purchase = DataDB.FindeGameItemPrice(pricing, 0);
+		Data_GameItemPrice level1 = DataDB.FindeGameItemPrice(pricing, 1);
+		Data_GameItemPrice level30 = DataDB.FindeGameItemPrice(pricing, 30);
+
+		Assert.Equal(new int[] { 5000, 20 }, new int[] { purchase.Currency_Coin, purchase.Currency_Crystal });
+		Assert.Equal(new int[] { 500, 2 }, new int[] { level1.Currency_Coin, level1.Currency_Crystal });
+		Assert.Equal(new int[] { 15000, 60 }, new int[] { level30.Currency_Coin, level30.Currency_Crystal });
+		// Past the last row there is no price (the upgrade button is hidden at the top level).
+		Assert.Null(DataDB.FindeGameItemPrice(pricing, 31));
+		Assert.Null(DataDB.FindeGameItemPrice(KeyChain.StringKeyToIntKey("NO_SUCH_PRICE"), 0));
+	}
+
+	[Fact]
+	public void TheWheelPicksEachPrizeAsOftenAsItsRatio()
+	{
+		string oldFolder = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		AssemblyLoadContext context = new AssemblyLoadContext("Wheel", true);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		try
+		{
+			// The wheel of the popup that CashInfoUIListener's Gamble opens at the stage select.
+			Game game = Game.Start(context, "GooglePlay");
+			game.Press("CashInfoUIListener", 1, "Down_And_Up");
+			object lab = game.Listener("CrystalExchangeUIListener");
+			object wheel = lab.GetType().GetField("m_SpinWheel").GetValue(lab);
+			MethodInfo setResult = wheel.GetType().GetMethod("SetResult");
+
+			int[] counts = new int[8];
+			for (int i = 0; i < 10000; i++)
+			{
+				counts[(int)setResult.Invoke(wheel, new object[] { 100f })]++;
+			}
+
+			// The places' ratios in the table: 30, 20, 15, 10, 10, 8, 5, 2 of 100.
+			float[] ratios = { 30, 20, 15, 10, 10, 8, 5, 2 };
+			for (int place = 0; place < 8; place++)
+			{
+				Assert.InRange(counts[place], ratios[place] * 100 * 0.8, ratios[place] * 100 * 1.2);
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldFolder);
+			context.Unload();
+		}
+	}
+
+	// Issue 9: in the T store build a real-money item ends in the store's failure callback while the
+	// stand-in answers unpaid, and is granted once the test makes it answer paid. The game runs in a
+	// load context of its own: a new process's statics, with the market set before the start.
+	[Fact]
+	public void TheTStoreGrantsARealMoneyItemOnlyWhenItAnswersPaid()
+	{
+		string oldFolder = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		TextWriter oldOut = Console.Out;
+		StringWriter log = new StringWriter();
+		AssemblyLoadContext context = new AssemblyLoadContext("TStoreBuild", true);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		Console.SetOut(log);
+		try
+		{
+			// CashInfoUIListener's Shop at the stage select, the first shop item (10000 coins for real
+			// money), the shop's Buy, and Yes to the T store's confirmation.
+			Game game = Game.Start(context, "TStore");
+			game.Press("CashInfoUIListener", 0, "Down_And_Up");
+			game.Frames(5);
+			int coins = game.Coins();
+
+			game.Press("ShopItem", 0, "Down_And_Up");
+			game.Press("ShopUIListener", 1, "Down_And_Up");
+			game.Press("YesNoPopupUIListener", 0, "Down_And_Up");
+			game.Frames(5);
+			Assert.Equal(coins, game.Coins());
+			Assert.Contains("InappTStorePluginKit.BuyProduct coins_10000", log.ToString());
+			Assert.Contains(" productFailed = purchase not paid", log.ToString());
+			Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", log.ToString());
+
+			game.Type("InappTStorePluginKit").GetField("AnswerPaid").SetValue(null, true);
+			game.Press("ShopItem", 0, "Down_And_Up");
+			game.Press("ShopUIListener", 1, "Down_And_Up");
+			game.Press("YesNoPopupUIListener", 0, "Down_And_Up");
+			game.Frames(5);
+			Assert.Equal(coins + 10000, game.Coins());
+		}
+		finally
+		{
+			Console.SetOut(oldOut);
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldFolder);
+			context.Unload();
+		}
+	}
+
+	// The game loaded in a load context of its own, reached by name.
+	class Game
+	{
+		Assembly m_Assembly;
+
+		Game(Assembly assembly)
+		{
+			m_Assembly = assembly;
+		}
+
+		// The start of that market's build, through the title's tap to the stage select.
+		public static Game Start(AssemblyLoadContext context, string market)
+		{
+			Game game = new Game(context.LoadFromAssemblyPath(typeof(Program).Assembly.Location));
+			game.Type("GameConstants").GetField("MarketType").SetValue(null, Enum.Parse(game.Type("AndroidMarketType"), market));
+			game.Type("UnityEngine.PlayerLoop").GetField("LoadScene").SetValue(null, Delegate.CreateDelegate(typeof(Action<string>), game.Type("Program").GetMethod("LoadScene")));
+			game.Call("UnityEngine.Application", "LoadLevel", "LoadingScene");
+			game.Frames(150);
+			// TitleUIListener.Btn_ID.TapToStart.
+			game.Press("TitleUIListener", 0, "TouchEnd_MouseUp");
+			game.Frames(30);
+			return game;
+		}
+
+		public Type Type(string name)
+		{
+			return m_Assembly.GetType(name, true);
+		}
+
+		public object Call(string type, string method, params object[] arguments)
+		{
+			return Type(type).GetMethod(method, arguments.Select(a => a.GetType()).ToArray()).Invoke(null, arguments);
+		}
+
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				Call("UnityEngine.PlayerLoop", "Step");
+			}
+		}
+
+		// The first active listener of that class.
+		public object Listener(string listener)
+		{
+			Array found = (Array)Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new Type[] { typeof(Type) }).Invoke(null, new object[] { Type(listener) });
+			return found.GetValue(0);
+		}
+
+		// What the start's event command does: OnEvent on the first active listener of that class.
+		public void Press(string listener, int button, string touchEventType)
+		{
+			Type(listener).GetMethod("OnEvent").Invoke(Listener(listener), new object[] { button, Enum.Parse(Type("TouchEventType"), touchEventType) });
+		}
+
+		public int Coins()
+		{
+			return (int)Call("UserStatus", "GetGameItemCount", (int)Type("KeyChain").GetField("CURRENCY_Coin").GetValue(null));
+		}
+	}
+}
