@@ -97,7 +97,7 @@ public static class Program
 		}
 	}
 
-	static void Command(string line)
+	public static void Command(string line)
 	{
 		string[] w = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		int count;

@@ -495,8 +495,6 @@ public class ResultGUIListener : LCEventListenerC
 						
 		}
 			
-		EndGame_SendFlurry();			
-		
 		yield return new WaitForSeconds(0.2f + duration);
 		
 		Vector3 pos	= m_BtnGotoMain.m_Transform.localPosition;
@@ -517,6 +515,7 @@ public class ResultGUIListener : LCEventListenerC
 		
 		
 		m_Owner.OnResultEffectEnd();
+		EndGame_SendFlurry();
 		yield return null;
 	}
 	
@@ -689,8 +688,6 @@ public class ResultGUIListener : LCEventListenerC
             NextStageID = stage.NextStageID;
 		}
 
-		EndGame_SendFlurry();	
-		
 		Vector3 pos	= m_BtnGotoMain.m_Transform.localPosition;
 		pos.x		-= 80;
 		m_BtnGotoMain.m_Transform.localPosition = pos;
@@ -708,6 +705,7 @@ public class ResultGUIListener : LCEventListenerC
 		m_BtnRetry.gameObject.SetActiveRecursively(true);
 		
 		m_Owner.OnResultEffectEnd();
+		EndGame_SendFlurry();
 		yield return null;
 	}
 	

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -13,35 +11,7 @@ using Xunit;
 public class BattleEndTests
 {
 	static readonly int s_Farmer = KeyChain.StringKeyToIntKey("PC_FARMER");
-	static readonly int s_FlowerShop = KeyChain.StringKeyToIntKey("PC_FLOWERSHOP");
 	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
-
-	// The game keeps its state in statics, which other tests of this process change: each battle
-	// here runs in its own load of the game (and of these tests), as a fresh start would.
-	class FreshGame : AssemblyLoadContext
-	{
-		protected override Assembly Load(AssemblyName name)
-		{
-			if (name.Name == "Game" || name.Name == "Game.Tests")
-			{
-				return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
-			}
-			return null;
-		}
-	}
-
-	static void InAFreshGame(string scenario)
-	{
-		Assembly tests = new FreshGame().LoadFromAssemblyPath(typeof(BattleEndTests).Assembly.Location);
-		try
-		{
-			tests.GetType("BattleEndTests").GetMethod(scenario, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-		}
-		catch (TargetInvocationException e)
-		{
-			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-		}
-	}
 
 	// The game's own start-up (DataInitializer.Awake) over a fresh data folder.
 	static void LoadGameData()
@@ -132,7 +102,7 @@ public class BattleEndTests
 	[Fact]
 	public void AWonStageShowsItsRatingSavesTheClearAndGoesOnToTheNextStage()
 	{
-		InAFreshGame(nameof(WonStage));
+		FreshGame.Run(typeof(BattleEndTests), nameof(WonStage));
 	}
 
 	static void WonStage()
@@ -168,7 +138,7 @@ public class BattleEndTests
 	[Fact]
 	public void ALostStageOffersARevivePaidInCrystalsThenShowsTheDefeat()
 	{
-		InAFreshGame(nameof(LostStage));
+		FreshGame.Run(typeof(BattleEndTests), nameof(LostStage));
 	}
 
 	static void LostStage()
@@ -197,7 +167,7 @@ public class BattleEndTests
 	[Fact]
 	public void TheRevivePriceIsTwoThirdsOfTheTeamsCrystalPriceButAtLeastTen()
 	{
-		InAFreshGame(nameof(RevivePrice));
+		FreshGame.Run(typeof(BattleEndTests), nameof(RevivePrice));
 	}
 
 	static void RevivePrice()
@@ -233,7 +203,7 @@ public class BattleEndTests
 	[Fact]
 	public void TheFirstStepsMissionNeedsTheTutorialStageWon()
 	{
-		InAFreshGame(nameof(FirstSteps));
+		FreshGame.Run(typeof(BattleEndTests), nameof(FirstSteps));
 	}
 
 	static void FirstSteps()

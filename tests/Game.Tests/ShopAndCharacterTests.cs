@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -228,141 +226,86 @@ public class ShopAndCharacterTests
 	[Fact]
 	public void TheWheelPicksEachPrizeAsOftenAsItsRatio()
 	{
-		string oldFolder = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		AssemblyLoadContext context = new AssemblyLoadContext("Wheel", true);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-		try
+		FreshGame.Run(typeof(ShopAndCharacterTests), nameof(WheelOdds));
+	}
+
+	static void WheelOdds()
+	{
+		// The wheel of the popup that CashInfoUIListener's Gamble opens at the stage select.
+		StartTheBuild(AndroidMarketType.GooglePlay);
+		Program.Command("event CashInfoUIListener Gamble");
+		SpinWheel wheel = ((CrystalExchangeUIListener)UnityEngine.Object.FindObjectsOfType(typeof(CrystalExchangeUIListener))[0]).m_SpinWheel;
+
+		int[] counts = new int[8];
+		for (int i = 0; i < 10000; i++)
 		{
-			// The wheel of the popup that CashInfoUIListener's Gamble opens at the stage select.
-			Game game = Game.Start(context, "GooglePlay");
-			game.Press("CashInfoUIListener", 1, "Down_And_Up");
-			object lab = game.Listener("CrystalExchangeUIListener");
-			object wheel = lab.GetType().GetField("m_SpinWheel").GetValue(lab);
-			MethodInfo setResult = wheel.GetType().GetMethod("SetResult");
-
-			int[] counts = new int[8];
-			for (int i = 0; i < 10000; i++)
-			{
-				counts[(int)setResult.Invoke(wheel, new object[] { 100f })]++;
-			}
-
-			// The places' ratios in the table: 30, 20, 15, 10, 10, 8, 5, 2 of 100.
-			float[] ratios = { 30, 20, 15, 10, 10, 8, 5, 2 };
-			for (int place = 0; place < 8; place++)
-			{
-				Assert.InRange(counts[place], ratios[place] * 100 * 0.8, ratios[place] * 100 * 1.2);
-			}
+			counts[wheel.SetResult(100f)]++;
 		}
-		finally
+
+		// The places' ratios in the table: 30, 20, 15, 10, 10, 8, 5, 2 of 100.
+		float[] ratios = { 30, 20, 15, 10, 10, 8, 5, 2 };
+		for (int place = 0; place < 8; place++)
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldFolder);
-			context.Unload();
+			Assert.InRange(counts[place], ratios[place] * 100 * 0.8, ratios[place] * 100 * 1.2);
 		}
 	}
 
 	// Issue 9: in the T store build a real-money item ends in the store's failure callback while the
 	// stand-in answers unpaid, and is granted once the test makes it answer paid. The game runs in a
-	// load context of its own: a new process's statics, with the market set before the start.
+	// load of its own: a new process's statics, with the market set before the start.
 	[Fact]
 	public void TheTStoreGrantsARealMoneyItemOnlyWhenItAnswersPaid()
 	{
-		string oldFolder = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		FreshGame.Run(typeof(ShopAndCharacterTests), nameof(TStorePurchase));
+	}
+
+	static void TStorePurchase()
+	{
 		TextWriter oldOut = Console.Out;
 		StringWriter log = new StringWriter();
-		AssemblyLoadContext context = new AssemblyLoadContext("TStoreBuild", true);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
 		Console.SetOut(log);
 		try
 		{
 			// CashInfoUIListener's Shop at the stage select, the first shop item (10000 coins for real
 			// money), the shop's Buy, and Yes to the T store's confirmation.
-			Game game = Game.Start(context, "TStore");
-			game.Press("CashInfoUIListener", 0, "Down_And_Up");
-			game.Frames(5);
-			int coins = game.Coins();
+			StartTheBuild(AndroidMarketType.TStore);
+			Program.Command("event CashInfoUIListener Shop");
+			Program.Command("frames 5");
+			int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
+			const string Buy = "event ShopItem 0; event ShopUIListener Buy; event YesNoPopupUIListener Yes; frames 5";
 
-			game.Press("ShopItem", 0, "Down_And_Up");
-			game.Press("ShopUIListener", 1, "Down_And_Up");
-			game.Press("YesNoPopupUIListener", 0, "Down_And_Up");
-			game.Frames(5);
-			Assert.Equal(coins, game.Coins());
+			Commands(Buy);
+			Assert.Equal(coins, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 			Assert.Contains("InappTStorePluginKit.BuyProduct coins_10000", log.ToString());
 			Assert.Contains(" productFailed = purchase not paid", log.ToString());
 			Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", log.ToString());
 
-			game.Type("InappTStorePluginKit").GetField("AnswerPaid").SetValue(null, true);
-			game.Press("ShopItem", 0, "Down_And_Up");
-			game.Press("ShopUIListener", 1, "Down_And_Up");
-			game.Press("YesNoPopupUIListener", 0, "Down_And_Up");
-			game.Frames(5);
-			Assert.Equal(coins + 10000, game.Coins());
+			InappTStorePluginKit.AnswerPaid = true;
+			Commands(Buy);
+			Assert.Equal(coins + 10000, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 		}
 		finally
 		{
 			Console.SetOut(oldOut);
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldFolder);
-			context.Unload();
 		}
 	}
 
-	// The game loaded in a load context of its own, reached by name.
-	class Game
+	// That market's build started as the start does it, over a fresh data folder, through the
+	// title's tap to the stage select.
+	static void StartTheBuild(AndroidMarketType market)
 	{
-		Assembly m_Assembly;
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		GameConstants.MarketType = market;
+		UnityEngine.PlayerLoop.LoadScene = Program.LoadScene;
+		Program.LoadScene("LoadingScene");
+		Commands(TapToStart);
+	}
 
-		Game(Assembly assembly)
+	static void Commands(string commands)
+	{
+		foreach (string command in commands.Split("; "))
 		{
-			m_Assembly = assembly;
-		}
-
-		// The start of that market's build, through the title's tap to the stage select.
-		public static Game Start(AssemblyLoadContext context, string market)
-		{
-			Game game = new Game(context.LoadFromAssemblyPath(typeof(Program).Assembly.Location));
-			game.Type("GameConstants").GetField("MarketType").SetValue(null, Enum.Parse(game.Type("AndroidMarketType"), market));
-			game.Type("UnityEngine.PlayerLoop").GetField("LoadScene").SetValue(null, Delegate.CreateDelegate(typeof(Action<string>), game.Type("Program").GetMethod("LoadScene")));
-			game.Call("UnityEngine.Application", "LoadLevel", "LoadingScene");
-			game.Frames(150);
-			// TitleUIListener.Btn_ID.TapToStart.
-			game.Press("TitleUIListener", 0, "TouchEnd_MouseUp");
-			game.Frames(30);
-			return game;
-		}
-
-		public Type Type(string name)
-		{
-			return m_Assembly.GetType(name, true);
-		}
-
-		public object Call(string type, string method, params object[] arguments)
-		{
-			return Type(type).GetMethod(method, arguments.Select(a => a.GetType()).ToArray()).Invoke(null, arguments);
-		}
-
-		public void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				Call("UnityEngine.PlayerLoop", "Step");
-			}
-		}
-
-		// The first active listener of that class.
-		public object Listener(string listener)
-		{
-			Array found = (Array)Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new Type[] { typeof(Type) }).Invoke(null, new object[] { Type(listener) });
-			return found.GetValue(0);
-		}
-
-		// What the start's event command does: OnEvent on the first active listener of that class.
-		public void Press(string listener, int button, string touchEventType)
-		{
-			Type(listener).GetMethod("OnEvent").Invoke(Listener(listener), new object[] { button, Enum.Parse(Type("TouchEventType"), touchEventType) });
-		}
-
-		public int Coins()
-		{
-			return (int)Call("UserStatus", "GetGameItemCount", (int)Type("KeyChain").GetField("CURRENCY_Coin").GetValue(null));
+			Program.Command(command);
 		}
 	}
 }

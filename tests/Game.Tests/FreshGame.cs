@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+
+/// <summary>
+/// The game keeps its state in statics, which other tests of this process change: a scenario run
+/// through here gets its own load of the game (and of these tests), as a fresh start would.
+/// </summary>
+public class FreshGame : AssemblyLoadContext
+{
+	protected override Assembly Load(AssemblyName name)
+	{
+		if (name.Name == "Game" || name.Name == "Game.Tests")
+		{
+			return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Runs the static method named scenario (private or public) of that test class in a fresh load.
+	/// </summary>
+	public static void Run(Type testClass, string scenario)
+	{
+		Assembly tests = new FreshGame().LoadFromAssemblyPath(testClass.Assembly.Location);
+		try
+		{
+			tests.GetType(testClass.FullName).GetMethod(scenario, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+	}
+}
