@@ -23,11 +23,17 @@ public static class Program
 		{ "UIScene", new string[] { "Main Camera: Camera", "DataInitializer: DataInitializer", "UIController: UIController",
 			"UIController/Title: TitleUIListener", "UIController/StageSelect: StageUIListener", "UIController/CharacterSelect: CharUIListener m_BuyPCPopup=None",
 			"UIController/Narrative: NarrativePlayUIListener", "UIController/CashInfo: CashInfoUIListener",
-			// The team slots start empty: the code puts a cell in m_Cell.
-			"UIController/CharacterSelect/m_SwipeController: CharViewController",
-			"UIController/CharacterSelect/m_SwipeController/m_CharSlot0: CharSlot MeshRenderer BoxCollider m_Cell=None",
-			"UIController/CharacterSelect/m_SwipeController/m_CharSlot1: CharSlot MeshRenderer BoxCollider m_Cell=None",
-			"UIController/CharacterSelect/m_SwipeController/m_CharSlot2: CharSlot MeshRenderer BoxCollider m_Cell=None",
+			// The effects that report their end: the title's entrance, and the cash bar's "+N" (money 0, crystal 1).
+			"UIController/Title/m_EffectMainTitle: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=TitleUIListener m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
+			"UIController/CashInfo/m_EffectAddMoney: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
+			"UIController/CashInfo/m_EffectAddCrystal: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_EventID=1 m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
+			// The team slots start empty: the code puts a cell in m_Cell. The list of cells (100 apart,
+			// four in view) on the left, screen x 120-240 and y 120-520; the three slots in a row
+			// to its right, 120x160 each, centred on screen y 320 and x 480, 630 and 780.
+			"UIController/CharacterSelect/m_SwipeController: CharViewController position=-300,0,0 viewRange=120,400",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot0: CharSlot MeshRenderer BoxCollider m_Cell=None position=300,0,0 m_Range=120,160",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot1: CharSlot MeshRenderer BoxCollider m_Cell=None position=450,0,0 m_Range=120,160 m_SlotIndex=1",
+			"UIController/CharacterSelect/m_SwipeController/m_CharSlot2: CharSlot MeshRenderer BoxCollider m_Cell=None position=600,0,0 m_Range=120,160 m_SlotIndex=2",
 			"LCUIControllerC: LCUIControllerC", "CameraSetManager: CameraSetManager", "StoreKitEventListener: StoreKitEventListener",
 			"MetapsRewardCallback: MetapsRewardCallback" } },
 		// TriggerManager.Init hangs the stage on transform.parent, so it sits on a child.

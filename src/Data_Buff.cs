@@ -51,8 +51,9 @@ public class Data_Buff
 	public float XML_duration				{ set { Duration = value; } }
 	public bool XML_isExtendable			{ set { IsExtendable = value; } }
 	public bool XML_forceMoving				{ set { ForceMoving = value; } }
-	public float XML_forcedMoveAmountX		{ set { ForcedMoveAmount.x = value; } }
-	public float XML_forcedMoveAmountY		{ set { ForcedMoveAmount.y = value; } }
+	// Forced-move amounts are given per second (the farmer's "at 100 for 0.878, about 88 units"); the move is applied once per fixed step.
+	public float XML_forcedMoveAmountX		{ set { ForcedMoveAmount.x = value * GameConstants.FixedTimeStep; } }
+	public float XML_forcedMoveAmountY		{ set { ForcedMoveAmount.y = value * GameConstants.FixedTimeStep; } }
 	public float XML_forcedMoveTime			{ set { ForcedMoveTime = value; } }
 	public bool XML_airborne				{ set { Airborne = value; } }
 	public float XML_airborneAmount			{ set { AirborneAmount = value; } }

@@ -1,10 +1,22 @@
 using UnityEngine;
+using System.Collections;
 
 public class FPSTestManager : TriggerManager
 {
 	void Start()
 	{
 		Init();
+		StartCoroutine(Co_HideGUI());
+	}
+
+	// Waits until the stage has loaded (its end enables the camera manager, which drives the GUI
+	// every frame): by then the GUI's parts have started and its loading screen has run.
+	IEnumerator Co_HideGUI()
+	{
+		while (!m_CameraManager.enabled)
+		{
+			yield return null;
+		}
 		// Hides the game's GUI hierarchy so only these test buttons are drawn.
 		m_GUIManager.gameObject.SetActiveRecursively(false);
 	}

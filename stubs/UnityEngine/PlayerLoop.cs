@@ -336,8 +336,11 @@ namespace UnityEngine
 		/// <summary>
 		/// Builds objects from recipe lines "Root/Child/Path: CompA CompB field[N] field=None" (a token
 		/// field[N] gives that array field N entries, field=None leaves that reference unset as the
-		/// prefab left it, rotation=X,Y,Z turns the object), then fills the other null serialized fields as Unity's deserialisation would. Nothing is woken: a scene's roots go to Wake, a prefab
-		/// (inScene false) stays a template for Instantiate.
+		/// prefab left it, rotation=X,Y,Z turns the object, position=X,Y,Z places it), then fills the other null serialized fields as Unity's deserialisation would. Nothing is woken: a scene's roots go to Wake, a prefab
+		/// (inScene false) stays a template for Instantiate. Last, a token path=value sets what the
+		/// Inspector set: path is a field or field[i].sub (nested as needed); value is a number, true
+		/// or false, an enum member's name, X,Y for a Vector2, or for a component field the class of the component on
+		/// the object or the nearest one above it (e.g. m_EffectTypes[0].m_EventListener=ResultGUIListener).
 		/// </summary>
 		public static List<GameObject> Build(IEnumerable<string> lines, bool inScene)
 		{
@@ -345,6 +348,7 @@ namespace UnityEngine
 			List<Component> built = new List<Component>();
 			List<KeyValuePair<GameObject, string>> sizes = new List<KeyValuePair<GameObject, string>>();
 			List<KeyValuePair<GameObject, string>> unset = new List<KeyValuePair<GameObject, string>>();
+			List<KeyValuePair<GameObject, string>> values = new List<KeyValuePair<GameObject, string>>();
 			foreach (string line in lines)
 			{
 				int colon = line.IndexOf(':');
@@ -370,6 +374,15 @@ namespace UnityEngine
 					{
 						string[] euler = token.Substring(9).Split(',');
 						go.transform.m_LocalRotation = Quaternion.Euler(new Vector3(float.Parse(euler[0], CultureInfo.InvariantCulture), float.Parse(euler[1], CultureInfo.InvariantCulture), float.Parse(euler[2], CultureInfo.InvariantCulture)));
+					}
+					else if (token.StartsWith("position="))
+					{
+						string[] at = token.Substring(9).Split(',');
+						go.transform.m_LocalPosition = new Vector3(float.Parse(at[0], CultureInfo.InvariantCulture), float.Parse(at[1], CultureInfo.InvariantCulture), float.Parse(at[2], CultureInfo.InvariantCulture));
+					}
+					else if (token.Contains("="))
+					{
+						values.Add(new KeyValuePair<GameObject, string>(go, token));
 					}
 					else if (type == null || !typeof(Component).IsAssignableFrom(type))
 					{
@@ -398,7 +411,57 @@ namespace UnityEngine
 			{
 				Fill(built[i], listed, built, unset);
 			}
+			foreach (KeyValuePair<GameObject, string> value in values)
+			{
+				Set(value.Key, value.Value);
+			}
 			return roots;
+		}
+
+		// A token path=value on the components of the object that have the path.
+		static void Set(GameObject go, string token)
+		{
+			int equals = token.IndexOf('=');
+			string[] steps = token.Substring(0, equals).Split('.');
+			string text = token.Substring(equals + 1);
+			foreach (Component c in go.m_Components)
+			{
+				object target = c;
+				for (int i = 0; i < steps.Length - 1 && target != null; i++)
+				{
+					string[] parts = steps[i].Split('[', ']');
+					FieldInfo step = target.GetType().GetField(parts[0]);
+					target = step == null ? null : step.GetValue(target);
+					if (target != null && parts.Length > 1)
+					{
+						target = ((Array)target).GetValue(int.Parse(parts[1]));
+					}
+				}
+				FieldInfo f = target == null ? null : target.GetType().GetField(steps[steps.Length - 1]);
+				if (f == null)
+				{
+					continue;
+				}
+				if (typeof(Component).IsAssignableFrom(f.FieldType))
+				{
+					Type type = typeof(Object).Assembly.GetType(text) ?? typeof(Object).Assembly.GetType("UnityEngine." + text);
+					Component found = null;
+					for (Transform above = go.transform; above != null && found == null; above = above.m_Parent)
+					{
+						found = above.GetComponent(type);
+					}
+					f.SetValue(target, found);
+				}
+				else if (f.FieldType == typeof(Vector2))
+				{
+					string[] xy = text.Split(',');
+					f.SetValue(target, new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)));
+				}
+				else
+				{
+					f.SetValue(target, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text) : Convert.ChangeType(text, f.FieldType, CultureInfo.InvariantCulture));
+				}
+			}
 		}
 
 		static GameObject Path(List<GameObject> roots, string path, bool inScene)
@@ -444,7 +507,9 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (!Object.IsSerialized(f) || unset.Exists(u => ReferenceEquals(u.Key, c.gameObject) && u.Value == f.Name))
+					// A hidden Transform was never wired in the editor: the code's own Awake takes its transform.
+					if (!Object.IsSerialized(f) || unset.Exists(u => ReferenceEquals(u.Key, c.gameObject) && u.Value == f.Name)
+						|| (f.FieldType == typeof(Transform) && f.IsDefined(typeof(HideInInspector), false)))
 					{
 						continue;
 					}

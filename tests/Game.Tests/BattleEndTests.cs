@@ -100,7 +100,7 @@ public class BattleEndTests
 	}
 
 	[Fact]
-	public void AWonStageShowsItsRatingSavesTheClearAndGoesOnToTheNextStage()
+	public void AWonStageShowsItsRatingPaysItsBonusesSavesTheClearAndGoesOnToTheNextStage()
 	{
 		FreshGame.Run(typeof(BattleEndTests), nameof(WonStage));
 	}
@@ -111,9 +111,11 @@ public class BattleEndTests
 		KeyValueManager.Save();
 		int killsBefore = SavedKills();
 		int deathsBefore = KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount;
+		int crystalsBefore = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal);
 		GameManager game = PlayUntilTheEnd("STAGE_EP1_TEXAS_FARM_2", s_Farmer, s_Football);
 		// A normal stage rates the clear time: a point off per second over the standard time, at most 90.
 		int expected = 100 - Mathf.Clamp(Mathf.CeilToInt(game.SavedTime) - game.Data.StandardTime, 0, 90);
+		int battleCrystals = game.Crystal;
 		Frames(600);
 
 		ResultGUIListener result = Find<ResultGUIListener>();
@@ -128,6 +130,26 @@ public class BattleEndTests
 		Assert.True(game.KillCount > 0);
 		Assert.Equal(killsBefore + game.KillCount, SavedKills());
 		Assert.Equal(deathsBefore + game.PCDeathCount, KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount);
+		// The first clear pays a rating crystal per star the rating fills (the first for any rating,
+		// the second from 80 %, the third from 99 %), and the stage's mission team (Farmer and
+		// Football) its bonus, into the wallet.
+		int ratingCrystals = expected >= 99 ? 3 : expected >= 80 ? 2 : 1;
+		Assert.Equal(battleCrystals + ratingCrystals * GameConstants.RatingBonusCrystal + GameConstants.MissionBonusCrystal, game.Crystal);
+		Assert.Equal(crystalsBefore + game.Crystal, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
+
+		// The same battle won again with the mission team: its rating crystals and the mission bonus
+		// were paid already.
+		result.OnEvent(1, TouchEventType.Down_And_Up);
+		Frames(2);
+		UnityEngine.Random.seed = 7;
+		Frames(200);
+		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		game = UntilTheEnd();
+		battleCrystals = game.Crystal;
+		Frames(600);
+		result = Find<ResultGUIListener>();
+		Assert.True(result.m_BtnRetry.gameObject.active);
+		Assert.Equal(battleCrystals, game.Crystal);
 
 		result.OnEvent(2, TouchEventType.Down_And_Up);
 		Frames(2);
@@ -144,7 +166,6 @@ public class BattleEndTests
 	static void LostStage()
 	{
 		LoadGameData();
-		int crystals = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal);
 		int clears = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2")).ClearCount;
 		GameManager game = PlayUntilTheEnd("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
 		Frames(150);
@@ -152,6 +173,8 @@ public class BattleEndTests
 		Assert.True(revive.Enabled);
 		Assert.Equal("10", revive.m_TxtCost.Text);
 
+		// The wallet as the battle left it (with the crystals picked up).
+		int crystals = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal);
 		revive.OnEvent(0, TouchEventType.Down_And_Up);
 		Assert.False(game.IsGameEnd);
 		Assert.Equal(crystals - 10, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));

@@ -12,6 +12,7 @@ public class BattleTests
 {
 	static readonly int s_Farmer = KeyChain.StringKeyToIntKey("PC_FARMER");
 	static readonly int s_FlowerShop = KeyChain.StringKeyToIntKey("PC_FLOWERSHOP");
+	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
 
 	// The start's menu path to the first battle stage: title, the opening narrative, then the tutorial.
 	const string ToTheTutorial = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 60; event StageUIListener -1; frames 10; "
@@ -19,17 +20,24 @@ public class BattleTests
 		+ "event StageUIListener -1; frames 200; screen; event GUIManager BeginPlay TouchEnd_MouseUp; frames 300";
 
 	[Fact]
-	public void TheTutorialStageForcesItsTeamAndStepsThroughMoveDragAndAttack()
+	public void TheTutorialStageForcesItsTeamAndStepsThroughItsLessons()
 	{
-		// The marker of the first lesson stands at (430, 30): the ground is tapped there. Then the
-		// farmer, standing on it, is dragged to the second marker at (80, 180). The attack lesson
-		// brings an enemy to (135, 110), which is tapped.
+		// Move: the marker of the first lesson stands at (430, 30): the ground is tapped there. Drag:
+		// the farmer, standing on it, is dragged to the second marker at (80, 180). Attack: an enemy
+		// walks to (135, 110) and is tapped; two more stop at (256, 60) and (256, 160), the second
+		// tapped from beside it. Force attack: the ground between the two next enemies, at (345, 80),
+		// is held. Skill, tag and assist: the tutorial's button, which presses the HUD button it covers.
 		string output = Start.Run(ToTheTutorial + "; screen; touch began 430 290; touch ended 430 290; frames 200; screen; "
 			+ "touch began 430 315; touch moved 300 200; touch moved 80 140; touch ended 80 140; frames 400; screen; "
-			+ "touch began 135 235; touch ended 135 235; frames 60; screen");
+			+ "touch began 135 235; touch ended 135 235; frames 60; screen; frames 200; "
+			+ "touch began 256 285; touch ended 256 285; frames 200; touch began 180 160; touch ended 180 160; frames 100; "
+			+ "touch began 256 185; touch ended 256 185; frames 200; screen; "
+			+ "touch began 345 240; frames 20; touch ended 345 240; frames 450; screen; "
+			+ "event GUIManager Skill1 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 310; screen; "
+			+ "event GUIManager Unit2 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 310; screen");
 
 		string[] screens = output.Split("DataInitializer\n");
-		Assert.Equal(6, screens.Length);
+		Assert.Equal(10, screens.Length);
 		Assert.Contains("    PC_FARMER\n", screens[1]);
 		Assert.Contains("    PC_FLOWERSHOP\n", screens[1]);
 		Assert.Contains("m_TxtStageTitle \"Farm Lessons\"", screens[1]);
@@ -37,20 +45,44 @@ public class BattleTests
 		Assert.Contains("m_TxtTutorial \"Drag from your character to the marker.\"", screens[3]);
 		Assert.Contains("m_TxtTutorial \"Tap the enemy to attack it.\"", screens[4]);
 		Assert.Contains("CYCLOID_TUTORIAL_ROOT", screens[4]);
-		Assert.Contains("EFFECT_THRUST", screens[5]);
+		// The first enemy fell at the first blow; two more come in from the right.
+		Assert.Equal(2, screens[5].Split("\n    CYCLOID_TUTORIAL_ROOT\n").Length - 1);
+		Assert.Contains("m_TxtTutorial \"Hold the ground to attack there.\"", screens[6]);
+		Assert.Contains("m_TxtTutorial \"Tap the skill button.\"", screens[7]);
+		Assert.Contains("m_TxtTutorial \"Tap your partner to swap in.\"", screens[8]);
+		Assert.Contains("m_TxtTutorial \"Tap the assist button for help.\"", screens[9]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// The game's own start-up (DataInitializer.Awake) over a fresh data folder, once per process,
-	// and the language it sets (an earlier test in this process may have changed it).
+	// The game's own start-up (DataInitializer.Awake) over a fresh data folder; each scenario runs
+	// in its own load of the game (FreshGame).
 	static void LoadGameData()
 	{
-		if (MissionManager.MissionList == null || MissionManager.MissionList.Count == 0)
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-			new GameObject("DataInitializer").AddComponent<DataInitializer>();
-		}
-		UserStatus.Language = LanguageType.En_US;
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		new GameObject("DataInitializer").AddComponent<DataInitializer>();
+	}
+
+	// The stage and team as the team screen hands them over, with the expansion file the download
+	// scene fetches (the background planes, the ground that taps land on, come from it), TestScene
+	// loaded, a fixed random seed (as a replay sets it) and the tap to begin.
+	static GameManager BeginStage(string stage, params int[] team)
+	{
+		GooglePlayDownloader.FetchOBB();
+		PlayerLoop.LoadScene = Program.LoadScene;
+		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
+		UserStatus.SelectedPlayerCharacters.Clear();
+		UserStatus.SelectedPlayerCharacters.AddRange(team);
+		Application.LoadLevel("TestScene");
+		Frames(2);
+		UnityEngine.Random.seed = 7;
+		Frames(200);
+		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		return TriggerManager.GameManagerInstance;
+	}
+
+	static void LevelUp(string levelItem, int levels)
+	{
+		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey(levelItem)).AddValue(GameItemAddReason.Obtain, levels);
 	}
 
 	static void Frames(int count)
@@ -79,41 +111,27 @@ public class BattleTests
 	[Fact]
 	public void AStageIsPlayedWithTouchOrdersSkillsTagAndAssist()
 	{
-		// The road stage as the team screen hands it over, with the expansion file the
-		// download scene fetches (the background planes, the ground that taps land on, come from it).
-		// The farmer at level 5, whose perk enables his second skill.
-		LoadGameData();
-		GameItem farmerLevel = UserStatus.GetGameItem(KeyChain.StringKeyToIntKey("ITEM_CHARACTER_LEVEL_FARMER"));
-		farmerLevel.AddValue(GameItemAddReason.Obtain, 4);
-		try
-		{
-			PlayWithOrdersAndSkills();
-		}
-		finally
-		{
-			farmerLevel.SubValue(GameItemSubtractReason.Consume, 4);
-		}
+		FreshGame.Run(typeof(BattleTests), nameof(PlayWithOrdersAndSkills));
 	}
 
 	static void PlayWithOrdersAndSkills()
 	{
-		GooglePlayDownloader.FetchOBB();
-		PlayerLoop.LoadScene = Program.LoadScene;
-		GlobalVariables.StageID = KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_ROAD");
-		UserStatus.SelectedPlayerCharacters.Clear();
-		UserStatus.SelectedPlayerCharacters.AddRange(new int[] { s_Farmer, s_FlowerShop });
-		Application.LoadLevel("TestScene");
-		Frames(200);
+		// The road stage; the farmer at level 5, whose perk enables his second skill.
+		LoadGameData();
+		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 4);
+		BeginStage("STAGE_EP1_TEXAS_ROAD", s_Farmer, s_FlowerShop);
 		GUIManager gui = TriggerManager.GUIManagerInstance;
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
-		gui.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
 		for (int i = 0; i < 600 && objects.EnemyList.Count == 0; i++)
 		{
 			PlayerLoop.Step();
 		}
 		LogicComponent farmer = objects.CurrentPC;
 		Assert.Equal(s_Farmer, farmer.Data.ID);
-		Assert.NotEmpty(objects.EnemyList);
+		// The first wave's first spawn, as the tables say: three CYCLOID_BASIC2 from the right edge.
+		Assert.Equal(3, objects.EnemyList.Count);
+		Assert.All(objects.EnemyList, e => Assert.Equal("CYCLOID_BASIC2", e.Data.name));
+		Assert.All(objects.EnemyList, e => Assert.True(e.Position.x > 400f));
 
 		// Tapping the ground sends the farmer there; tapping an enemy attacks it with the basic skill.
 		Tap(new LogicalVector2(farmer.Position.x, 200f));
@@ -178,10 +196,88 @@ public class BattleTests
 		Frames(1);
 		Assert.Equal(OrderType.Assist, farmer.Order.Type);
 		Assert.Same(objects.CurrentPC, farmer.Order.Target.Object);
+
+		// The enemies fought back: someone in the team has lost health.
+		Assert.Contains(objects.PCList, pc => pc.HP < pc.MaxHP);
+	}
+
+	[Fact]
+	public void ABossStageEndsWhenItsBossFalls()
+	{
+		FreshGame.Run(typeof(BattleTests), nameof(BossStage));
+	}
+
+	static void BossStage()
+	{
+		// The barn: a first wave, then the boss wave with the golem and its escorts, run by the
+		// golem boss wave handler. A strong team lives to see the golem.
+		LoadGameData();
+		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 29);
+		LevelUp("ITEM_CHARACTER_LEVEL_FOOTBALL", 29);
+		GameManager game = BeginStage("STAGE_EP1_TEXAS_BARN", s_Farmer, s_Football);
+		ObjectManager objects = TriggerManager.ObjectManagerInstance;
+		int golemID = KeyChain.StringKeyToIntKey("CYCLOID_GOLEM");
+		for (int i = 0; i < 20000 && objects.EnemyList.Find(e => e.Data.ID == golemID) == null; i++)
+		{
+			PlayerLoop.Step();
+		}
+		LogicComponent golem = objects.EnemyList.Find(e => e.Data.ID == golemID);
+		Assert.NotNull(golem);
+		Assert.Equal(1, game.WaveIndex);
+		Assert.True(game.CurrentWave.IsBossWave);
+
+		// While the golem stands, the wave goes on with its escorts; once it falls, the handler
+		// fells the rest and the wave (the last one) ends in victory.
+		Frames(300);
+		Assert.Equal(1, game.WaveIndex);
+		Assert.False(game.IsGameEnd);
+		golem.Kill(objects.CurrentPC, ImpactType.None);
+		for (int i = 0; i < 600 && !game.IsGameEnd; i++)
+		{
+			PlayerLoop.Step();
+		}
+		Assert.True(game.IsGameEnd);
+		Assert.Equal(2, game.WaveIndex);
+		Assert.DoesNotContain(objects.EnemyList, e => e.IsAlive);
+	}
+
+	[Fact]
+	public void DropsAreCollectedDuringPlayAndTheCoinDoublerDoublesTheCoins()
+	{
+		FreshGame.Run(typeof(BattleTests), nameof(CollectDrops));
+	}
+
+	static void CollectDrops()
+	{
+		// The coin doubler bought in the shop; the farmer walks (a tap on the ground) to each drop
+		// the fallen enemies leave.
+		LoadGameData();
+		IAPHandler.IAP_Handler_AddGameItem(KeyChain.ITEM_Coin_Doubler, 1);
+		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 29);
+		int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
+		GameManager game = BeginStage("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
+		ObjectManager objects = TriggerManager.ObjectManagerInstance;
+		for (int i = 0; i < 20000 && !game.IsGameEnd; i++)
+		{
+			LogicComponent drop = objects.DropObjectList.Find(d => d.IsAlive);
+			if (drop != null && objects.CurrentPC.Order.Type == OrderType.None && i % 50 == 0)
+			{
+				Tap(drop.Position);
+			}
+			PlayerLoop.Step();
+		}
+		Assert.True(game.Money > 0);
+		Assert.Equal(0, game.Money % 2);
+		Assert.Equal(coins + game.Money, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 	}
 
 	[Fact]
 	public void DamageIsStrengthTimesBothMultipliersAndTheRatesHalveAtTheirConstants()
+	{
+		FreshGame.Run(typeof(BattleTests), nameof(DamageAndRates));
+	}
+
+	static void DamageAndRates()
 	{
 		LoadGameData();
 		Data_Object farmer = DataDB.FindObjectData(s_Farmer);
@@ -200,6 +296,11 @@ public class BattleTests
 	[Fact]
 	public void TheCriticalMultiplierRunsFromOneToOnePlusItsCapPlusThePerkBonus()
 	{
+		FreshGame.Run(typeof(BattleTests), nameof(CriticalMultiplier));
+	}
+
+	static void CriticalMultiplier()
+	{
 		LoadGameData();
 		Data_Object farmer = DataDB.FindObjectData(s_Farmer);
 		float dexterity = Formula.CalcStat(farmer, 1, ObjectStat.Dexterity);
@@ -215,6 +316,11 @@ public class BattleTests
 
 	[Fact]
 	public void CollectedDropsPayCoinsByGradeTimesTheDoublerAndCrystalsByGrade()
+	{
+		FreshGame.Run(typeof(BattleTests), nameof(DropAmounts));
+	}
+
+	static void DropAmounts()
 	{
 		LoadGameData();
 		PlayerLoop.LoadScene = Program.LoadScene;

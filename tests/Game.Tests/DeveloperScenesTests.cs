@@ -51,6 +51,22 @@ public class DeveloperScenesTests
 	}
 
 	[Fact]
+	public void FPSTestLoadsTheSavedPartysStageAndThenHidesTheBattleGUI()
+	{
+		// A party in the save: the tutorial stage saves its forced team as it starts.
+		string data = Start.NewDataFolder();
+		Start.Run("frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30; event DailyBonusUIListener 0; frames 60; "
+			+ "event RewardUIListener 0; frames 5; event StageUIListener -1; frames 120; event NarrativePlayUIListener Next; frames 120; "
+			+ "event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 30; event StageUIListener -1; frames 5", data);
+
+		string output = Start.Run("frames 60; screen", data, "FPSTestManager");
+
+		AssertNoError(output);
+		Assert.Contains("  PC_FARMER\n", output);
+		Assert.DoesNotContain("UI_BattleUI", output);
+	}
+
+	[Fact]
 	public void FPSCounterRunsFrames()
 	{
 		string output = Start.Run("frames 30; screen", null, "FPSCounter");

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -194,55 +193,46 @@ public class MenuFlowTests
 		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>", ReadSave(folder).Replace("\r", ""));
 	}
 
-	[Fact]
-	public void TeamSelectFillsTheSavedTeamAndStartsTheBattle()
+	// Drags on the team screen, in the screen pixels of its recipe: the list at x 180 (its top cell
+	// at y 470), the slots at y 320 and x 480, 630 and 780. A list cell is pressed, entered (its
+	// button's MouseEnter) and dragged sideways to a slot; a slot's member to a point.
+	static string FromList(int cell, int slotX)
 	{
-		// The tutorial cleared: its forced team is the saved one, but only the farmer is owned.
-		string folder = SaveAfterStory(xml => Field(Stage(xml, "STAGE_EP1_TEXAS_FARM_1", "1\t1\t500\t90\tFalse\tTrue"), "IsGambleTutorial", "False")
-			.Replace("<SelectedPlayerCharacterList>\n\t\t<Item></Item>\n\t\t<Item></Item>", "<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>"));
+		return "touch began 180 470; event CharCell#" + cell + " CharacterBtn MouseEnter; touch moved 300 470; touch moved " + slotX + " 320; touch ended " + slotX + " 320; frames 10";
+	}
 
-		string output = Start.Run(TapToStart + "; event StageUIListener 2; " + Go + "; frames 10; screen; event CharUIListener GoToPlay; frames 5; screen", folder);
-
-		string team = output.Substring(output.IndexOf("\n  CharacterSelect\n"));
-		Assert.Contains("m_CharSlot0\n        m_BtnUnlock\n        UI_CharCell(Clone)", team);
-		Assert.Contains("m_CharSlot1\n        m_BtnUnlock\n      m_CharSlot2", team);
-		Assert.Contains("m_TextPCInfo0 \"Farmer\"", team);
-		Assert.Contains("  TriggerManager", team);
-		Assert.DoesNotContain("at CharUIListener.GoToPlay", output);
-		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>", ReadSave(folder).Replace("\r", ""));
+	static string FromSlot(int slotX, int toX, int toY)
+	{
+		return "touch began " + slotX + " 320; touch moved " + toX + " " + toY + "; touch ended " + toX + " " + toY + "; frames 10";
 	}
 
 	[Fact]
-	public void ChoosingSwappingAndRemovingMembersKeepsTheTeamAndTheListApart()
+	public void TeamSelectFillsTheSavedTeamTakesMembersByDragAndStartsTheBattle()
 	{
-		CharUIListener team = new GameObject("CharacterSelect").AddComponent<CharUIListener>();
-		team.m_StageStatus = new StageStatus(0);
-		team.m_StageStatus.IsTeamMissionCleared = true;
-		team.TeamMember = new int[] { -1, -1, -1 };
-		team.NonTeamMember.Add(0, 11);
-		team.NonTeamMember.Add(0, 12);
-		team.NonTeamMember.Add(1, 13);
+		// The tutorial cleared: its forced team is the saved one, but the flower shop is not owned.
+		// The list's cells are made in profile order: farmer 0, football 1, scientist 2.
+		string folder = SaveAfterStory(xml => Field(Stage(xml, "STAGE_EP1_TEXAS_FARM_1", "1\t1\t500\t90\tFalse\tTrue"), "IsGambleTutorial", "False")
+			.Replace("<SelectedPlayerCharacterList>\n\t\t<Item></Item>\n\t\t<Item></Item>", "<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>"));
 
-		// Choose: the list entry moves into an empty slot.
-		team.Switch(0, 0);
-		Assert.Equal(new int[] { 11, -1, -1 }, team.TeamMember);
-		Assert.Equal(new int[] { 12, 13 }, new int[] { team.NonTeamMember[0], team.NonTeamMember[1] });
-		Assert.Equal(1, team.m_TeamCount);
+		string output = Start.Run(TapToStart + "; event StageUIListener 2; " + Go + "; frames 10; screen; "
+			// The last member dragged off the slots goes back to its slot.
+			+ FromSlot(480, 900, 600) + "; screen; "
+			// Football into the empty slot 1; the scientist onto the farmer in slot 0, who goes back to the list.
+			+ FromList(1, 630) + "; " + FromList(2, 480) + "; "
+			// Slots 0 and 1 swap; the farmer, from the list, into slot 2; slot 1 (the scientist) dragged off.
+			+ FromSlot(480, 630, 320) + "; " + FromList(0, 780) + "; " + FromSlot(630, 900, 600) + "; screen; "
+			+ "event CharUIListener GoToPlay; frames 5; screen", folder);
 
-		// Onto a filled slot: the member goes back to the list in the newcomer's place.
-		team.Switch(0, 0);
-		Assert.Equal(new int[] { 12, -1, -1 }, team.TeamMember);
-		Assert.Equal(11, team.NonTeamMember[0]);
-		Assert.Equal(1, team.m_TeamCount);
-
-		// Swap two slots, then remove one: it returns to the list.
-		team.Switch(1, 2);
-		team.ChangeTeamMember(0, 2);
-		Assert.Equal(new int[] { 13, -1, 12 }, team.TeamMember);
-		team.RemoveTeamMember(2);
-		Assert.Equal(new int[] { 13, -1, -1 }, team.TeamMember);
-		Assert.Equal(1, team.m_TeamCount);
-		Assert.Equal(2, team.NonTeamMember.Count);
+		string[] screens = output.Split("\n  CharacterSelect\n");
+		Assert.Equal(4, screens.Length);
+		Assert.Contains("m_CharSlot0\n        m_BtnUnlock\n        UI_CharCell(Clone)", screens[1]);
+		Assert.Contains("m_CharSlot1\n        m_BtnUnlock\n      m_CharSlot2", screens[1]);
+		Assert.Contains("m_TextPCInfo0 \"Farmer\"", screens[1]);
+		Assert.Contains("m_CharSlot0\n        m_BtnUnlock\n        UI_CharCell(Clone)", screens[2]);
+		Assert.Contains("m_CharSlot1\n        m_BtnUnlock\n      m_CharSlot2", screens[3]);
+		Assert.Contains("  TriggerManager", screens[3]);
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FOOTBALL</Item>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>", ReadSave(folder).Replace("\r", ""));
 	}
 
 	[Fact]

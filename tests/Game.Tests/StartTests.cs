@@ -18,10 +18,12 @@ public class StartTests
 
 		// Before it: the loading scene was on the screen at some point.
 		Assert.Contains("LoadingScene", lines.Take(unknown));
-		// After it: the menu scene with its title panel, the loading scene gone.
+		// After it: the menu scene with its title panel, whose entrance has ended and shown the
+		// tap-to-start, the loading scene gone.
 		string[] after = lines.Skip(unknown + 1).ToArray();
 		Assert.Contains("UIController", after);
 		Assert.Contains("  Title", after);
+		Assert.Contains("    m_BtnTapToStart", after);
 		Assert.DoesNotContain("LoadingScene", after);
 	}
 }
