@@ -4,9 +4,11 @@
 public static class StageConstants
 {
 	/// <summary>
-	/// Size of the logical stage view; one logical unit is one pixel of the 960 by 640 screen.
+	/// Size of the logical stage view: the 960 by 640 camera shows 480 by 320 logical units, two
+	/// pixels to a unit (the camera's scroll limit doubles StageLimit.z, and the default
+	/// StageLimit of 480 by 320 gives the default StageScreenTop and StageScreenBottom).
 	/// </summary>
-	public static readonly LogicalVector2 LogicalScreenSize = new LogicalVector2(960.0f, 640.0f);
+	public static readonly LogicalVector2 LogicalScreenSize = new LogicalVector2(480.0f, 320.0f);
 
 	/// <summary>
 	/// Seconds from the end of a battle to the result screen. After a defeat this is the revive

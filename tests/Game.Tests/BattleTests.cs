@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -20,24 +21,30 @@ public class BattleTests
 		+ "event StageUIListener -1; frames 200; screen; event GUIManager BeginPlay TouchEnd_MouseUp; frames 300";
 
 	[Fact]
-	public void TheTutorialStageForcesItsTeamAndStepsThroughItsLessons()
+	public void TheTutorialStageStepsThroughItsLessonsToItsEndAndCountsAsCleared()
 	{
-		// Move: the marker of the first lesson stands at (430, 30): the ground is tapped there. Drag:
-		// the farmer, standing on it, is dragged to the second marker at (80, 180). Attack: an enemy
+		// Touches are in screen pixels: x = 2 * stage x + the camera's scroll, y = 640 - 2 * stage y
+		// - 280 (the stage's far position); the camera scrolls to -64 when the farmer walks to the
+		// right edge and back to 0 when he returns. Move: the marker of the first lesson stands at
+		// (430, 30): the ground is tapped there (a tap reaches y 40 at most). Drag: the farmer,
+		// standing at (430, 40), is dragged near the second marker at (80, 180). Attack: an enemy
 		// walks to (135, 110) and is tapped; two more stop at (256, 60) and (256, 160), the second
-		// tapped from beside it. Force attack: the ground between the two next enemies, at (345, 80),
-		// is held. Skill, tag and assist: the tutorial's button, which presses the HUD button it covers.
-		string output = Start.Run(ToTheTutorial + "; screen; touch began 430 290; touch ended 430 290; frames 200; screen; "
-			+ "touch began 430 315; touch moved 300 200; touch moved 80 140; touch ended 80 140; frames 400; screen; "
-			+ "touch began 135 235; touch ended 135 235; frames 60; screen; frames 200; "
-			+ "touch began 256 285; touch ended 256 285; frames 200; touch began 180 160; touch ended 180 160; frames 100; "
-			+ "touch began 256 185; touch ended 256 185; frames 200; screen; "
-			+ "touch began 345 240; frames 20; touch ended 345 240; frames 450; screen; "
+		// tapped from beside it, at (180, 160). Force attack: the ground between the two next
+		// enemies, at (345, 80), is held. Skill, tag and assist: the tutorial's button, which
+		// presses the HUD button it covers; the farmer's herd sweeps the screen and the stage is won.
+		string folder = Start.NewDataFolder();
+		string output = Start.Run(ToTheTutorial + "; screen; touch began 860 300; touch ended 860 300; frames 200; screen; "
+			+ "touch began 796 305; touch moved 500 200; touch moved 96 60; touch ended 96 60; frames 400; screen; "
+			+ "touch began 270 165; touch ended 270 165; frames 60; screen; frames 200; "
+			+ "touch began 512 265; touch ended 512 265; frames 200; touch began 360 40; touch ended 360 40; frames 100; "
+			+ "touch began 512 65; touch ended 512 65; frames 200; screen; "
+			+ "touch began 690 200; frames 20; touch ended 690 200; frames 450; screen; "
 			+ "event GUIManager Skill1 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 310; screen; "
-			+ "event GUIManager Unit2 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 310; screen");
+			+ "event GUIManager Unit2 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 310; screen; "
+			+ "event GUIManager Assist_Unit2 TouchBegan_MouseDown; event UITutorialManager TutorialBtn; frames 400; screen", folder);
 
 		string[] screens = output.Split("DataInitializer\n");
-		Assert.Equal(10, screens.Length);
+		Assert.Equal(11, screens.Length);
 		Assert.Contains("    PC_FARMER\n", screens[1]);
 		Assert.Contains("    PC_FLOWERSHOP\n", screens[1]);
 		Assert.Contains("m_TxtStageTitle \"Farm Lessons\"", screens[1]);
@@ -51,6 +58,13 @@ public class BattleTests
 		Assert.Contains("m_TxtTutorial \"Tap the skill button.\"", screens[7]);
 		Assert.Contains("m_TxtTutorial \"Tap your partner to swap in.\"", screens[8]);
 		Assert.Contains("m_TxtTutorial \"Tap the assist button for help.\"", screens[9]);
+		// The herd felled all nine enemies of the last lesson: the result screen, and the save
+		// counts the tutorial as cleared once.
+		Assert.DoesNotContain("\n    CYCLOID_TUTORIAL_ROOT\n", screens[10]);
+		Assert.Contains("UI_Result(Clone)", screens[10]);
+		string save = new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"))));
+		Assert.Contains("<Item>STAGE_EP1_TEXAS_FARM_1\t1\t1\t", save);
+		Assert.Contains("<LastClearedStageID>STAGE_EP1_TEXAS_FARM_1</LastClearedStageID>", save);
 		Assert.DoesNotContain("Exception", output);
 	}
 
@@ -93,11 +107,12 @@ public class BattleTests
 		}
 	}
 
-	// A finger on the screen at a stage position (logical units, y down): the ground's top edge
-	// is 320 pixels up, and the camera's scroll moves the stage under the screen.
+	// A finger on the screen at a stage position (logical units, y down): where the game draws
+	// that position on the stage, moved by the camera's scroll, from the screen's lower left corner.
 	static void Touch(TouchPhase phase, LogicalVector2 at, float above = 0f)
 	{
-		Input.FeedTouch(phase, new Vector2(at.x + CameraManager.CurrentPosition, 320f - at.y + above));
+		Vector3 drawn = at.ToScreenPosition();
+		Input.FeedTouch(phase, new Vector2(drawn.x + CameraManager.CurrentPosition + Screen.width * 0.5f, drawn.y + Screen.height * 0.5f + above));
 		PlayerLoop.Step();
 	}
 
@@ -209,36 +224,122 @@ public class BattleTests
 
 	static void BossStage()
 	{
-		// The barn: a first wave, then the boss wave with the golem and its escorts, run by the
-		// golem boss wave handler. A strong team lives to see the golem.
+		// The barn with a new player's level-1 team: a first wave, then the boss wave with the
+		// golem and its escorts, run by the golem boss wave handler.
 		LoadGameData();
-		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 29);
-		LevelUp("ITEM_CHARACTER_LEVEL_FOOTBALL", 29);
 		GameManager game = BeginStage("STAGE_EP1_TEXAS_BARN", s_Farmer, s_Football);
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		int golemID = KeyChain.StringKeyToIntKey("CYCLOID_GOLEM");
-		for (int i = 0; i < 20000 && objects.EnemyList.Find(e => e.Data.ID == golemID) == null; i++)
-		{
-			PlayerLoop.Step();
-		}
+		Play(3000, () => objects.EnemyList.Exists(e => e.Data.ID == golemID));
 		LogicComponent golem = objects.EnemyList.Find(e => e.Data.ID == golemID);
 		Assert.NotNull(golem);
 		Assert.Equal(1, game.WaveIndex);
 		Assert.True(game.CurrentWave.IsBossWave);
 
-		// While the golem stands, the wave goes on with its escorts; once it falls, the handler
-		// fells the rest and the wave (the last one) ends in victory.
-		Frames(300);
-		Assert.Equal(1, game.WaveIndex);
-		Assert.False(game.IsGameEnd);
-		golem.Kill(objects.CurrentPC, ImpactType.None);
-		for (int i = 0; i < 600 && !game.IsGameEnd; i++)
-		{
-			PlayerLoop.Step();
-		}
+		// While the golem stands, the wave goes on with its escorts; once the team fells it, the
+		// handler fells the rest and the wave (the last one) ends in victory, within the stage's
+		// standard time.
+		Play(3000, () => !golem.IsAlive || game.WaveIndex != 1 || game.IsGameEnd);
+		Assert.False(golem.IsAlive);
+		Play(100, () => game.IsGameEnd);
 		Assert.True(game.IsGameEnd);
 		Assert.Equal(2, game.WaveIndex);
 		Assert.DoesNotContain(objects.EnemyList, e => e.IsAlive);
+		Assert.True(game.SavedTime <= game.Data.StandardTime);
+		Frames(300);
+		Assert.Equal(1, UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_BARN")).ClearCount);
+	}
+
+	// Plays as a player would, for at most the given frames or until the condition holds: taps the
+	// nearest enemy when the PC stands idle, uses a full skill on an enemy close by, tags a hurt PC
+	// out and calls the partner's assist now and then.
+	static void Play(int frames, Func<bool> until)
+	{
+		GUIManager gui = TriggerManager.GUIManagerInstance;
+		ObjectManager objects = TriggerManager.ObjectManagerInstance;
+		for (int i = 0; i < frames && !until(); i++)
+		{
+			LogicComponent pc = objects.CurrentPC;
+			if (i % 10 == 0 && pc != null && pc.IsAlive)
+			{
+				bool partner = objects.PCList.Exists(p => p != pc && p.IsAlive);
+				LogicComponent nearest = null;
+				foreach (LogicComponent enemy in objects.EnemyList)
+				{
+					if (enemy.IsTargetable && (nearest == null || LogicalVector2.CalcDistance(enemy.Position, pc.Position) < LogicalVector2.CalcDistance(nearest.Position, pc.Position)))
+					{
+						nearest = enemy;
+					}
+				}
+				bool close = nearest != null && LogicalVector2.CalcDistance(nearest.Position, pc.Position) < 100f;
+				if (partner && pc.HP < pc.MaxHP * 0.35f)
+				{
+					gui.OnEvent(1, TouchEventType.TouchBegan_MouseDown);
+				}
+				else if (partner && i % 30 == 0)
+				{
+					gui.OnEvent(8, TouchEventType.TouchBegan_MouseDown);
+				}
+				if (close && pc.Skills[1].Progress >= 1f)
+				{
+					gui.OnEvent(3, TouchEventType.TouchBegan_MouseDown);
+				}
+				else if (close && pc.Skills[2] != null && pc.Skills[2].Progress >= 1f)
+				{
+					gui.OnEvent(4, TouchEventType.TouchBegan_MouseDown);
+				}
+				else if (nearest != null && pc.Order.Type == OrderType.None)
+				{
+					Tap(nearest.Position, 25f);
+				}
+			}
+			PlayerLoop.Step();
+		}
+	}
+
+	[Fact]
+	public void EachPCsSkillsCastFromTheHUDWhereHeStandsOrAtTheLastTarget()
+	{
+		FreshGame.Run(typeof(BattleTests), nameof(HUDSkills));
+	}
+
+	static void HUDSkills()
+	{
+		// Every PC, at level 30 with both skills, on the road with no enemy tapped yet, once the
+		// last skill is over: a skill that strikes where its caster stands is cast at once; one
+		// that needs the last target waits for a tap on an enemy, then reaches it and is cast.
+		LoadGameData();
+		foreach (string name in new string[] { "FARMER", "FLOWERSHOP", "FOOTBALL", "SCIENTIST", "NURSE", "COMEDIAN", "MIB", "BLADEGIRL" })
+		{
+			LevelUp("ITEM_CHARACTER_LEVEL_" + name, 29);
+			BeginStage("STAGE_EP1_TEXAS_ROAD", KeyChain.StringKeyToIntKey("PC_" + name));
+			ObjectManager objects = TriggerManager.ObjectManagerInstance;
+			LogicComponent pc = objects.CurrentPC;
+			for (int index = 1; index <= 2; index++)
+			{
+				Skill skill = pc.Skills[index];
+				for (int i = 0; i < 900 && (skill.Progress < 1f || objects.EnemyList.Count == 0 || (pc.Order.Type == OrderType.Skill && pc.Order.Index != 0)); i++)
+				{
+					PlayerLoop.Step();
+				}
+				objects.LastTarget = null;
+				TriggerManager.GUIManagerInstance.OnEvent(2 + index, TouchEventType.TouchBegan_MouseDown);
+				Frames(10);
+				if (!skill.TargettingPattern.UseLastTarget)
+				{
+					Assert.True(skill.Progress < 1f, name + " skill " + index);
+					continue;
+				}
+				Assert.Equal(1f, skill.Progress);
+				Tap(objects.EnemyList[0].Position, 25f);
+				TriggerManager.GUIManagerInstance.OnEvent(2 + index, TouchEventType.TouchBegan_MouseDown);
+				for (int i = 0; i < 300 && skill.Progress >= 1f; i++)
+				{
+					PlayerLoop.Step();
+				}
+				Assert.True(skill.Progress < 1f, name + " skill " + index);
+			}
+		}
 	}
 
 	[Fact]
