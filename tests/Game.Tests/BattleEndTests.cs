@@ -20,16 +20,8 @@ public class BattleEndTests
 		new GameObject("DataInitializer").AddComponent<DataInitializer>();
 	}
 
-	// The save as written to the data folder (the game's own encoding).
-	static string SavedUserData(string folder)
-	{
-		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"))));
-	}
-
 	// The start's menu path to the first battle stage (the tutorial, with its forced team).
-	const string ToTheFirstStage = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 60; event StageUIListener -1; frames 10; "
-		+ "event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; "
-		+ "event StageUIListener -1; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30";
+	const string ToTheFirstStage = Start.ToTheTutorialStage + "; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30";
 
 	// In this process: the stage and team as the team screen hands them over, TestScene loaded, the
 	// tap to begin, a fixed random seed (as a replay sets it) and frames until the stage has ended.
@@ -95,7 +87,7 @@ public class BattleEndTests
 		Assert.Contains("m_TxtStageTitle \"Farm Lessons\"", paused.Substring(0, 300));
 		Assert.Contains("m_TxtCrystal \"+0\"", paused.Substring(0, 400));
 		// Retry loaded the stage again (a second trial); the quit went back to the stage map.
-		Assert.Contains("STAGE_EP1_TEXAS_FARM_1\t2\t0", SavedUserData(data));
+		Assert.Contains("STAGE_EP1_TEXAS_FARM_1\t2\t0", Start.ReadSave(data));
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output.Substring(output.LastIndexOf("PersistenceObject")));
 	}
 
@@ -123,7 +115,7 @@ public class BattleEndTests
 		Assert.Equal(expected + "%", result.m_TxtRating.Text);
 		Assert.True(result.m_BtnGotoMain.gameObject.active);
 		Assert.True(result.m_BtnRetry.gameObject.active);
-		string saved = SavedUserData(Application.persistentDataPath);
+		string saved = Start.ReadSave(Application.persistentDataPath);
 		Assert.Contains("<LastClearedStageID>STAGE_EP1_TEXAS_FARM_2</LastClearedStageID>", saved);
 		Assert.Contains("STAGE_EP1_TEXAS_FARM_2\t1\t1\t" + game.Score + "\t" + expected + "\t", saved);
 		// The battle's kills and fallen PCs went to the missions, which took them in at the end.

@@ -16,9 +16,7 @@ public class BattleTests
 	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
 
 	// The start's menu path to the first battle stage: title, the opening narrative, then the tutorial.
-	const string ToTheTutorial = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 60; event StageUIListener -1; frames 10; "
-		+ "event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; "
-		+ "event StageUIListener -1; frames 200; screen; event GUIManager BeginPlay TouchEnd_MouseUp; frames 300";
+	const string ToTheTutorial = Start.ToTheTutorialStage + "; screen; event GUIManager BeginPlay TouchEnd_MouseUp; frames 300";
 
 	[Fact]
 	public void TheTutorialStageStepsThroughItsLessonsToItsEndAndCountsAsCleared()
@@ -62,7 +60,7 @@ public class BattleTests
 		// counts the tutorial as cleared once.
 		Assert.DoesNotContain("\n    CYCLOID_TUTORIAL_ROOT\n", screens[10]);
 		Assert.Contains("UI_Result(Clone)", screens[10]);
-		string save = new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"))));
+		string save = Start.ReadSave(folder);
 		Assert.Contains("<Item>STAGE_EP1_TEXAS_FARM_1\t1\t1\t", save);
 		Assert.Contains("<LastClearedStageID>STAGE_EP1_TEXAS_FARM_1</LastClearedStageID>", save);
 		Assert.DoesNotContain("Exception", output);

@@ -55,9 +55,7 @@ public class DeveloperScenesTests
 	{
 		// A party in the save: the tutorial stage saves its forced team as it starts.
 		string data = Start.NewDataFolder();
-		Start.Run("frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30; event DailyBonusUIListener 0; frames 60; "
-			+ "event RewardUIListener 0; frames 5; event StageUIListener -1; frames 120; event NarrativePlayUIListener Next; frames 120; "
-			+ "event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 30; event StageUIListener -1; frames 5", data);
+		Start.Run(Start.ToTheTutorialStage, data);
 
 		string output = Start.Run("frames 60; screen", data, "FPSTestManager");
 

@@ -10,31 +10,19 @@ using Xunit;
 public class MenuFlowTests
 {
 	// The title's tap-to-start; the stage screen's GO and EPISODE buttons (BUTTON_ID).
-	const string TapToStart = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30";
+	const string TapToStart = Start.TapToStart;
 	const string OpenDailyBonus = "event DailyBonusUIListener 0; frames 60";
-	const string ClaimDailyBonus = OpenDailyBonus + "; event RewardUIListener 0; frames 5";
+	const string ClaimDailyBonus = Start.ClaimDailyBonus;
 	const string Go = "event StageUIListener -1";
 	const string Episodes = "event StageUIListener -3";
 	const string PlayStory = "frames 120; event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 120; event NarrativePlayUIListener Next; frames 30";
-
-	// The save as the game wrote it (EncUserData.bytes: RC4, written as a bit string).
-	static string ReadSave(string folder)
-	{
-		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
-		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits));
-	}
-
-	static void WriteSave(string folder, string xml)
-	{
-		File.WriteAllText(Path.Combine(folder, "EncUserData.bytes"), StringEncoder.ByteToBinaryString(new RC4StringEncoder().EncryptString(xml)));
-	}
 
 	// A save after the opening story, with the stages' records and flags edited as given.
 	static string SaveAfterStory(Func<string, string> edit)
 	{
 		string folder = Start.NewDataFolder();
 		Start.Run(TapToStart + "; " + ClaimDailyBonus + "; " + Go + "; " + PlayStory, folder);
-		WriteSave(folder, edit(ReadSave(folder)));
+		Start.WriteSave(folder, edit(Start.ReadSave(folder)));
 		return folder;
 	}
 
@@ -108,7 +96,7 @@ public class MenuFlowTests
 		Assert.Contains("m_TxtRewardType \"Daily bonus\"", output);
 		Assert.Contains("m_TxtCoin \"+500\"", output);
 		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Contains("<DailyEventDate>" + Today + "</DailyEventDate>", save);
 		Assert.Contains("<DailyEventCount>1</DailyEventCount>", save);
 
@@ -125,15 +113,15 @@ public class MenuFlowTests
 	{
 		string folder = Start.NewDataFolder();
 		Start.Run("frames 100", folder);
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		save = Field(Field(save, "DailyEventDate", (Today - 1).ToString()), "DailyEventCount", count.ToString());
-		WriteSave(folder, save);
+		Start.WriteSave(folder, save);
 
 		string output = Start.Run(TapToStart + "; " + OpenDailyBonus + "; screen", folder);
 
 		Assert.Contains("m_TxtCoin \"" + coin + "\"", output);
 		Assert.Contains("m_TxtCrystal \"" + crystal + "\"", output);
-		Assert.Contains("<DailyEventCount>" + next + "</DailyEventCount>", ReadSave(folder));
+		Assert.Contains("<DailyEventCount>" + next + "</DailyEventCount>", Start.ReadSave(folder));
 	}
 
 	[Fact]
@@ -175,7 +163,7 @@ public class MenuFlowTests
 		Assert.Contains("m_NarrativeText \"Lights fall from the sky.\"", output);
 		// Back on stage select with the next stage chosen.
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", save);
 		Assert.Contains("<LastStageID>STAGE_EP1_TEXAS_FARM_1</LastStageID>", save);
 		Assert.Contains("<LastClearedStageID>STAGE_EP1_OPENING_NARRATIVE</LastClearedStageID>", save);
@@ -190,7 +178,7 @@ public class MenuFlowTests
 
 		Assert.Contains("  TriggerManager", output);
 		Assert.DoesNotContain("\n  StageSelect\n", output.Substring(output.LastIndexOf("DataInitializer")));
-		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>", ReadSave(folder).Replace("\r", ""));
+		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item>PC_FLOWERSHOP</Item>", Start.ReadSave(folder));
 	}
 
 	// Drags on the team screen, in the screen pixels of its recipe: the list at x 180 (its top cell
@@ -232,7 +220,7 @@ public class MenuFlowTests
 		Assert.Contains("m_CharSlot1\n        m_BtnUnlock\n      m_CharSlot2", screens[3]);
 		Assert.Contains("  TriggerManager", screens[3]);
 		Assert.DoesNotContain("Exception", output);
-		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FOOTBALL</Item>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>", ReadSave(folder).Replace("\r", ""));
+		Assert.Contains("<SelectedPlayerCharacterList>\n\t\t<Item>PC_FOOTBALL</Item>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>", Start.ReadSave(folder));
 	}
 
 	[Fact]
@@ -303,6 +291,6 @@ public class MenuFlowTests
 		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
 		Assert.Contains("\"IsBGMOn\":\"i:0\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
-		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", ReadSave(folder));
+		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", Start.ReadSave(folder));
 	}
 }

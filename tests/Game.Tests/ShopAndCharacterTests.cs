@@ -12,8 +12,8 @@ using Xunit;
 /// </summary>
 public class ShopAndCharacterTests
 {
-	const string TapToStart = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30";
-	const string ClaimDailyBonus = "event DailyBonusUIListener 0; frames 5; event RewardUIListener 0; frames 5";
+	const string TapToStart = Start.TapToStart;
+	const string ClaimDailyBonus = Start.ClaimDailyBonus;
 	// The stage screen's GO (BUTTON_ID.GO) on the saved last stage, a battle stage: team select.
 	const string ToTeamSelect = TapToStart + "; " + ClaimDailyBonus + "; event StageUIListener -1; frames 10";
 	const string OpenShop = TapToStart + "; " + ClaimDailyBonus + "; event CashInfoUIListener Shop; frames 5";
@@ -41,14 +41,8 @@ public class ShopAndCharacterTests
 			+ "\t<SelectedPlayerCharacterList>\n\t\t<Item>PC_FARMER</Item>\n\t\t<Item></Item>\n\t\t<Item></Item>\n\t</SelectedPlayerCharacterList>\n"
 			+ "</DATA>";
 		string folder = Start.NewDataFolder();
-		File.WriteAllText(Path.Combine(folder, "EncUserData.bytes"), StringEncoder.ByteToBinaryString(new RC4StringEncoder().EncryptString(xml)));
+		Start.WriteSave(folder, xml);
 		return folder;
-	}
-
-	static string ReadSave(string folder)
-	{
-		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
-		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits)).Replace("\r", "");
 	}
 
 	// What is left of a game item in the save: the added amounts less the subtracted ones.
@@ -74,7 +68,7 @@ public class ShopAndCharacterTests
 			+ "event UpgradeUIListener LevelUp; frames 60; screen", folder);
 
 		// Level 1 -> 2 costs the count-1 row (500, 2), 2 -> 3 the count-2 row (1000, 4); the daily bonus gave 500.
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Equal(3, Remain(save, "ITEM_CHARACTER_LEVEL_FARMER"));
 		Assert.Equal(6000 + 500 - 1500, Remain(save, "CURRENCY_COIN"));
 		Assert.Equal(25 - 6, Remain(save, "CURRENCY_CRYSTAL"));
@@ -94,7 +88,7 @@ public class ShopAndCharacterTests
 		string notEnough = output.Substring(output.IndexOf("UI_Popup_NotEnough(Clone)"));
 		Assert.Contains("m_TxtError \"Not enough coins or crystals.\"", notEnough);
 		Assert.Contains("\nShopUI(Clone)", notEnough);
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Equal(1, Remain(save, "ITEM_CHARACTER_LEVEL_FARMER"));
 		Assert.Equal(500, Remain(save, "CURRENCY_COIN"));
 	}
@@ -109,7 +103,7 @@ public class ShopAndCharacterTests
 
 		Assert.Equal("Florist", Shown(output, "m_TextPCInfo0"));
 		Assert.Equal("5000", Shown(output, "m_TxtMoneyCost"));
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Equal(1, Remain(save, "ITEM_CHARACTER_LEVEL_FLOWERSHOP"));
 		Assert.Equal(6000 + 500 - 5000, Remain(save, "CURRENCY_COIN"));
 		Assert.Equal(25 - 20, Remain(save, "CURRENCY_CRYSTAL"));
@@ -141,7 +135,7 @@ public class ShopAndCharacterTests
 		Assert.NotEqual("", prize);
 		Match won = Regex.Match(prize, "(coin|crystal)_([0-9]+)");
 		int amount = int.Parse(won.Groups[2].Value) * 2;
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Equal(99999999 + 500 - 2000 + (won.Groups[1].Value == "coin" ? amount : 0), Remain(save, "CURRENCY_COIN"));
 		Assert.Equal(99999999 + (won.Groups[1].Value == "crystal" ? amount : 0), Remain(save, "CURRENCY_CRYSTAL"));
 	}
@@ -154,7 +148,7 @@ public class ShopAndCharacterTests
 		// The third item: 5000 coins for 30 crystals.
 		Start.Run(OpenShop + "; event ShopItem#2 0; event ShopUIListener Buy; frames 5", folder);
 
-		string save = ReadSave(folder);
+		string save = Start.ReadSave(folder);
 		Assert.Equal(99999999 + 500 + 5000, Remain(save, "CURRENCY_COIN"));
 		Assert.Equal(99999999 - 30, Remain(save, "CURRENCY_CRYSTAL"));
 	}
@@ -168,7 +162,7 @@ public class ShopAndCharacterTests
 
 		Assert.Contains("RRInappBillingPluginKit.BuyProduct coins_10000", output);
 		Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", output);
-		Assert.Equal(99999999 + 500, Remain(ReadSave(folder), "CURRENCY_COIN"));
+		Assert.Equal(99999999 + 500, Remain(Start.ReadSave(folder), "CURRENCY_COIN"));
 	}
 
 	[Fact]
@@ -180,8 +174,8 @@ public class ShopAndCharacterTests
 
 		// The first restore is the automatic one of a player who never restored (UIController.Start).
 		Assert.Equal(2, Regex.Matches(output, "RRInappBillingPluginKit.Restore\n").Count);
-		Assert.Contains("<IsUseRestore>False</IsUseRestore>", ReadSave(folder));
-		Assert.Equal(0, Remain(ReadSave(folder), "ITEM_COIN_DOUBLER"));
+		Assert.Contains("<IsUseRestore>False</IsUseRestore>", Start.ReadSave(folder));
+		Assert.Equal(0, Remain(Start.ReadSave(folder), "ITEM_COIN_DOUBLER"));
 	}
 
 	[Fact]

@@ -15,6 +15,27 @@ public static class Start
 		return folder;
 	}
 
+	// The title's tap-to-start, and the daily bonus taken on the first stage-select entry of a day.
+	public const string TapToStart = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30";
+	public const string ClaimDailyBonus = "event DailyBonusUIListener 0; frames 60; event RewardUIListener 0; frames 5";
+
+	// From a fresh start through the opening story to the first battle stage (the tutorial), loaded.
+	public const string ToTheTutorialStage = "frames 100; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 60; event StageUIListener -1; frames 10; "
+		+ "event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; "
+		+ "event StageUIListener -1; frames 200";
+
+	// The save as the game wrote it (EncUserData.bytes: the save format's RC4, written as a bit string).
+	public static string ReadSave(string folder)
+	{
+		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
+		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits)).Replace("\r", "");
+	}
+
+	public static void WriteSave(string folder, string xml)
+	{
+		File.WriteAllText(Path.Combine(folder, "EncUserData.bytes"), StringEncoder.ByteToBinaryString(new RC4StringEncoder().EncryptString(xml)));
+	}
+
 	public static string Run(string commands, string dataFolder = null, string scene = null)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet");
