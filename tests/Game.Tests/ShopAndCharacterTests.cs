@@ -125,10 +125,10 @@ public class ShopAndCharacterTests
 	{
 		string folder = Start.NewDataFolder();
 
-		// Cost 1000 x 2; a fast swipe from the wheel's centre (screen 480,335).
+		// Cost 1000 x 2; a fast swipe across the wheel (its touch area is screen x 280-680, y 185-485).
 		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; event CashInfoUIListener Gamble; frames 5; "
 			+ "event CrystalExchangeUIListener CostUp; event CrystalExchangeUIListener CostUp; event CrystalExchangeUIListener CostDown; frames 5; screen; "
-			+ "touch began 480 335; touch moved 600 335; touch ended 720 335; frames 600; screen", folder);
+			+ "touch began 420 300; touch moved 520 300; touch ended 620 300; frames 600; screen", folder);
 
 		Assert.Equal("2000", Shown(output, "m_TxtCostValue"));
 		string prize = Regex.Match(output, "GA Design event: Lab:GambleResult:(coin|crystal)_([0-9]+)").Value;
