@@ -13,13 +13,6 @@ public class BattleEndTests
 	static readonly int s_Farmer = KeyChain.StringKeyToIntKey("PC_FARMER");
 	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
 
-	// The game's own start-up (DataInitializer.Awake) over a fresh data folder.
-	static void LoadGameData()
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-		new GameObject("DataInitializer").AddComponent<DataInitializer>();
-	}
-
 	// The start's menu path to the first battle stage (the tutorial, with its forced team).
 	const string ToTheFirstStage = Start.ToTheTutorialStage + "; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30";
 
@@ -27,15 +20,15 @@ public class BattleEndTests
 	// tap to begin, a fixed random seed (as a replay sets it) and frames until the stage has ended.
 	static GameManager PlayUntilTheEnd(string stage, params int[] team)
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		PlayerLoop.LoadScene = Program.LoadScene;
 		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
 		UserStatus.SelectedPlayerCharacters.Clear();
 		UserStatus.SelectedPlayerCharacters.AddRange(team);
 		Application.LoadLevel("TestScene");
-		Frames(2);
+		FreshGame.Frames(2);
 		UnityEngine.Random.seed = 7;
-		Frames(200);
+		FreshGame.Frames(200);
 		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
 		return UntilTheEnd();
 	}
@@ -59,14 +52,6 @@ public class BattleEndTests
 		}
 		Assert.True(TriggerManager.GameManagerInstance.IsGameEnd, "wave " + TriggerManager.GameManagerInstance.WaveIndex + " init " + TriggerManager.GameManagerInstance.IsInitialized + " pcs " + TriggerManager.ObjectManagerInstance.PCList.Count + " scale " + Time.timeScale);
 		return TriggerManager.GameManagerInstance;
-	}
-
-	static void Frames(int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			PlayerLoop.Step();
-		}
 	}
 
 	static T Find<T>() where T : UnityEngine.Object
@@ -99,7 +84,7 @@ public class BattleEndTests
 
 	static void WonStage()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		KeyValueManager.Save();
 		int killsBefore = SavedKills();
 		int deathsBefore = KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount;
@@ -108,7 +93,7 @@ public class BattleEndTests
 		// A normal stage rates the clear time: a point off per second over the standard time, at most 90.
 		int expected = 100 - Mathf.Clamp(Mathf.CeilToInt(game.SavedTime) - game.Data.StandardTime, 0, 90);
 		int battleCrystals = game.Crystal;
-		Frames(600);
+		FreshGame.Frames(600);
 
 		ResultGUIListener result = Find<ResultGUIListener>();
 		Assert.Equal(expected, game.StarRating);
@@ -132,19 +117,19 @@ public class BattleEndTests
 		// The same battle won again with the mission team: its rating crystals and the mission bonus
 		// were paid already.
 		result.OnEvent(1, TouchEventType.Down_And_Up);
-		Frames(2);
+		FreshGame.Frames(2);
 		UnityEngine.Random.seed = 7;
-		Frames(200);
+		FreshGame.Frames(200);
 		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
 		game = UntilTheEnd();
 		battleCrystals = game.Crystal;
-		Frames(600);
+		FreshGame.Frames(600);
 		result = Find<ResultGUIListener>();
 		Assert.True(result.m_BtnRetry.gameObject.active);
 		Assert.Equal(battleCrystals, game.Crystal);
 
 		result.OnEvent(2, TouchEventType.Down_And_Up);
-		Frames(2);
+		FreshGame.Frames(2);
 		Assert.Equal(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_ROAD"), GlobalVariables.StageID);
 		Assert.NotSame(game, TriggerManager.GameManagerInstance);
 	}
@@ -157,10 +142,10 @@ public class BattleEndTests
 
 	static void LostStage()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		int clears = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2")).ClearCount;
 		GameManager game = PlayUntilTheEnd("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
-		Frames(150);
+		FreshGame.Frames(150);
 		ReviveGUIListener revive = Find<ReviveGUIListener>();
 		Assert.True(revive.Enabled);
 		Assert.Equal("10", revive.m_TxtCost.Text);
@@ -172,7 +157,7 @@ public class BattleEndTests
 		Assert.Equal(crystals - 10, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
 
 		UntilTheEnd();
-		Frames(600);
+		FreshGame.Frames(600);
 		ResultGUIListener result = Find<ResultGUIListener>();
 		Assert.False(revive.Enabled);
 		Assert.True(result.m_BtnRetry.gameObject.active);
@@ -188,14 +173,14 @@ public class BattleEndTests
 	static void RevivePrice()
 	{
 		// Farmer at level 20 (40 crystals) and Football at level 1 (2): 65 % of 42 is 27.
-		LoadGameData();
+		FreshGame.LoadGameData();
 		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey("ITEM_CHARACTER_LEVEL_FARMER")).AddValue(GameItemAddReason.Obtain, 19);
 		PlayerLoop.LoadScene = Program.LoadScene;
 		GlobalVariables.StageID = KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2");
 		UserStatus.SelectedPlayerCharacters.Clear();
 		UserStatus.SelectedPlayerCharacters.AddRange(new int[] { s_Farmer, s_Football });
 		Application.LoadLevel("TestScene");
-		Frames(200);
+		FreshGame.Frames(200);
 		Assert.Equal(27, TriggerManager.GameManagerInstance.ReviveCostCrystal);
 	}
 
@@ -223,7 +208,7 @@ public class BattleEndTests
 
 	static void FirstSteps()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 
 		PlayStage("STAGE_EP1_TEXAS_FARM_2", true, 0, s_Farmer);
 		Assert.False(IsCleared("MISSION_FIRST_STEPS"));

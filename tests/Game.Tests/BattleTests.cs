@@ -66,14 +66,6 @@ public class BattleTests
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// The game's own start-up (DataInitializer.Awake) over a fresh data folder; each scenario runs
-	// in its own load of the game (FreshGame).
-	static void LoadGameData()
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-		new GameObject("DataInitializer").AddComponent<DataInitializer>();
-	}
-
 	// The stage and team as the team screen hands them over, with the expansion file the download
 	// scene fetches (the background planes, the ground that taps land on, come from it), TestScene
 	// loaded, a fixed random seed (as a replay sets it) and the tap to begin.
@@ -85,9 +77,9 @@ public class BattleTests
 		UserStatus.SelectedPlayerCharacters.Clear();
 		UserStatus.SelectedPlayerCharacters.AddRange(team);
 		Application.LoadLevel("TestScene");
-		Frames(2);
+		FreshGame.Frames(2);
 		UnityEngine.Random.seed = 7;
-		Frames(200);
+		FreshGame.Frames(200);
 		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
 		return TriggerManager.GameManagerInstance;
 	}
@@ -95,14 +87,6 @@ public class BattleTests
 	static void LevelUp(string levelItem, int levels)
 	{
 		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey(levelItem)).AddValue(GameItemAddReason.Obtain, levels);
-	}
-
-	static void Frames(int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			PlayerLoop.Step();
-		}
 	}
 
 	// A finger on the screen at a stage position (logical units, y down): where the game draws
@@ -118,7 +102,7 @@ public class BattleTests
 	{
 		Touch(TouchPhase.Began, at, above);
 		Touch(TouchPhase.Ended, at, above);
-		Frames(1);
+		FreshGame.Frames(1);
 	}
 
 	[Fact]
@@ -130,7 +114,7 @@ public class BattleTests
 	static void PlayWithOrdersAndSkills()
 	{
 		// The road stage; the farmer at level 5, whose perk enables his second skill.
-		LoadGameData();
+		FreshGame.LoadGameData();
 		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 4);
 		BeginStage("STAGE_EP1_TEXAS_ROAD", s_Farmer, s_FlowerShop);
 		GUIManager gui = TriggerManager.GUIManagerInstance;
@@ -164,7 +148,7 @@ public class BattleTests
 		}
 		Assert.Equal(1f, farmer.Skills[1].Progress);
 		gui.OnEvent(3, TouchEventType.TouchBegan_MouseDown);
-		Frames(1);
+		FreshGame.Frames(1);
 		Assert.Equal(OrderType.Skill, farmer.Order.Type);
 		Assert.Equal(1, farmer.Order.Index);
 		for (int i = 0; i < 300 && farmer.Order.Type == OrderType.Skill; i++)
@@ -174,20 +158,20 @@ public class BattleTests
 		Assert.True(farmer.Skills[1].Progress < 1f);
 		Assert.Equal(1f, farmer.Skills[2].Progress);
 		gui.OnEvent(4, TouchEventType.TouchBegan_MouseDown);
-		Frames(30);
+		FreshGame.Frames(30);
 		Assert.True(farmer.Skills[2].Progress < 1f);
-		Frames(90);
+		FreshGame.Frames(90);
 
 		// Holding on the ground is the force attack at that spot.
 		float side = farmer.Position.x > 256f ? -1f : 1f;
 		LogicalVector2 hold = new LogicalVector2(farmer.Position.x + side * 40f, farmer.Position.y);
 		Touch(TouchPhase.Began, hold);
-		Frames(30);
+		FreshGame.Frames(30);
 		Assert.Equal(OrderType.Skill, farmer.Order.Type);
 		Assert.Null(farmer.Order.Target.Object);
 		Assert.Equal(hold.x, farmer.Order.Target.Position.x, 1);
 		Touch(TouchPhase.Ended, hold);
-		Frames(60);
+		FreshGame.Frames(60);
 
 		// Dragging from the farmer moves him to where the finger is lifted.
 		side = farmer.Position.x > 256f ? -1f : 1f;
@@ -195,18 +179,18 @@ public class BattleTests
 		Touch(TouchPhase.Began, farmer.Position, 25f);
 		Touch(TouchPhase.Moved, new LogicalVector2(farmer.Position.x + side * 40f, 60f));
 		Touch(TouchPhase.Ended, lifted);
-		Frames(1);
+		FreshGame.Frames(1);
 		Assert.Equal(OrderType.Move, farmer.Order.Type);
 		Assert.Equal(lifted.x, farmer.Order.Target.Position.x, 1);
 		Assert.Equal(40f, farmer.Order.Target.Position.y, 1);
 
 		// Tag to the flower shop; the farmer, now in reserve, assists her.
 		gui.OnEvent(1, TouchEventType.TouchBegan_MouseDown);
-		Frames(2);
+		FreshGame.Frames(2);
 		Assert.Equal(s_FlowerShop, objects.CurrentPC.Data.ID);
-		Frames(60);
+		FreshGame.Frames(60);
 		gui.OnEvent(8, TouchEventType.TouchBegan_MouseDown);
-		Frames(1);
+		FreshGame.Frames(1);
 		Assert.Equal(OrderType.Assist, farmer.Order.Type);
 		Assert.Same(objects.CurrentPC, farmer.Order.Target.Object);
 
@@ -224,7 +208,7 @@ public class BattleTests
 	{
 		// The barn with a new player's level-1 team: a first wave, then the boss wave with the
 		// golem and its escorts, run by the golem boss wave handler.
-		LoadGameData();
+		FreshGame.LoadGameData();
 		GameManager game = BeginStage("STAGE_EP1_TEXAS_BARN", s_Farmer, s_Football);
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		int golemID = KeyChain.StringKeyToIntKey("CYCLOID_GOLEM");
@@ -244,7 +228,7 @@ public class BattleTests
 		Assert.Equal(2, game.WaveIndex);
 		Assert.DoesNotContain(objects.EnemyList, e => e.IsAlive);
 		Assert.True(game.SavedTime <= game.Data.StandardTime);
-		Frames(300);
+		FreshGame.Frames(300);
 		Assert.Equal(1, UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_BARN")).ClearCount);
 	}
 
@@ -306,7 +290,7 @@ public class BattleTests
 		// Every PC, at level 30 with both skills, on the road with no enemy tapped yet, once the
 		// last skill is over: a skill that strikes where its caster stands is cast at once; one
 		// that needs the last target waits for a tap on an enemy, then reaches it and is cast.
-		LoadGameData();
+		FreshGame.LoadGameData();
 		foreach (string name in new string[] { "FARMER", "FLOWERSHOP", "FOOTBALL", "SCIENTIST", "NURSE", "COMEDIAN", "MIB", "BLADEGIRL" })
 		{
 			LevelUp("ITEM_CHARACTER_LEVEL_" + name, 29);
@@ -322,7 +306,7 @@ public class BattleTests
 				}
 				objects.LastTarget = null;
 				TriggerManager.GUIManagerInstance.OnEvent(2 + index, TouchEventType.TouchBegan_MouseDown);
-				Frames(10);
+				FreshGame.Frames(10);
 				if (!skill.TargettingPattern.UseLastTarget)
 				{
 					Assert.True(skill.Progress < 1f, name + " skill " + index);
@@ -350,7 +334,7 @@ public class BattleTests
 	{
 		// The coin doubler bought in the shop; the farmer walks (a tap on the ground) to each drop
 		// the fallen enemies leave.
-		LoadGameData();
+		FreshGame.LoadGameData();
 		IAPHandler.IAP_Handler_AddGameItem(KeyChain.ITEM_Coin_Doubler, 1);
 		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 29);
 		int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
@@ -378,7 +362,7 @@ public class BattleTests
 
 	static void DamageAndRates()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		Data_Object farmer = DataDB.FindObjectData(s_Farmer);
 		float strength = Formula.CalcStat(farmer, 1, ObjectStat.Strength);
 		float defence = Formula.CalcStat(farmer, 1, ObjectStat.Defence);
@@ -400,7 +384,7 @@ public class BattleTests
 
 	static void CriticalMultiplier()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		Data_Object farmer = DataDB.FindObjectData(s_Farmer);
 		float dexterity = Formula.CalcStat(farmer, 1, ObjectStat.Dexterity);
 		float atCap = GameConstants.CriticalMultiplierSeedCap / dexterity;
@@ -421,13 +405,13 @@ public class BattleTests
 
 	static void DropAmounts()
 	{
-		LoadGameData();
+		FreshGame.LoadGameData();
 		PlayerLoop.LoadScene = Program.LoadScene;
 		GlobalVariables.StageID = KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_ROAD");
 		UserStatus.SelectedPlayerCharacters.Clear();
 		UserStatus.SelectedPlayerCharacters.Add(s_Farmer);
 		Application.LoadLevel("TestScene");
-		Frames(200);
+		FreshGame.Frames(200);
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		LogicComponent farmer = objects.CurrentPC;
 		LogicComponent_DropObject cash = (LogicComponent_DropObject)objects.CreateObject(KeyChain.StringKeyToIntKey("DROP_CASH_OBJECT"), farmer.Position, OwnerType.NPC, ObjectDirection.Right);

@@ -60,7 +60,8 @@ public class EventRewardTests
 	static void KakaoButton()
 	{
 		GameConstants.Location = LocationType.KR;
-		StartTheBuild();
+		FreshGame.StartTheBuild();
+		Program.Command("frames 100");
 		UIController.Instance.m_TitleUIListener.m_IsKakaoEvent = true;
 		Program.Command("event TitleUIListener GameCenter TouchEnd_MouseUp");
 		Program.Command("frames 40");
@@ -69,14 +70,8 @@ public class EventRewardTests
 	static void NaverStoreStart()
 	{
 		GameConstants.MarketType = AndroidMarketType.NaverStore;
-		StartTheBuild();
-	}
-
-	// The build started as the start does it, over the data folder set, to the title.
-	static void StartTheBuild()
-	{
-		UnityEngine.PlayerLoop.LoadScene = Program.LoadScene;
-		Program.LoadScene("LoadingScene");
+		FreshGame.StartTheBuild();
 		Program.Command("frames 100");
 	}
+
 }

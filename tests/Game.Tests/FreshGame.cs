@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using UnityEngine;
 
 /// <summary>
 /// The game keeps its state in statics, which other tests of this process change: a scenario run
@@ -32,6 +33,45 @@ public class FreshGame : AssemblyLoadContext
 		catch (TargetInvocationException e)
 		{
 			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+	}
+
+	// What a scenario calls inside its fresh load.
+
+	/// <summary>
+	/// The game's own start-up (DataInitializer.Awake) over a fresh data folder.
+	/// </summary>
+	public static void LoadGameData()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		new GameObject("DataInitializer").AddComponent<DataInitializer>();
+	}
+
+	/// <summary>
+	/// The build started as the start does it, over the data folder set: the loading scene.
+	/// </summary>
+	public static void StartTheBuild()
+	{
+		PlayerLoop.LoadScene = Program.LoadScene;
+		Program.LoadScene("LoadingScene");
+	}
+
+	/// <summary>
+	/// The start's typed commands, separated by "; ".
+	/// </summary>
+	public static void Commands(string commands)
+	{
+		foreach (string command in commands.Split("; "))
+		{
+			Program.Command(command);
+		}
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			PlayerLoop.Step();
 		}
 	}
 }

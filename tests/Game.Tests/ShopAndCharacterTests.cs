@@ -268,14 +268,14 @@ public class ShopAndCharacterTests
 			int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
 			const string Buy = "event ShopItem 0; event ShopUIListener Buy; event YesNoPopupUIListener Yes; frames 5";
 
-			Commands(Buy);
+			FreshGame.Commands(Buy);
 			Assert.Equal(coins, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 			Assert.Contains("InappTStorePluginKit.BuyProduct coins_10000", log.ToString());
 			Assert.Contains(" productFailed = purchase not paid", log.ToString());
 			Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", log.ToString());
 
 			InappTStorePluginKit.AnswerPaid = true;
-			Commands(Buy);
+			FreshGame.Commands(Buy);
 			Assert.Equal(coins + 10000, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 		}
 		finally
@@ -290,16 +290,7 @@ public class ShopAndCharacterTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
 		GameConstants.MarketType = market;
-		UnityEngine.PlayerLoop.LoadScene = Program.LoadScene;
-		Program.LoadScene("LoadingScene");
-		Commands(TapToStart);
-	}
-
-	static void Commands(string commands)
-	{
-		foreach (string command in commands.Split("; "))
-		{
-			Program.Command(command);
-		}
+		FreshGame.StartTheBuild();
+		FreshGame.Commands(TapToStart);
 	}
 }
