@@ -19,14 +19,14 @@ public static class Program
 	{
 		{ "OOBDownloadScene", new string[] { "Main Camera: Camera", "OOBDownloadScene: OOBDownloadScene" } },
 		{ "LoadingScene", new string[] { "Main Camera: Camera", "LoadingScene: LoadingScene m_LoadingMessages[8]" } },
-		// UIController's four panels and the cash bar they share.
+		// UIController's four panels, and the cash bar that stage and character select share in its main frame.
 		{ "UIScene", new string[] { "Main Camera: Camera", "DataInitializer: DataInitializer", "UIController: UIController",
 			"UIController/Title: TitleUIListener", "UIController/StageSelect: StageUIListener", "UIController/CharacterSelect: CharUIListener m_BuyPCPopup=None",
-			"UIController/Narrative: NarrativePlayUIListener", "UIController/CashInfo: CashInfoUIListener",
+			"UIController/Narrative: NarrativePlayUIListener", "UIController/m_MainFrame/CashInfo: CashInfoUIListener",
 			// The effects that report their end: the title's entrance, and the cash bar's "+N" (money 0, crystal 1).
 			"UIController/Title/m_EffectMainTitle: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=TitleUIListener m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
-			"UIController/CashInfo/m_EffectAddMoney: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
-			"UIController/CashInfo/m_EffectAddCrystal: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_EventID=1 m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
+			"UIController/m_MainFrame/CashInfo/m_EffectAddMoney: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
+			"UIController/m_MainFrame/CashInfo/m_EffectAddCrystal: LCEffectorC m_EffectTypes[1] m_EffectTypes[0].m_EventListener=CashInfoUIListener m_EffectTypes[0].m_EventID=1 m_EffectTypes[0].m_LoopType=Once m_EffectTypes[0].m_EffectTime=0.3",
 			// The team slots start empty: the code puts a cell in m_Cell. The list of cells (100 apart,
 			// four in view) on the left, screen x 120-240 and y 120-520; the three slots in a row
 			// to its right, 120x160 each, centred on screen y 320 and x 480, 630 and 780.

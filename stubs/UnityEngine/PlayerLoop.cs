@@ -339,8 +339,9 @@ namespace UnityEngine
 		/// prefab left it, rotation=X,Y,Z turns the object, position=X,Y,Z places it), then fills the other null serialized fields as Unity's deserialisation would. Nothing is woken: a scene's roots go to Wake, a prefab
 		/// (inScene false) stays a template for Instantiate. Last, a token path=value sets what the
 		/// Inspector set: path is a field or field[i].sub (nested as needed); value is a number, true
-		/// or false, an enum member's name, X,Y for a Vector2, or for a component field the class of the component on
-		/// the object or the nearest one above it (e.g. m_EffectTypes[0].m_EventListener=ResultGUIListener).
+		/// or false, an enum member's name, X,Y for a Vector2, for a component field the class of the component on
+		/// the object or the nearest one above it (e.g. m_EffectTypes[0].m_EventListener=ResultGUIListener), for a
+		/// GameObject field the name of the object or of one above it.
 		/// </summary>
 		public static List<GameObject> Build(IEnumerable<string> lines, bool inScene)
 		{
@@ -383,6 +384,7 @@ namespace UnityEngine
 					else if (token.Contains("="))
 					{
 						values.Add(new KeyValuePair<GameObject, string>(go, token));
+						unset.Add(new KeyValuePair<GameObject, string>(go, token.Substring(0, token.IndexOf('='))));
 					}
 					else if (type == null || !typeof(Component).IsAssignableFrom(type))
 					{
@@ -451,6 +453,15 @@ namespace UnityEngine
 						found = above.GetComponent(type);
 					}
 					f.SetValue(target, found);
+				}
+				else if (f.FieldType == typeof(GameObject))
+				{
+					Transform above = go.transform;
+					while (above != null && above.name != text)
+					{
+						above = above.m_Parent;
+					}
+					f.SetValue(target, above == null ? null : above.gameObject);
 				}
 				else if (f.FieldType == typeof(Vector2))
 				{

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -13,23 +14,9 @@ public class BattleEndTests
 	static readonly int s_Farmer = KeyChain.StringKeyToIntKey("PC_FARMER");
 	static readonly int s_Football = KeyChain.StringKeyToIntKey("PC_FOOTBALL");
 
-	// The start's menu path to the first battle stage (the tutorial, with its forced team).
-	const string ToTheFirstStage = Start.ToTheTutorialStage + "; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30";
-
-	// In this process: the stage and team as the team screen hands them over, TestScene loaded, the
-	// tap to begin, a fixed random seed (as a replay sets it) and frames until the stage has ended.
 	static GameManager PlayUntilTheEnd(string stage, params int[] team)
 	{
-		FreshGame.LoadGameData();
-		PlayerLoop.LoadScene = Program.LoadScene;
-		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
-		UserStatus.SelectedPlayerCharacters.Clear();
-		UserStatus.SelectedPlayerCharacters.AddRange(team);
-		Application.LoadLevel("TestScene");
-		FreshGame.Frames(2);
-		UnityEngine.Random.seed = 7;
-		FreshGame.Frames(200);
-		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		FreshGame.BeginStage(stage, team);
 		return UntilTheEnd();
 	}
 
@@ -59,21 +46,43 @@ public class BattleEndTests
 		return (T)UnityEngine.Object.FindObjectsOfType(typeof(T))[0];
 	}
 
-	[Fact]
-	public void TheHudPausesRetriesAndGoesBackToTheStageMap()
+	// The clock (the stage time on the HUD's stage info) as the last screen shows it.
+	static string Clock(string screen)
 	{
-		string data = Start.NewDataFolder();
-		string output = Start.Run(ToTheFirstStage + "; event GUIManager Pause TouchBegan_MouseDown; frames 5; screen; "
-			+ "event GUIManager Resume; frames 5; event GUIManager Retry; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30; "
-			+ "event GUIManager BackToStage; frames 200; screen", data);
+		MatchCollection clocks = Regex.Matches(screen, "m_LargeText \"[^\"]*\"\n.*\n *m_SmallText \"[^\"]*\"");
+		return clocks[clocks.Count - 1].Value;
+	}
 
-		Assert.DoesNotContain("Exception:", output);
-		string paused = output.Substring(output.IndexOf("m_PauseScreen"));
-		Assert.Contains("m_TxtStageTitle \"Farm Lessons\"", paused.Substring(0, 300));
-		Assert.Contains("m_TxtCrystal \"+0\"", paused.Substring(0, 400));
-		// Retry loaded the stage again (a second trial); the quit went back to the stage map.
-		Assert.Contains("STAGE_EP1_TEXAS_FARM_1\t2\t0", Start.ReadSave(data));
-		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output.Substring(output.LastIndexOf("PersistenceObject")));
+	[Fact]
+	public void TheBackKeyAndTheHudPauseRetryAndQuitTheBattle()
+	{
+		FreshGame.Run(typeof(BattleEndTests), nameof(HudPauseRetryBack));
+	}
+
+	static void HudPauseRetryBack()
+	{
+		FreshGame.LoadGameData();
+		GameManager game = FreshGame.BeginStage("STAGE_EP1_TEXAS_ROAD", s_Farmer);
+		string running = FreshGame.Commands("frames 30; screen");
+		string paused = FreshGame.Commands("key Escape; screen") + FreshGame.Commands("frames 300; screen");
+		string resumed = FreshGame.Commands("key Escape; frames 30; screen");
+
+		// The loading panel left with the load; the pause panel is there only while paused, and
+		// the clock stands still meanwhile.
+		Assert.DoesNotContain("m_TxtBriefingTitle", running + paused + resumed);
+		Assert.DoesNotContain("m_PauseScreen", running + resumed);
+		Assert.Contains("m_PauseScreen\n    m_TxtStageTitle \"Dirt Road\"", paused);
+		Assert.Equal(2, paused.Split(Clock(paused)).Length - 1);
+		Assert.NotEqual(Clock(paused), Clock(resumed));
+
+		// The HUD's pause, resume, retry (the stage loaded anew) and quit to the menus (the title, as
+		// this process has not shown it yet).
+		FreshGame.Commands("event GUIManager Pause TouchBegan_MouseDown; frames 5; event GUIManager Resume; frames 5; "
+			+ "event GUIManager Retry; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30");
+		Assert.NotSame(game, TriggerManager.GameManagerInstance);
+		Assert.Equal(GlobalVariables.BattleTimeScale, Time.timeScale);
+		string menus = FreshGame.Commands("event GUIManager BackToStage; frames 200; screen");
+		Assert.Contains("\nUIController\n", menus);
 	}
 
 	[Fact]
@@ -175,12 +184,7 @@ public class BattleEndTests
 		// Farmer at level 20 (40 crystals) and Football at level 1 (2): 65 % of 42 is 27.
 		FreshGame.LoadGameData();
 		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey("ITEM_CHARACTER_LEVEL_FARMER")).AddValue(GameItemAddReason.Obtain, 19);
-		PlayerLoop.LoadScene = Program.LoadScene;
-		GlobalVariables.StageID = KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2");
-		UserStatus.SelectedPlayerCharacters.Clear();
-		UserStatus.SelectedPlayerCharacters.AddRange(new int[] { s_Farmer, s_Football });
-		Application.LoadLevel("TestScene");
-		FreshGame.Frames(200);
+		FreshGame.BeginStage("STAGE_EP1_TEXAS_FARM_2", s_Farmer, s_Football);
 		Assert.Equal(27, TriggerManager.GameManagerInstance.ReviveCostCrystal);
 	}
 

@@ -66,24 +66,6 @@ public class BattleTests
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// The stage and team as the team screen hands them over, with the expansion file the download
-	// scene fetches (the background planes, the ground that taps land on, come from it), TestScene
-	// loaded, a fixed random seed (as a replay sets it) and the tap to begin.
-	static GameManager BeginStage(string stage, params int[] team)
-	{
-		GooglePlayDownloader.FetchOBB();
-		PlayerLoop.LoadScene = Program.LoadScene;
-		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
-		UserStatus.SelectedPlayerCharacters.Clear();
-		UserStatus.SelectedPlayerCharacters.AddRange(team);
-		Application.LoadLevel("TestScene");
-		FreshGame.Frames(2);
-		UnityEngine.Random.seed = 7;
-		FreshGame.Frames(200);
-		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
-		return TriggerManager.GameManagerInstance;
-	}
-
 	static void LevelUp(string levelItem, int levels)
 	{
 		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey(levelItem)).AddValue(GameItemAddReason.Obtain, levels);
@@ -116,7 +98,7 @@ public class BattleTests
 		// The road stage; the farmer at level 5, whose perk enables his second skill.
 		FreshGame.LoadGameData();
 		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 4);
-		BeginStage("STAGE_EP1_TEXAS_ROAD", s_Farmer, s_FlowerShop);
+		FreshGame.BeginStage("STAGE_EP1_TEXAS_ROAD", s_Farmer, s_FlowerShop);
 		GUIManager gui = TriggerManager.GUIManagerInstance;
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		for (int i = 0; i < 600 && objects.EnemyList.Count == 0; i++)
@@ -209,7 +191,7 @@ public class BattleTests
 		// The barn with a new player's level-1 team: a first wave, then the boss wave with the
 		// golem and its escorts, run by the golem boss wave handler.
 		FreshGame.LoadGameData();
-		GameManager game = BeginStage("STAGE_EP1_TEXAS_BARN", s_Farmer, s_Football);
+		GameManager game = FreshGame.BeginStage("STAGE_EP1_TEXAS_BARN", s_Farmer, s_Football);
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		int golemID = KeyChain.StringKeyToIntKey("CYCLOID_GOLEM");
 		Play(3000, () => objects.EnemyList.Exists(e => e.Data.ID == golemID));
@@ -294,7 +276,7 @@ public class BattleTests
 		foreach (string name in new string[] { "FARMER", "FLOWERSHOP", "FOOTBALL", "SCIENTIST", "NURSE", "COMEDIAN", "MIB", "BLADEGIRL" })
 		{
 			LevelUp("ITEM_CHARACTER_LEVEL_" + name, 29);
-			BeginStage("STAGE_EP1_TEXAS_ROAD", KeyChain.StringKeyToIntKey("PC_" + name));
+			FreshGame.BeginStage("STAGE_EP1_TEXAS_ROAD", KeyChain.StringKeyToIntKey("PC_" + name));
 			ObjectManager objects = TriggerManager.ObjectManagerInstance;
 			LogicComponent pc = objects.CurrentPC;
 			for (int index = 1; index <= 2; index++)
@@ -338,7 +320,7 @@ public class BattleTests
 		IAPHandler.IAP_Handler_AddGameItem(KeyChain.ITEM_Coin_Doubler, 1);
 		LevelUp("ITEM_CHARACTER_LEVEL_FARMER", 29);
 		int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
-		GameManager game = BeginStage("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
+		GameManager game = FreshGame.BeginStage("STAGE_EP1_TEXAS_FARM_2", s_Farmer);
 		ObjectManager objects = TriggerManager.ObjectManagerInstance;
 		for (int i = 0; i < 20000 && !game.IsGameEnd; i++)
 		{

@@ -57,14 +57,45 @@ public class FreshGame : AssemblyLoadContext
 	}
 
 	/// <summary>
-	/// The start's typed commands, separated by "; ".
+	/// The start's typed commands, separated by "; ": what they printed.
 	/// </summary>
-	public static void Commands(string commands)
+	public static string Commands(string commands)
 	{
-		foreach (string command in commands.Split("; "))
+		TextWriter oldOut = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
 		{
-			Program.Command(command);
+			foreach (string command in commands.Split("; "))
+			{
+				Program.Command(command);
+			}
 		}
+		finally
+		{
+			Console.SetOut(oldOut);
+		}
+		return log.ToString();
+	}
+
+	/// <summary>
+	/// A battle stage begun as the team screen hands it over: the stage and team set, with the
+	/// expansion file the download scene fetches (the background planes, the ground that taps land
+	/// on, come from it), TestScene loaded, a fixed random seed (as a replay sets it) and the tap to begin.
+	/// </summary>
+	public static GameManager BeginStage(string stage, params int[] team)
+	{
+		GooglePlayDownloader.FetchOBB();
+		PlayerLoop.LoadScene = Program.LoadScene;
+		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
+		UserStatus.SelectedPlayerCharacters.Clear();
+		UserStatus.SelectedPlayerCharacters.AddRange(team);
+		Application.LoadLevel("TestScene");
+		Frames(2);
+		UnityEngine.Random.seed = 7;
+		Frames(200);
+		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		return TriggerManager.GameManagerInstance;
 	}
 
 	public static void Frames(int count)

@@ -48,7 +48,9 @@ public class MenuFlowTests
 		string output = Start.Run("frames 100; screen", folder);
 
 		Assert.Contains("main expansion file fetched", output);
-		Assert.Contains("m_TxtMoney \"99,999,999\"", output);
+		Assert.Contains("\n  Title\n", output);
+		// The cash bar stands in the main frame, which the title hides.
+		Assert.DoesNotContain("CashInfo", output);
 		Assert.DoesNotContain("Exception", output);
 		Assert.True(File.Exists(Path.Combine(folder, "EncUserData.bytes")));
 		Assert.Contains("\"paymentUUID\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
@@ -64,6 +66,7 @@ public class MenuFlowTests
 		Assert.Contains("AndroidDialog: Quit?", output);
 		Assert.Contains("No button pressed", output);
 		Assert.Contains("\n  StageSelect\n", output);
+		Assert.Contains("m_TxtMoney \"99,999,999\"", output);
 		string prefs = File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json"));
 		Assert.Contains("\"IsBGMOn\":\"i:0\"", prefs);
 		Assert.Contains("\"IsSFXOn\":\"i:0\"", prefs);
@@ -74,10 +77,11 @@ public class MenuFlowTests
 	}
 
 	[Fact]
-	public void TheCreditsShowOneCellPerCreditsRowAndCloseToTheTitle()
+	public void TheCreditsShowOneCellPerCreditsRowATapClearsTheirMissionAndTheyCloseToTheTitle()
 	{
-		string output = Start.Run("frames 100; event TitleUIListener Info TouchEnd_MouseUp; frames 30; screen; "
-			+ "event CreditUIListener 0; frames 5; screen");
+		string folder = Start.NewDataFolder();
+		string output = Start.Run("frames 100; event TitleUIListener OpenOption TouchEnd_MouseUp; event TitleUIListener Info TouchEnd_MouseUp; frames 30; screen; "
+			+ "event CreditCell#0 0; frames 300; event CreditUIListener 0; frames 5; screen", folder);
 
 		string credits = output.Substring(output.IndexOf("CreditUI(Clone)"));
 		Assert.Equal(4, Regex.Matches(credits.Substring(0, credits.IndexOf("DataInitializer")), "CreditItem\\(Clone\\)").Count);
@@ -85,6 +89,7 @@ public class MenuFlowTests
 		Assert.Contains("m_TxtPosition \"Sound\"", credits);
 		Assert.Contains("\n  Title\n", credits.Substring(credits.IndexOf("DataInitializer")));
 		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("<Item>MISSION_CREDITS\tTrue\t", Start.ReadSave(folder, "EncMissionData.bytes"));
 	}
 
 	[Fact]
@@ -161,8 +166,10 @@ public class MenuFlowTests
 
 		Assert.Contains("\n  Narrative\n    m_NarrativeText \"A quiet night on the farm.\"", output);
 		Assert.Contains("m_NarrativeText \"Lights fall from the sky.\"", output);
+		Assert.DoesNotContain("CashInfo", output.Substring(0, output.LastIndexOf("DataInitializer")));
 		// Back on stage select with the next stage chosen.
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
+		Assert.Contains("CashInfo", output.Substring(output.LastIndexOf("DataInitializer")));
 		string save = Start.ReadSave(folder);
 		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", save);
 		Assert.Contains("<LastStageID>STAGE_EP1_TEXAS_FARM_1</LastStageID>", save);

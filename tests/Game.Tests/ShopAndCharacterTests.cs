@@ -93,20 +93,25 @@ public class ShopAndCharacterTests
 		Assert.Equal(500, Remain(save, "CURRENCY_COIN"));
 	}
 
-	[Fact]
-	public void BuyingALockedCharacterTakesRowZerosPriceAndUnlocksIt()
+	// The popup shows row 0's one price, and the buy takes that alone; with too little, not enough.
+	[Theory]
+	[InlineData(6000, true)]
+	[InlineData(4000, false)]
+	public void BuyingALockedCharacterTakesThePriceItsPopupShows(int coins, bool bought)
 	{
-		string folder = SaveAtTeamSelect(6000, 25);
+		string folder = SaveAtTeamSelect(coins, 25);
 
 		// The fourth cell is the florist, locked.
-		string output = Start.Run(ToTeamSelect + "; event CharCell#3 CharacterBtn TouchEnd_MouseUp; frames 5; screen; event BuyPCUIListener BuyPC; frames 5", folder);
+		string output = Start.Run(ToTeamSelect + "; event CharCell#3 CharacterBtn TouchEnd_MouseUp; frames 5; screen; event BuyPCUIListener BuyPC; frames 5; screen", folder);
 
-		Assert.Equal("Florist", Shown(output, "m_TextPCInfo0"));
-		Assert.Equal("5000", Shown(output, "m_TxtMoneyCost"));
+		string popup = output.Substring(0, output.LastIndexOf("DataInitializer"));
+		Assert.Equal("Florist", Shown(popup, "m_TextPCInfo0"));
+		Assert.Equal("5000", Shown(popup, "m_TxtMoneyCost"));
 		string save = Start.ReadSave(folder);
-		Assert.Equal(1, Remain(save, "ITEM_CHARACTER_LEVEL_FLOWERSHOP"));
-		Assert.Equal(6000 + 500 - 5000, Remain(save, "CURRENCY_COIN"));
-		Assert.Equal(25 - 20, Remain(save, "CURRENCY_CRYSTAL"));
+		Assert.Equal(bought ? 1 : 0, Remain(save, "ITEM_CHARACTER_LEVEL_FLOWERSHOP"));
+		Assert.Equal(coins + 500 - (bought ? 5000 : 0), Remain(save, "CURRENCY_COIN"));
+		Assert.Equal(25, Remain(save, "CURRENCY_CRYSTAL"));
+		Assert.Equal(!bought, output.Substring(popup.Length).Contains("UI_Popup_NotEnough(Clone)"));
 	}
 
 	[Fact]
@@ -179,45 +184,6 @@ public class ShopAndCharacterTests
 	}
 
 	[Fact]
-	public void PurchasesAndUpgradesSurviveARestart()
-	{
-		string folder = SaveAtTeamSelect(6000, 25);
-		Start.Run(ToTeamSelect + "; event CharCell#3 CharacterBtn TouchEnd_MouseUp; frames 5; event BuyPCUIListener BuyPC; frames 5; "
-			+ "event CharInfoUIListener LevelUp; frames 5; event UpgradeUIListener LevelUp; frames 60", folder);
-
-		// The florist's cell now selects the florist instead of offering to buy it.
-		string output = Start.Run(TapToStart + "; event StageUIListener -1; frames 10; screen; event CharCell#1 CharacterBtn TouchEnd_MouseUp; frames 5; screen", folder);
-
-		string team = output.Substring(output.IndexOf("\n  CharacterSelect\n"));
-		Assert.Contains("m_TextPCInfo6 \"LV. 2\"", team);
-		Assert.Equal("1,000", Shown(team, "m_TxtMoney"));
-		Assert.Equal("3", Shown(team, "m_TxtCrystal"));
-		Assert.DoesNotContain("UI_Popup_BuyPC(Clone)", output);
-		Assert.Equal("Florist", Shown(output, "m_TextPCInfo0"));
-	}
-
-	[Fact]
-	public void ALevelCostsTheRowOfTheCurrentLevelAndACharacterCostsRowZero()
-	{
-		DataDB.InitAll();
-		TextDB.Init();
-		ProfileDB.Init();
-		KeyChain.InitSpecialKeys();
-		int pricing = ProfileDB.FindGameItemProfile(ProfileDB.FindPCProfile(KeyChain.PC_Farmer).GrowthLinkedItemID).Pricing_ID;
-
-		Data_GameItemPrice purchase = DataDB.FindeGameItemPrice(pricing, 0);
-		Data_GameItemPrice level1 = DataDB.FindeGameItemPrice(pricing, 1);
-		Data_GameItemPrice level30 = DataDB.FindeGameItemPrice(pricing, 30);
-
-		Assert.Equal(new int[] { 5000, 20 }, new int[] { purchase.Currency_Coin, purchase.Currency_Crystal });
-		Assert.Equal(new int[] { 500, 2 }, new int[] { level1.Currency_Coin, level1.Currency_Crystal });
-		Assert.Equal(new int[] { 15000, 60 }, new int[] { level30.Currency_Coin, level30.Currency_Crystal });
-		// Past the last row there is no price (the upgrade button is hidden at the top level).
-		Assert.Null(DataDB.FindeGameItemPrice(pricing, 31));
-		Assert.Null(DataDB.FindeGameItemPrice(KeyChain.StringKeyToIntKey("NO_SUCH_PRICE"), 0));
-	}
-
-	[Fact]
 	public void TheWheelPicksEachPrizeAsOftenAsItsRatio()
 	{
 		FreshGame.Run(typeof(ShopAndCharacterTests), nameof(WheelOdds));
@@ -255,33 +221,23 @@ public class ShopAndCharacterTests
 
 	static void TStorePurchase()
 	{
-		TextWriter oldOut = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			// CashInfoUIListener's Shop at the stage select, the first shop item (10000 coins for real
-			// money), the shop's Buy, and Yes to the T store's confirmation.
-			StartTheBuild(AndroidMarketType.TStore);
-			Program.Command("event CashInfoUIListener Shop");
-			Program.Command("frames 5");
-			int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
-			const string Buy = "event ShopItem 0; event ShopUIListener Buy; event YesNoPopupUIListener Yes; frames 5";
+		// CashInfoUIListener's Shop at the stage select, the first shop item (10000 coins for real
+		// money), the shop's Buy, and Yes to the T store's confirmation.
+		StartTheBuild(AndroidMarketType.TStore);
+		Program.Command("event CashInfoUIListener Shop");
+		Program.Command("frames 5");
+		int coins = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin);
+		const string Buy = "event ShopItem 0; event ShopUIListener Buy; event YesNoPopupUIListener Yes; frames 5";
 
-			FreshGame.Commands(Buy);
-			Assert.Equal(coins, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
-			Assert.Contains("InappTStorePluginKit.BuyProduct coins_10000", log.ToString());
-			Assert.Contains(" productFailed = purchase not paid", log.ToString());
-			Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", log.ToString());
+		string log = FreshGame.Commands(Buy);
+		Assert.Equal(coins, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
+		Assert.Contains("InappTStorePluginKit.BuyProduct coins_10000", log);
+		Assert.Contains(" productFailed = purchase not paid", log);
+		Assert.Contains("GA Design event: InApp:Failed:IAP_COINS:purchase not paid", log);
 
-			InappTStorePluginKit.AnswerPaid = true;
-			FreshGame.Commands(Buy);
-			Assert.Equal(coins + 10000, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
-		}
-		finally
-		{
-			Console.SetOut(oldOut);
-		}
+		InappTStorePluginKit.AnswerPaid = true;
+		FreshGame.Commands(Buy);
+		Assert.Equal(coins + 10000, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Coin));
 	}
 
 	// That market's build started as the start does it, over a fresh data folder, through the

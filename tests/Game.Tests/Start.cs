@@ -24,10 +24,10 @@ public static class Start
 		+ "event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; event NarrativePlayUIListener Next; frames 5; "
 		+ "event StageUIListener -1; frames 200";
 
-	// The save as the game wrote it (EncUserData.bytes: the save format's RC4, written as a bit string).
-	public static string ReadSave(string folder)
+	// A save as the game wrote it (EncUserData.bytes, or EncMissionData.bytes: the save format's RC4, written as a bit string).
+	public static string ReadSave(string folder, string file = "EncUserData.bytes")
 	{
-		string bits = File.ReadAllText(Path.Combine(folder, "EncUserData.bytes"));
+		string bits = File.ReadAllText(Path.Combine(folder, file));
 		return new RC4StringEncoder().DecryptString(StringEncoder.BinaryStringToByte(bits)).Replace("\r", "");
 	}
 
