@@ -140,6 +140,17 @@ public static class Program
 			// The device's part: the user answers the open native dialog.
 			AndroidDialog.AnswerOpen(answer);
 		}
+		else if (w[0] == "gui" && w.Length > 1)
+		{
+			// An on-screen (immediate-mode) button, pressed in the next frame.
+			GUI.m_Press = line.Trim().Substring(3).Trim();
+			Frames(1);
+			if (GUI.m_Press != null)
+			{
+				Console.WriteLine("No on-screen button " + GUI.m_Press);
+				GUI.m_Press = null;
+			}
+		}
 		else if (w[0] == "screen" && w.Length == 1)
 		{
 			foreach (Object t in Object.FindObjectsOfType(typeof(Transform)))
@@ -148,6 +159,10 @@ public static class Program
 				{
 					Show((Transform)t, "");
 				}
+			}
+			foreach (string drawn in GUI.m_Drawn)
+			{
+				Console.WriteLine(drawn);
 			}
 		}
 		else if (w[0] == "quit" && w.Length == 1)

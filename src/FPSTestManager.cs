@@ -3,16 +3,11 @@ using System.Collections;
 
 public class FPSTestManager : TriggerManager
 {
-	void Start()
+	IEnumerator Start()
 	{
 		Init();
-		StartCoroutine(Co_HideGUI());
-	}
-
-	// Waits until the stage has loaded (its end enables the camera manager, which drives the GUI
-	// every frame): by then the GUI's parts have started and its loading screen has run.
-	IEnumerator Co_HideGUI()
-	{
+		// Waits until the stage has loaded (its end enables the camera manager, which drives the GUI
+		// every frame): by then the GUI's parts have started.
 		while (!m_CameraManager.enabled)
 		{
 			yield return null;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Loads the game's assets by name over Resources:
 /// tables  "Data/&lt;name&gt;" (TextAsset),
-/// prefabs "Prefabs/&lt;name&gt;" (GameObject),
+/// prefabs "Prefabs/&lt;folders&gt;/&lt;name&gt;" (GameObject),
 /// textures "Textures/&lt;name&gt;",
 /// audio   "Sound/&lt;AudioClipType&gt;/&lt;name&gt;".
 /// The Find... methods and LoadAudioClip keep what they loaded until Clear.
@@ -12,6 +12,7 @@ using System.Collections.Generic;
 public static class ResourceManager
 {
 	static Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>();
+	static Dictionary<string, GameObject> m_PrefabsByName;
 	static Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 	static Dictionary<string, AudioClip> m_AudioClips = new Dictionary<string, AudioClip>();
 
@@ -31,9 +32,26 @@ public static class ResourceManager
 		return encoder.DecryptString(StringEncoder.BinaryStringToByte(LoadText(name)));
 	}
 
+	/// <summary>
+	/// A prefab by its name, wherever it sits under Prefabs/ (the units, deliverers and effects in
+	/// the folders the animation viewer lists); a name with no prefab loads from Prefabs/ itself.
+	/// </summary>
 	public static GameObject LoadPrefab(string name)
 	{
-		return Resources.Load("Prefabs/" + name, typeof(GameObject)) as GameObject;
+		GameObject prefab = null;
+		if (m_PrefabsByName == null)
+		{
+			m_PrefabsByName = new Dictionary<string, GameObject>();
+			foreach (GameObject found in Resources.LoadAll("Prefabs"))
+			{
+				m_PrefabsByName[found.name] = found;
+			}
+		}
+		if (!m_PrefabsByName.TryGetValue(name, out prefab))
+		{
+			prefab = Resources.Load("Prefabs/" + name, typeof(GameObject)) as GameObject;
+		}
+		return prefab;
 	}
 
 	public static GameObject FindPrefabByName(string name)

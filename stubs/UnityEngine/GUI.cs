@@ -1,4 +1,7 @@
-// Stand-in for the immediate-mode GUI: GUI, GUISkin, GUIStyle, GUIStyleState and Gizmos (nothing is drawn; buttons are never pressed).
+// Stand-in for the immediate-mode GUI: GUI, GUISkin, GUIStyle, GUIStyleState and Gizmos (nothing is drawn;
+// a button is pressed by the start's gui command).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class GUI
@@ -10,18 +13,31 @@ namespace UnityEngine
 			get { return m_Skin; }
 		}
 
+		// The start's gui command: the text of the button pressed in the next frame; and the buttons
+		// and labels drawn in the last one, for its screen command.
+		internal static string m_Press;
+		internal static List<string> m_Drawn = new List<string>();
+
+		// A text with a running count ("Remove Enemy : 3") is pressed by the part before the colon.
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			m_Drawn.Add("button \"" + text + "\"");
+			if (m_Press == null || (text != m_Press && text.Split(':')[0].Trim() != m_Press))
+			{
+				return false;
+			}
+			m_Press = null;
+			return true;
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			return false;
+			return Button(position, text);
 		}
 
 		public static void Label(Rect position, string text)
 		{
+			m_Drawn.Add("label \"" + text + "\"");
 		}
 
 		public static string TextArea(Rect position, string text)

@@ -61,6 +61,7 @@ namespace UnityEngine
 			return true;
 		}
 
+		// A message that returns an IEnumerator (e.g. a Start coroutine) runs as a coroutine.
 		internal bool Call(string methodName)
 		{
 			MethodInfo m = Find(methodName, 0);
@@ -68,7 +69,11 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			Invoke(m, null);
+			IEnumerator routine = Invoke(m, null) as IEnumerator;
+			if (routine != null)
+			{
+				StartCoroutine(routine);
+			}
 			return true;
 		}
 

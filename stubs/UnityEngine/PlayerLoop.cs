@@ -40,6 +40,7 @@ namespace UnityEngine
 			Send("Update");
 			Resume(1);
 			Send("LateUpdate");
+			GUI.m_Drawn.Clear();
 			Send("OnGUI");
 			Resume(2);
 			while (s_PendingDestroy.Count > 0)

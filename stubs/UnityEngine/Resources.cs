@@ -64,16 +64,19 @@ namespace UnityEngine
 			return asset;
 		}
 
-		// The prefabs in that folder.
+		// The prefabs in that folder and the folders below it, by path.
 		public static Object[] LoadAll(string path)
 		{
 			List<Object> found = new List<Object>();
 			string folder = System.IO.Path.Combine(Folder, path);
 			if (Directory.Exists(folder))
 			{
-				foreach (string file in Directory.GetFiles(folder, "*.prefab"))
+				string[] files = Directory.GetFiles(folder, "*.prefab", SearchOption.AllDirectories);
+				Array.Sort(files, StringComparer.Ordinal);
+				foreach (string file in files)
 				{
-					found.Add(Load(path + "/" + System.IO.Path.GetFileNameWithoutExtension(file), typeof(GameObject)));
+					string name = System.IO.Path.GetRelativePath(Folder, file).Replace('\\', '/');
+					found.Add(Load(name.Substring(0, name.Length - 7), typeof(GameObject)));
 				}
 			}
 			return found.ToArray();
