@@ -219,6 +219,11 @@ public static class Program
 			Console.WriteLine("No button " + w[2] + (w.Length == 4 ? " or event type " + w[3] : "") + " in " + w[1]);
 			return;
 		}
+		if (!CanPress(listener, id))
+		{
+			Console.WriteLine("Button " + w[2] + " of " + w[1] + " can't be pressed: the game switched it off");
+			return;
+		}
 		try
 		{
 			listener.OnEvent(id, kind);
@@ -227,6 +232,29 @@ public static class Program
 		{
 			Console.WriteLine("Exception: " + e);
 		}
+	}
+
+	// As a touch: a button that delivers this press can't be pressed once the game has switched its
+	// collider off (a locked stage or episode, a revive too dear), unless another one can.
+	static bool CanPress(LCEventListenerC listener, int id)
+	{
+		bool wired = false;
+		foreach (Object found in Object.FindObjectsOfType(typeof(LCButtonC)))
+		{
+			LCButtonC button = (LCButtonC)found;
+			foreach (MethodDeliver deliver in button.m_MethodDeliver)
+			{
+				if (deliver != null && deliver.m_EventListener == listener && deliver.m_EventID == id)
+				{
+					wired = true;
+					if (button.collider == null || button.collider.enabled)
+					{
+						return true;
+					}
+				}
+			}
+		}
+		return !wired;
 	}
 
 	// An active object that runs a script or shows a text, with the texts; then its active children.

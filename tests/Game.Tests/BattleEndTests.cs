@@ -144,7 +144,7 @@ public class BattleEndTests
 	}
 
 	[Fact]
-	public void ALostStageOffersARevivePaidInCrystalsThenShowsTheDefeat()
+	public void ALostStageOffersARevivePaidInCrystalsNotPressableWithTooFewThenShowsTheDefeat()
 	{
 		FreshGame.Run(typeof(BattleEndTests), nameof(LostStage));
 	}
@@ -161,11 +161,18 @@ public class BattleEndTests
 
 		// The wallet as the battle left it (with the crystals picked up).
 		int crystals = UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal);
-		revive.OnEvent(0, TouchEventType.Down_And_Up);
+		FreshGame.Commands("event ReviveGUIListener Revive");
 		Assert.False(game.IsGameEnd);
 		Assert.Equal(crystals - 10, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
 
+		// Fallen again with fewer crystals than the price: the revive button is switched off.
+		GameItem wallet = UserStatus.GetGameItem(KeyChain.CURRENCY_Crystal);
+		wallet.SubValue(GameItemSubtractReason.Consume, wallet.Remain - 5);
 		UntilTheEnd();
+		FreshGame.Frames(150);
+		Assert.True(revive.Enabled);
+		Assert.Contains("can't be pressed", FreshGame.Commands("event ReviveGUIListener Revive"));
+		Assert.Equal(5, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
 		FreshGame.Frames(600);
 		ResultGUIListener result = Find<ResultGUIListener>();
 		Assert.False(revive.Enabled);

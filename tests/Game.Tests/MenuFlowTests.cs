@@ -130,10 +130,15 @@ public class MenuFlowTests
 	}
 
 	[Fact]
-	public void StageSelectOpensOnTheOpeningStoryAndEpisodeTwoIsLocked()
+	public void StageSelectOpensOnTheOpeningStoryAndTheLockedStagesAndEpisodeTwoCantBePressed()
 	{
-		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; screen; " + Episodes + "; frames 30; screen");
+		// The third stage, locked, pressed as a button and touched; then the locked episode 2.
+		string output = Start.Run(TapToStart + "; " + ClaimDailyBonus + "; event StageUIListener 2; touch began 652 411; touch ended 652 411; frames 5; screen; "
+			+ Episodes + "; frames 30; event EpisodeItem#1 0; frames 5; screen");
 
+		Assert.Contains("Button 2 of StageUIListener can't be pressed: the game switched it off", output);
+		Assert.Contains("Button 0 of EpisodeItem#1 can't be pressed: the game switched it off", output);
+		Assert.DoesNotContain("m_TxtStageName \"The Cornfield\"", output);
 		Assert.Contains("m_TxtStageName \"Strange Lights\"", output);
 		Assert.Contains("m_TxtEpisodeTitle \"Ep.1 Texas\"", output);
 		string stages = output.Substring(output.IndexOf("\n  StageSelect\n"));
@@ -143,6 +148,7 @@ public class MenuFlowTests
 		Assert.Contains("m_TxtDesc \"Aliens land on a farm.\"", episodes);
 		Assert.Matches("m_TxtDesc \"\"\n\\s+m_TextObj \"\"\n\\s+m_TxtName \"Ep.2 City\"", episodes);
 		Assert.Contains("m_TxtEpisodeTitle \"Clear episode 1\"", episodes);
+		Assert.DoesNotContain("m_TxtEpisodeTitle \"Ep.2 City\"", output);
 	}
 
 	[Fact]
@@ -167,8 +173,9 @@ public class MenuFlowTests
 		Assert.Contains("\n  Narrative\n    m_NarrativeText \"A quiet night on the farm.\"", output);
 		Assert.Contains("m_NarrativeText \"Lights fall from the sky.\"", output);
 		Assert.DoesNotContain("CashInfo", output.Substring(0, output.LastIndexOf("DataInitializer")));
-		// Back on stage select with the next stage chosen.
+		// Back on stage select with the next stage chosen; a touch on the story's button chooses it again.
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
+		Assert.Contains("m_TxtStageName \"Strange Lights\"", Start.Run(TapToStart + "; touch began 424 411; touch ended 424 411; frames 5; screen", folder));
 		Assert.Contains("CashInfo", output.Substring(output.LastIndexOf("DataInitializer")));
 		string save = Start.ReadSave(folder);
 		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", save);
