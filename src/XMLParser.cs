@@ -5,9 +5,8 @@ using System.Text;
 /// Turns an XML document into an XMLNode tree. Every element is an XMLNode holding "_name", its
 /// trimmed text under "_text", each attribute under "@name", and for every child element name an
 /// XMLNodeList of those children in document order. The returned root has an empty name and holds
-/// the document element, so a table is read as root.GetNode("NativeData>0").
-/// The XML declaration, processing instructions, comments and DOCTYPE are skipped; the five
-/// named entities and numeric character references are decoded.
+/// the document element, so a table is read as root.GetNode("NativeData>0"). The shipped tables,
+/// the saves (written unescaped) and the replay file hold elements, attributes and text only.
 /// </summary>
 public class XMLParser
 {
@@ -28,19 +27,7 @@ public class XMLParser
 				continue;
 			}
 
-			if (string.CompareOrdinal(content, i, "<!--", 0, 4) == 0)
-			{
-				i = SkipPast(content, i, "-->");
-			}
-			else if (string.CompareOrdinal(content, i, "<?", 0, 2) == 0)
-			{
-				i = SkipPast(content, i, "?>");
-			}
-			else if (string.CompareOrdinal(content, i, "<!", 0, 2) == 0)
-			{
-				i = SkipPast(content, i, ">");
-			}
-			else if (string.CompareOrdinal(content, i, "</", 0, 2) == 0)
+			if (string.CompareOrdinal(content, i, "</", 0, 2) == 0)
 			{
 				int end = content.IndexOf('>', i);
 				if (end == -1)
@@ -139,7 +126,7 @@ public class XMLParser
 			if (valueEnd == -1)
 				throw new FormatException("XMLParser: unterminated value of " + attributeName + " in <" + name + ">");
 
-			node["@" + attributeName] = Decode(content.Substring(i + 1, valueEnd - i - 1));
+			node["@" + attributeName] = content.Substring(i + 1, valueEnd - i - 1);
 			i = valueEnd + 1;
 		}
 	}
@@ -162,55 +149,7 @@ public class XMLParser
 
 	static void CloseNode(XMLNode node, StringBuilder text)
 	{
-		node["_text"] = Decode(((string)node["_text"] + text.ToString()).Trim());
+		node["_text"] = ((string)node["_text"] + text.ToString()).Trim();
 		text.Length = 0;
-	}
-
-	static int SkipPast(string content, int i, string terminator)
-	{
-		int end = content.IndexOf(terminator, i, StringComparison.Ordinal);
-		if (end == -1)
-			throw new FormatException("XMLParser: missing " + terminator + " after " + i);
-
-		return end + terminator.Length;
-	}
-
-	static string Decode(string value)
-	{
-		if (value.IndexOf('&') == -1)
-			return value;
-
-		StringBuilder result = new StringBuilder(value.Length);
-		int i = 0;
-		while (i < value.Length)
-		{
-			int semicolon = value[i] == '&' ? value.IndexOf(';', i) : -1;
-			if (semicolon == -1)
-			{
-				result.Append(value[i]);
-				++i;
-				continue;
-			}
-
-			string entity = value.Substring(i + 1, semicolon - i - 1);
-			switch (entity)
-			{
-			case "lt":		result.Append('<'); break;
-			case "gt":		result.Append('>'); break;
-			case "amp":		result.Append('&'); break;
-			case "quot":	result.Append('"'); break;
-			case "apos":	result.Append('\''); break;
-			default:
-				if (entity.StartsWith("#x"))
-					result.Append(char.ConvertFromUtf32(Convert.ToInt32(entity.Substring(2), 16)));
-				else if (entity.StartsWith("#"))
-					result.Append(char.ConvertFromUtf32(int.Parse(entity.Substring(1))));
-				else
-					throw new FormatException("XMLParser: unknown entity &" + entity + ";");
-				break;
-			}
-			i = semicolon + 1;
-		}
-		return result.ToString();
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.WWW, WWWForm and AssetBundle (file:// and jar:file:// read the local file, any other URL fails as with no server; done at once).
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -73,11 +72,6 @@ namespace UnityEngine
 			get { return m_Error; }
 		}
 
-		public byte[] bytes
-		{
-			get { return m_Bytes; }
-		}
-
 		public string text
 		{
 			get { return Encoding.UTF8.GetString(m_Bytes); }
@@ -89,18 +83,15 @@ namespace UnityEngine
 		}
 	}
 
+	// The form goes nowhere: no server is rebuilt.
 	public sealed class WWWForm
 	{
-		List<string> m_Fields = new List<string>();
-
 		public void AddField(string fieldName, string value)
 		{
-			m_Fields.Add(fieldName + "=" + value);
 		}
 
 		public void AddField(string fieldName, int i)
 		{
-			AddField(fieldName, i.ToString());
 		}
 	}
 

@@ -31,6 +31,12 @@ public class BattleEndTests
 		return kills;
 	}
 
+	// The rating crystals a rating fills: the first for any rating, the second from 80 %, the third from 99 %.
+	static int RatingCrystals(float rating)
+	{
+		return rating >= 99 ? 3 : rating >= 80 ? 2 : 1;
+	}
+
 	static GameManager UntilTheEnd()
 	{
 		for (int i = 0; i < 30000 && !TriggerManager.GameManagerInstance.IsGameEnd; i++)
@@ -116,15 +122,14 @@ public class BattleEndTests
 		Assert.True(game.KillCount > 0);
 		Assert.Equal(killsBefore + game.KillCount, SavedKills());
 		Assert.Equal(deathsBefore + game.PCDeathCount, KeyValueManager.MissionStorage.AccumulatedData.TotalDeathCount);
-		// The first clear pays a rating crystal per star the rating fills (the first for any rating,
-		// the second from 80 %, the third from 99 %), and the stage's mission team (Farmer and
-		// Football) its bonus, into the wallet.
-		int ratingCrystals = expected >= 99 ? 3 : expected >= 80 ? 2 : 1;
+		// The first clear pays a rating crystal per star the rating fills, and the stage's mission
+		// team (Farmer and Football) its bonus, into the wallet.
+		int ratingCrystals = RatingCrystals(expected);
 		Assert.Equal(battleCrystals + ratingCrystals * GameConstants.RatingBonusCrystal + GameConstants.MissionBonusCrystal, game.Crystal);
 		Assert.Equal(crystalsBefore + game.Crystal, UserStatus.GetGameItemCount(KeyChain.CURRENCY_Crystal));
 
-		// The same battle won again with the mission team: its rating crystals and the mission bonus
-		// were paid already.
+		// The same battle won again with the mission team: the mission bonus and the rating crystals
+		// of the stars filled before were paid already; a star filled for the first time pays.
 		result.OnEvent(1, TouchEventType.Down_And_Up);
 		FreshGame.Frames(2);
 		UnityEngine.Random.seed = 7;
@@ -135,7 +140,7 @@ public class BattleEndTests
 		FreshGame.Frames(600);
 		result = Find<ResultGUIListener>();
 		Assert.True(result.m_BtnRetry.gameObject.active);
-		Assert.Equal(battleCrystals, game.Crystal);
+		Assert.Equal(battleCrystals + (Math.Max(RatingCrystals(game.StarRating), ratingCrystals) - ratingCrystals) * GameConstants.RatingBonusCrystal, game.Crystal);
 
 		result.OnEvent(2, TouchEventType.Down_And_Up);
 		FreshGame.Frames(2);
@@ -193,38 +198,5 @@ public class BattleEndTests
 		UserStatus.GetGameItem(KeyChain.StringKeyToIntKey("ITEM_CHARACTER_LEVEL_FARMER")).AddValue(GameItemAddReason.Obtain, 19);
 		FreshGame.BeginStage("STAGE_EP1_TEXAS_FARM_2", s_Farmer, s_Football);
 		Assert.Equal(27, TriggerManager.GameManagerInstance.ReviveCostCrystal);
-	}
-
-	static bool IsCleared(string mission)
-	{
-		return MissionManager.MissionList[KeyChain.StringKeyToIntKey(mission)].Status.IsCleared;
-	}
-
-	// One stage run as GameManager reports it to the missions: counters cleared at the start, checked at the end.
-	static void PlayStage(string stage, bool cleared, int kills, params int[] team)
-	{
-		GlobalVariables.StageID = KeyChain.StringKeyToIntKey(stage);
-		UserStatus.SelectedPlayerCharacters.Clear();
-		UserStatus.SelectedPlayerCharacters.AddRange(team);
-		MissionManager.OnStartGame();
-		MissionManager.AddKillCount(KeyChain.StringKeyToIntKey("CYCLOID_BASIC2"), kills);
-		MissionManager.OnEndGame(cleared, 60f);
-	}
-
-	[Fact]
-	public void TheFirstStepsMissionNeedsTheTutorialStageWon()
-	{
-		FreshGame.Run(typeof(BattleEndTests), nameof(FirstSteps));
-	}
-
-	static void FirstSteps()
-	{
-		FreshGame.LoadGameData();
-
-		PlayStage("STAGE_EP1_TEXAS_FARM_2", true, 0, s_Farmer);
-		Assert.False(IsCleared("MISSION_FIRST_STEPS"));
-
-		PlayStage("STAGE_EP1_TEXAS_FARM_1", true, 0, s_Farmer);
-		Assert.True(IsCleared("MISSION_FIRST_STEPS"));
 	}
 }

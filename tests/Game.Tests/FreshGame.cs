@@ -7,7 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game keeps its state in statics, which other tests of this process change: a scenario run
-/// through here gets its own load of the game (and of these tests), as a fresh start would.
+/// through here gets its own load of the game (and of these tests), as a fresh start would. Its
+/// helpers also serve the tests that share the process's load.
 /// </summary>
 public class FreshGame : AssemblyLoadContext
 {
@@ -37,6 +38,17 @@ public class FreshGame : AssemblyLoadContext
 	}
 
 	// What a scenario calls inside its fresh load.
+
+	/// <summary>
+	/// The tables and keys, as DataInitializer loads them.
+	/// </summary>
+	public static void LoadTables()
+	{
+		DataDB.InitAll();
+		TextDB.Init();
+		ProfileDB.Init();
+		KeyChain.InitSpecialKeys();
+	}
 
 	/// <summary>
 	/// The game's own start-up (DataInitializer.Awake) over a fresh data folder.

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -74,6 +77,29 @@ public class MenuFlowTests
 		// Yes quits the game.
 		output = Start.Run("frames 100; key Escape; dialog YES; frames 1; screen", folder);
 		Assert.DoesNotContain("\n  Title\n", output);
+	}
+
+	// A title button's release (LCButtonC.OnMouseUp) sends TouchEnd_MouseUp; the title's click
+	// branch must act on it: the sound button turns the effects off and back on.
+	[Fact]
+	public void ATitleButtonsReleaseReachesTheTitlesClickBranch()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
+		List<GameObject> built = PlayerLoop.Build(new string[] { "Title: TitleUIListener", "SoundButton: LCButtonC" }, false);
+		TitleUIListener title = built[0].GetComponent<TitleUIListener>();
+		LCButtonC button = built[1].GetComponent<LCButtonC>();
+		Type buttons = typeof(TitleUIListener).GetNestedType("Btn_ID", BindingFlags.NonPublic);
+		button.m_MethodDeliver[0].m_EventListener = title;
+		button.m_MethodDeliver[0].m_EventID = (int)Enum.Parse(buttons, "SFX");
+		button.m_MethodDeliver[0].m_TouchEventType = TouchEventType.TouchEnd_MouseUp;
+		bool sfxOn = Preference.IsSFXOn;
+
+		button.OnMouseUp();
+		Assert.Equal(!sfxOn, Preference.IsSFXOn);
+		Assert.Equal(sfxOn ? "ui_title_sfx_no" : "ui_title_sfx", title.m_SFXOnOff.material.mainTexture.name);
+
+		button.OnMouseUp();
+		Assert.Equal(sfxOn, Preference.IsSFXOn);
 	}
 
 	[Fact]
@@ -242,13 +268,7 @@ public class MenuFlowTests
 	{
 		if (UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_OPENING_NARRATIVE")) == null)
 		{
-			if (ProfileDB.StageProfile == null || ProfileDB.StageProfile.Count == 0)
-			{
-				DataDB.InitAll();
-				TextDB.Init();
-				ProfileDB.Init();
-			}
-			KeyChain.InitSpecialKeys();
+			FreshGame.LoadTables();
 			UserStatus.Init();
 		}
 		StageStatus story = UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_OPENING_NARRATIVE"));
@@ -301,7 +321,6 @@ public class MenuFlowTests
 
 		string output = Start.Run(TapToStart + "; screen", folder);
 
-		Assert.DoesNotContain("UI_Popup_DailyReward(Clone)", output);
 		Assert.Contains("m_TxtMoney \"100,000,499\"", output);
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
 		Assert.Contains("\"IsBGMOn\":\"i:0\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));

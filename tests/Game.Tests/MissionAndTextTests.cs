@@ -9,10 +9,7 @@ public class MissionAndTextTests
 	static void LoadMissions(MissionStorage storage)
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-		DataDB.InitAll();
-		TextDB.Init();
-		ProfileDB.Init();
-		KeyChain.InitSpecialKeys();
+		FreshGame.LoadTables();
 		MissionManager.Init();
 		MissionManager.OnKeyValueLoaded(storage);
 	}

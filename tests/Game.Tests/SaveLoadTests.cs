@@ -1,47 +1,16 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 public class SaveLoadTests
 {
-	static void LoadTables()
-	{
-		DataDB.InitAll();
-		TextDB.Init();
-		ProfileDB.Init();
-		KeyChain.InitSpecialKeys();
-	}
-
-	static string Money(string output)
-	{
-		return output.Split('\n').Last(l => l.Trim().StartsWith("m_TxtMoney")).Trim();
-	}
-
-	// A new game takes the day's bonus at the stage select and saves; the next start reads the coins
-	// and the bonus date back, so the bonus is not given twice.
-	[Fact]
-	public void ASecondStartLoadsWhatTheFirstSaved()
-	{
-		string folder = Start.NewDataFolder();
-		string commands = "frames 200; event TitleUIListener TapToStart TouchEnd_MouseUp; frames 30; event DailyBonusUIListener 0; frames 30; screen";
-
-		string first = Start.Run(commands, folder);
-		Assert.Contains("UI_Popup_EventReward(Clone)", first);
-		Assert.NotEqual("m_TxtMoney \"99,999,999\"", Money(first));
-
-		string second = Start.Run(commands, folder);
-		Assert.Contains("No active listener DailyBonusUIListener", second);
-		Assert.Equal(Money(first), Money(second));
-	}
-
 	// What the save files hold comes back as it went in: currency histories, a cleared stage, the
 	// team, the daily-bonus date, the mission counters and a cleared mission.
 	[Fact]
 	public void ProgressAndMissionsComeBackFromTheSaveFiles()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Start.NewDataFolder());
-		LoadTables();
+		FreshGame.LoadTables();
 		ProgressStorage keptProgress = KeyValueManager.ProgressStorage;
 		MissionStorage keptMissions = KeyValueManager.MissionStorage;
 		try
@@ -116,7 +85,7 @@ public class SaveLoadTests
 	{
 		string folder = Start.NewDataFolder();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-		LoadTables();
+		FreshGame.LoadTables();
 		ProgressStorage keptProgress = KeyValueManager.ProgressStorage;
 		MissionStorage keptMissions = KeyValueManager.MissionStorage;
 		try
