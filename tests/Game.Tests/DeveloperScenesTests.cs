@@ -91,7 +91,7 @@ public class DeveloperScenesTests
 		Assert.Contains("button \"Remove Enemy : 0\"", screens[1]);
 		Assert.Equal(2, Regex.Matches(screens[2], "\n    ENEMY_JAKO_MELEE\n").Count);
 		Assert.Contains("button \"Remove Enemy : 2\"", screens[2]);
-		Assert.Equal(0, Regex.Matches(screens[3], "\n    ENEMY_JAKO_MELEE\n").Count);
+		Assert.DoesNotContain("\n    ENEMY_JAKO_MELEE\n", screens[3]);
 		Assert.Contains("\nAnimationPlayManager\n", screens[3]);
 	}
 }
