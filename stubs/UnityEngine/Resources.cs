@@ -75,8 +75,8 @@ namespace UnityEngine
 				Array.Sort(files, StringComparer.Ordinal);
 				foreach (string file in files)
 				{
-					string name = System.IO.Path.GetRelativePath(Folder, file).Replace('\\', '/');
-					found.Add(Load(name.Substring(0, name.Length - 7), typeof(GameObject)));
+					string name = System.IO.Path.ChangeExtension(System.IO.Path.GetRelativePath(Folder, file), null);
+					found.Add(Load(name.Replace('\\', '/'), typeof(GameObject)));
 				}
 			}
 			return found.ToArray();

@@ -83,12 +83,15 @@ public class BattleEndTests
 
 		// The HUD's pause, resume, retry (the stage loaded anew) and quit to the menus (the title, as
 		// this process has not shown it yet).
-		FreshGame.Commands("event GUIManager Pause TouchBegan_MouseDown; frames 5; event GUIManager Resume; frames 5; "
-			+ "event GUIManager Retry; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30");
+		string hudPaused = FreshGame.Commands("event GUIManager Pause TouchBegan_MouseDown; frames 5; screen");
+		Assert.Contains("m_PauseScreen\n    m_TxtStageTitle \"Dirt Road\"", hudPaused);
+		Assert.Contains("m_TxtCrystal \"+0\"", hudPaused);
+		string retried = FreshGame.Commands("event GUIManager Resume; frames 5; event GUIManager Retry; frames 200; event GUIManager BeginPlay TouchEnd_MouseUp; frames 30");
 		Assert.NotSame(game, TriggerManager.GameManagerInstance);
 		Assert.Equal(GlobalVariables.BattleTimeScale, Time.timeScale);
 		string menus = FreshGame.Commands("event GUIManager BackToStage; frames 200; screen");
 		Assert.Contains("\nUIController\n", menus);
+		Assert.DoesNotContain("Exception:", running + paused + resumed + hudPaused + retried + menus);
 	}
 
 	[Fact]
@@ -131,10 +134,7 @@ public class BattleEndTests
 		// The same battle won again with the mission team: the mission bonus and the rating crystals
 		// of the stars filled before were paid already; a star filled for the first time pays.
 		result.OnEvent(1, TouchEventType.Down_And_Up);
-		FreshGame.Frames(2);
-		UnityEngine.Random.seed = 7;
-		FreshGame.Frames(200);
-		TriggerManager.GUIManagerInstance.OnEvent(10, TouchEventType.TouchEnd_MouseUp);
+		FreshGame.BeginLoadingStage();
 		game = UntilTheEnd();
 		battleCrystals = game.Crystal;
 		FreshGame.Frames(600);

@@ -103,6 +103,15 @@ public class FreshGame : AssemblyLoadContext
 		UserStatus.SelectedPlayerCharacters.Clear();
 		UserStatus.SelectedPlayerCharacters.AddRange(team);
 		Application.LoadLevel("TestScene");
+		return BeginLoadingStage();
+	}
+
+	/// <summary>
+	/// The stage whose TestScene is loading (as BeginStage or the result's Retry load it): the seed
+	/// fixed, the load run and the tap to begin.
+	/// </summary>
+	public static GameManager BeginLoadingStage()
+	{
 		Frames(2);
 		UnityEngine.Random.seed = 7;
 		Frames(200);
