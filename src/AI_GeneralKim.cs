@@ -77,10 +77,10 @@ public class AI_GeneralKim : AI_BossBase
         }
         else if (m_Logic.Order.Index == SKILL_PARADE)
         {
-            // Uses up the first unused parade flag. Index 0 blocks the forced parade in Hard and
-            // index 1 blocks it in Frenzy, so a parade cast in Frenzy near range can use up Hard's
-            // flag first.
-            for (int i = 0; i < 2; i++)
+            // Uses up the first unused parade flag, starting at the current level's index. Index 0
+            // blocks the forced parade in Hard and index 1 blocks it in Frenzy, so a parade cast in
+            // Frenzy only uses up Frenzy's flag.
+            for (int i = (CalcLevel() == 3) ? 1 : 0; i < 2; i++)
             {
                 if (UseSkillParade[i] == true)
                 {
