@@ -227,9 +227,15 @@ public class AnimationPlayManager : MonoBehaviour
 					m_CurCharecter.animation.Play(anim.name);
 					
 					// The model ID is the instance name with Unity's "(Clone)" suffix removed.
-					foreach(Data_Audio varAudioData in DataDB.FindAudioListByModelID(m_CurCharecter.name.Replace("(Clone)", String.Empty)))
+					List<Data_Audio> varAudioDataList = DataDB.FindAudioListByModelID(m_CurCharecter.name.Replace("(Clone)", String.Empty));
+					if(varAudioDataList != null)
 					{
-						m_ListAudioData.Add(varAudioData.Frame, varAudioData);
+						m_ListAudioData.ClearAll();
+						
+						foreach(Data_Audio varAudioData in varAudioDataList)
+						{
+							m_ListAudioData.Add(varAudioData.Frame, varAudioData);
+						}
 					}
 					
 					varCurSequenceName = anim.name;
