@@ -182,12 +182,14 @@ public class BuyPCUIListener : LCEventListenerC, IPopup
 			m_TxtMoneyCost.Text = GameItemPriceData.Currency_Coin.ToString();
 			m_TxtMoneyCost.FontColor = FONTCOLOR.BLACK;
 			m_CostCrystal.enabled = false;
+			m_CostMoney.enabled = true;
 		}
 		else
 		{
 			m_TxtMoneyCost.Text = GameItemPriceData.Currency_Crystal.ToString();
 			m_TxtMoneyCost.FontColor = FONTCOLOR.BLACK;
 			m_CostMoney.enabled = false;
+			m_CostCrystal.enabled = true;
 		}
 	}
 
