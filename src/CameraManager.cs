@@ -13,6 +13,7 @@ public class CameraManager : MonoBehaviour
 	
 	private static float				m_ScreenSizeRatio	= 1.0f;
 	private Vector3						m_CameraEffectValue = new Vector3(0, 0, 0);
+	private int							m_QuakeStopCount	= 0;
 	
 	private ObjectManager				m_ObjectManager;
 	private GameManager					m_GameManager;
@@ -148,6 +149,8 @@ public class CameraManager : MonoBehaviour
 		// StopCoroutine by name does not stop coroutines started with an IEnumerator, as
 		// StartQuake and StartSlide do; the offsets are still zeroed here.
 		StopCoroutine("Co_UpdateQuake");
+		// Running quakes end when they see this count change.
+		m_QuakeStopCount++;
 		
 		m_CameraEffectValue.x = m_CameraEffectValue.y = 0.0f;
 	}
@@ -171,8 +174,9 @@ public class CameraManager : MonoBehaviour
 			duration = 10000000;
 		
 		float lifeTime = Time.time + duration;
+		int stopCount = m_QuakeStopCount;
 		
-		while(Time.time < lifeTime)
+		while(Time.time < lifeTime && stopCount == m_QuakeStopCount)
 		{
 			if(amount > 0)
 			{
