@@ -247,6 +247,9 @@ public class CharInfoUIListener : LCEventListenerC
 		m_BtnSkill2.m_MeshRenderer.enabled = false;
 		m_Detail.renderer.enabled = false;
 		m_Detail.collider.enabled = false;
+		m_TxtMoneyCost.Text = string.Empty;
+		m_TxtCrystalCost.Text = string.Empty;
+		m_BtnLevelUp.m_Transform.localPosition = new Vector3(110, -10000f, -1);
 
 		if(m_PCModel != null)
 		{
