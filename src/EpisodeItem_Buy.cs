@@ -108,8 +108,11 @@ public class EpisodeItem_Buy : LCEventListenerC
 		{
 			if (m_IsLock == true)
 			{
+				if (m_ShopData == null)
+					return;
+
 				// l_CurrencyType stays null for any currency other than crystal or coin, and the
-				// Remain check below then throws.
+				// tap is then ignored.
 				GameItem l_GameItem = UserStatus.GetGameItem(m_ShopData.GameItemID);
 				GameItem l_CurrencyType = null;
 				Data_IAPPricing l_IAPPricing = DataDB.IAPPricing[m_ShopData.IAP_ID];
@@ -125,6 +128,9 @@ public class EpisodeItem_Buy : LCEventListenerC
 					break;
 				}
 				
+				if (l_CurrencyType == null)
+					return;
+
 				// The balance is checked before spending, so the Sub call never takes more than
 				// the player holds.
 				if (l_CurrencyType.Remain >= l_IAPPricing.Price)
@@ -355,8 +361,10 @@ public class EpisodeItem_Buy : LCEventListenerC
 			render.enabled = enable;
 		m_UnlockPCBG.enabled = enable;
 		
-		if (enable == true)
+		if (enable == true && m_ShopData != null)
 			CheckUnlockPCList(m_ShopData.GameItemID);
+		else if (enable == true)
+			UnlockFieldEnable(false);
 	}
 
 	/// <summary>
