@@ -81,7 +81,7 @@ public class GameCenterManager : MonoBehaviour
 
         //myData / allData
         string[] datas = message.Split('\n');
-        if (datas.Length == 0)
+        if (datas[0].Split('\t').Length < 4)
             return;
 
         RankingUIController ranking = RankingUIController.Instance;
