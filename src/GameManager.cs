@@ -1185,6 +1185,11 @@ public class GameManager : MessageHandler, ILogicalObject
             Debug.Log("clip is null");
             return;
         }
+        if(m_BGM.clip == bgm && m_BGM.isPlaying)
+        {
+            m_BGM.loop = isLoop;
+            return;
+        }
         if(m_BGM.clip != bgm)
         {
 	    m_BGM.clip = bgm;
@@ -2905,7 +2910,7 @@ void WaveHandler_TutorialPreHowToAttack()
 
         // The wave ends once spawns are used up and under 2 enemies remain; PostWave then runs the
         // post handler.
-        if (m_CurrentSpawnIndex >= m_CurrentWave.SpawnDatas.Count && m_ObjectManager.EnemyList.Count < 2)
+        else if (m_CurrentSpawnIndex >= m_CurrentWave.SpawnDatas.Count && m_ObjectManager.EnemyList.Count < 2)
         {
             m_State = StageState.PostWave;
         }
@@ -2943,7 +2948,7 @@ void WaveHandler_TutorialPreHowToAttack()
         }
 
         // Same as the UFO stage, but the wave ends with under 4 enemies left.
-        if (m_CurrentSpawnIndex >= m_CurrentWave.SpawnDatas.Count && m_ObjectManager.EnemyList.Count < 4)
+        else if (m_CurrentSpawnIndex >= m_CurrentWave.SpawnDatas.Count && m_ObjectManager.EnemyList.Count < 4)
         {
             m_State = StageState.PostWave;
         }
