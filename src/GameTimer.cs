@@ -125,7 +125,7 @@ public class GameTimer
 			// m_LoopDuration > 0 일 경우 반환
 			if (m_LoopDuration != 0f)
 			{
-				return (float)m_ElapsedTime / (float)m_LoopDuration + m_Delay;
+				return Mathf.Max(0f, (m_ElapsedTime - m_Delay) / (float)m_LoopDuration);
 			}
 
 			// m_LoopDuration == 0 일 경우 반환
