@@ -31,7 +31,7 @@ public class GameUI3DividedPlane : GameUIPlane
             m_Mesh = new Mesh();
 
             //size 값을 바탕으로. 새로 Mesh Data를 생성한다.
-            m_Mesh.vertices = GameUIUtility.Create3DividedVertices( null, m_BorderWidth, m_Scale, new Vector2(m_Texture.width, m_Texture.height), m_Width);
+            m_Mesh.vertices = GameUIUtility.Create3DividedVertices( null, m_BorderWidth, m_Scale, (m_Texture != null) ? new Vector2(m_Texture.width, m_Texture.height) : (Vector2)m_TextureSize, m_Width);
 
             //폴리곤 방향.
             m_Mesh.triangles = new int[] { 0, 1, 4, 1, 5, 4, 1, 2, 5, 2, 6, 5, 2, 3, 6, 3, 7, 6 };
@@ -44,7 +44,7 @@ public class GameUI3DividedPlane : GameUIPlane
         else
         {
             //기존에 생성된 Mesh를 수정하는 것이라면.
-            Vector3[] vertices = GameUIUtility.Create3DividedVertices(m_Mesh.vertices, m_BorderWidth, m_Scale, new Vector2(m_Texture.width, m_Texture.height), m_Width);
+            Vector3[] vertices = GameUIUtility.Create3DividedVertices(m_Mesh.vertices, m_BorderWidth, m_Scale, (m_Texture != null) ? new Vector2(m_Texture.width, m_Texture.height) : (Vector2)m_TextureSize, m_Width);
             m_Mesh.vertices = vertices;
 
             Vector3[] normals = GameUIUtility.CreateColorPropertiesList(m_Mesh.normals, m_ColorProperties, 8);
