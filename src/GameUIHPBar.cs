@@ -29,14 +29,18 @@ public class GameUIHPBar : MonoBehaviour
 
 				// A y of 0.01 in the colour properties marks the plane as disabled to the shader;
 				// 0 means enabled.
-				Vector3 colorProperties = m_UIPlane.m_ColorProperties;
-				if (m_Enabled)
-					colorProperties.y = 0.0f;
-				else
-					colorProperties.y = 0.01f;
+				Vector3 colorProperties;
+				if (m_UIPlane != null)
+				{
+					colorProperties = m_UIPlane.m_ColorProperties;
+					if (m_Enabled)
+						colorProperties.y = 0.0f;
+					else
+						colorProperties.y = 0.01f;
 
-				m_UIPlane.m_ColorProperties = colorProperties;
-				m_UIPlane.UpdateMesh();
+					m_UIPlane.m_ColorProperties = colorProperties;
+					m_UIPlane.UpdateMesh();
+				}
 
 				if (m_BackPlane != null)
 				{

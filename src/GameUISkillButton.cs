@@ -57,6 +57,10 @@ public class GameUISkillButton : MonoBehaviour
 			{
 				m_Enabled = value;
 
+				// As in GameUIHPBar, a state set before Start is remembered but not drawn.
+				if (m_UIPlane == null)
+					return;
+
 				if(m_Enabled && m_NormalTexture.Length > 0)
 				{
 					m_UIPlane.SetTexture(m_NormalTexture);
