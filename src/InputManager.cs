@@ -136,7 +136,7 @@ public class InputManager : MonoBehaviour, ILogicalObject
 
         if (playerCharacter != null) m_DragBeginPosition = playerCharacter.Position;
 
-        if (m_State == InputState.Drag && m_ForceMoveCastable)
+        if (m_State == InputState.Drag && m_ForceMoveCastable && playerCharacter != null)
         {
             // 출발지 마커 사용
             m_BeginMarker.active = true;
