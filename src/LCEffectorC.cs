@@ -87,17 +87,47 @@ public class LCEffectorC : MonoBehaviour {
 		Vector3 lerpValule = Vector3.zero;
 		Vector3 startValue = effect.m_StartValue;
 		
-		// For every effect type, the start value is replaced with the current position, even for
-		// scale and rotate.
+		// The start value is replaced with the current value of the property the effect drives.
 		if( effect.m_UseStartValue )
 		{
-			if( effect.m_IsLocal )
+			switch( effect.m_EffectType )
 			{
-				startValue = transform.localPosition;
-			}
-			else
-			{
-				startValue = transform.position;
+				case EffectType.Scale:
+					startValue = m_Transfom.localScale;
+				break;
+				
+				case EffectType.Rotate:
+					if( effect.m_IsLocal )
+					{
+						startValue = m_Transfom.localEulerAngles;
+					}
+					else
+					{
+						startValue = m_Transfom.eulerAngles;
+					}
+				break;
+				
+				case EffectType.GameUIScale:
+					if( m_GameUIPlane == null )
+					{
+						m_GameUIPlane = gameObject.GetComponent<GameUIPlane>() ;
+					}
+					if( m_GameUIPlane != null )
+					{
+						startValue = m_GameUIPlane.m_Scale;
+					}
+				break;
+				
+				default:
+					if( effect.m_IsLocal )
+					{
+						startValue = transform.localPosition;
+					}
+					else
+					{
+						startValue = transform.position;
+					}
+				break;
 			}
 		}
 		

@@ -31,6 +31,24 @@ namespace UnityEngine
 			return qy * qx * qz;
 		}
 
+		// The angles Euler turns back into this rotation, each in [0, 360).
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double ex = Math.Asin(Math.Clamp(2.0 * (w * x - y * z), -1.0, 1.0));
+				double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
+				double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
+				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+			}
+		}
+
+		static float Degrees(double radians)
+		{
+			float degrees = (float)(radians * 180.0 / Math.PI);
+			return degrees < 0f ? degrees + 360f : degrees;
+		}
+
 		static Quaternion AngleAxis(float degrees, float ax, float ay, float az)
 		{
 			double half = degrees * Mathf.Deg2Rad * 0.5;

@@ -72,11 +72,13 @@ namespace UnityEngine
 
 		public Vector3 localEulerAngles
 		{
+			get { return m_LocalRotation.eulerAngles; }
 			set { m_LocalRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 eulerAngles
 		{
+			get { return rotation.eulerAngles; }
 			set { m_LocalRotation = Quaternion.Euler(value); }
 		}
 
