@@ -318,8 +318,9 @@ public class LCEffectorExC : MonoBehaviour
 					{
 						// Local paths are shifted into world space using the parent offset, which
 						// assumes an unrotated, unscaled parent.
-						gizmos_Line[2 * i]	  = old + m_Transfom.position - m_Transfom.localPosition ;
-						gizmos_Line[2 * i + 1] = point + m_Transfom.position - m_Transfom.localPosition ;
+						Transform gizmoTransform = m_Transfom != null ? m_Transfom : transform;
+						gizmos_Line[2 * i]	  = old + gizmoTransform.position - gizmoTransform.localPosition ;
+						gizmos_Line[2 * i + 1] = point + gizmoTransform.position - gizmoTransform.localPosition ;
 					}
 					else
 					{
