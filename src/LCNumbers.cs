@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Shows Value as one child object per digit, each with the mesh and material named for that digit.
@@ -25,7 +26,7 @@ public class LCNumbers : MonoBehaviour {
 			
 			m_Value = value;
 			
-			string number = m_Value.ToString();
+			string number = m_Value.ToString("F0", CultureInfo.InvariantCulture);
 			float startXPos                                 = 0;
 			float numberSize                                = 0;
 			// Old digit objects are destroyed before new ones are built.
