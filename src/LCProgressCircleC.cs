@@ -75,10 +75,11 @@ public class LCProgressCircleC : MonoBehaviour {
 			mesh.vertices = vertices;
 			mesh.uv = uv;
 			meshFilter.mesh = mesh;
-			// currentValue is never updated here, so every call interpolates from the same
-			// starting value.
+			// currentValue is updated after the loop, so each call interpolates from where the
+			// previous one ended.
 			step += 1 / count;
 			yield return null;
 		}
+		currentValue = progressValue;
 	}
 }
