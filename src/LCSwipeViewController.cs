@@ -125,7 +125,7 @@ public class LCSwipeViewController : MonoBehaviour {
 		SetFirstViews();
 	}
 	public void SetViews(LCSwipeView[] views, float width, int _totalCount) {
-		prepareCount = views.Length;
+		prepareCount = Mathf.Min(views.Length, _totalCount);
 		// With fewer pages than supplied views, the extra views are deactivated and left out of
 		// the list.
 		if(views.Length > _totalCount) {
@@ -478,7 +478,7 @@ public class LCSwipeViewController : MonoBehaviour {
 		else {
 			for(int i = 0; i < viewList.Length; i++) {
 				viewList[i].m_Transform.localPosition =
-					new Vector3(viewWidthHalf * 2 * (i-(prepareCount - 1)/2),
+					new Vector3(viewWidthHalf * 2 * (i - iNearestIndex),
 							viewList[i].m_Transform.localPosition.y,
 							viewList[i].m_Transform.localPosition.z);
 			}
@@ -497,14 +497,15 @@ public class LCSwipeViewController : MonoBehaviour {
 			return;
 		}
 		
-		// Binds consecutive page numbers, starting so the requested page lands in the middle slot.
-		int page = viewIndex -(prepareCount - 1)/2;
+		// Binds consecutive page numbers, starting so the requested page lands in the middle slot
+		// where the page range allows.
+		int page = Mathf.Clamp(viewIndex -(prepareCount - 1)/2, 0, totalCount - viewList.Length);
 		int iSubIndex = 0;
 		for(int i = 0; i < viewList.Length; i++) {
 			// This overload ignores the loop slot and keeps each view's old subview index.
 			viewList[i].Refresh(page);
 			viewList[i].m_Transform.localPosition =
-				new Vector3(viewWidthHalf * 2 * (iSubIndex-(prepareCount - 1)/2),
+				new Vector3(viewWidthHalf * 2 * (page - viewIndex),
 						viewList[i].m_Transform.localPosition.y,
 						viewList[i].m_Transform.localPosition.z);
 			page++;
