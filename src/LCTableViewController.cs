@@ -140,9 +140,9 @@ public class LCTableViewController : MonoBehaviour
 			}
 		}
 
-        viewList = new LCTableViewCell[prepareCount];
+        viewList = new LCTableViewCell[this.prepareCount];
 
-        for (int i = 0; i < prepareCount; i++)
+        for (int i = 0; i < this.prepareCount; i++)
         {
 
 
