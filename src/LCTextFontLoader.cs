@@ -83,9 +83,9 @@ public class LCTextFontLoader : MonoBehaviour
 			
 			info.m_XAdvance = ( (float)elem.m_XAdvance	/ (float)m_XmlFontElement.m_Info.m_Size );
 
-			// Add throws on a repeated id, including an id already added by a different font type,
-			// since all fonts share one static dictionary.
-			m_CharPresets.Add( elem.m_Id, info );
+			// A repeated id, including an id already added by a different font type, replaces the
+			// earlier entry, since all fonts share one static dictionary.
+			m_CharPresets[ elem.m_Id ] = info;
 		}
 
 
