@@ -426,9 +426,9 @@ public class LogicComponent : MessageHandler, ILogicalObject
 
         m_HP -= totalDamage;
 
-        // HP below 1 counts as dead, so fractional remainders cannot keep a unit alive. Kill can
-        // run again on an already dead unit that is hit a second time.
-        if (m_HP < 1.0f) Kill(source, impactType);
+        // HP below 1 counts as dead, so fractional remainders cannot keep a unit alive. Kill runs
+        // only once, for a unit that is still alive.
+        if (m_HP < 1.0f && m_IsAlive) Kill(source, impactType);
 
         // The source must be non-null here, although Kill accepts null.
         source.TotalDealtDamage += totalDamage; // update ally's stat.
@@ -532,11 +532,14 @@ public class LogicComponent : MessageHandler, ILogicalObject
                 switch (buff.MoveDirection)
                 {
                     // The forced move vector is authored as rightward and is flipped for leftward
-                    // pushes. Back leaves it unchanged.
+                    // pushes. Front and Back follow the facing direction.
                     case ObjectDirection.Left: m_ForcedMoveVector.x = -m_ForcedMoveVector.x; break;
                     case ObjectDirection.Right: break;
                     case ObjectDirection.Front:
                         if (m_Direction == ObjectDirection.Left) m_ForcedMoveVector.x = -m_ForcedMoveVector.x;
+                        break;
+                    case ObjectDirection.Back:
+                        if (m_Direction != ObjectDirection.Left) m_ForcedMoveVector.x = -m_ForcedMoveVector.x;
                         break;
                 }
                 m_ForcedMoveTime = buff.Data.ForcedMoveTime;
