@@ -75,7 +75,7 @@ public struct LogicalVector2 : IEquatable<LogicalVector2>
 	{	
 		Vector2 pos = new Vector2( 
 		    (screenPos.x / CameraManager.CameraWidth) + 0.5f,
-		    -((screenPos.y - GlobalVariables.StageMargin.y) / CameraManager.CameraHeight - 0.5f)
+		    -((screenPos.y + GlobalVariables.StageMargin.y) / CameraManager.CameraHeight - 0.5f)
 		    );
 
 		pos.Scale(StageConstants.LogicalScreenSize.Value);
