@@ -55,20 +55,19 @@ public class MeleeSlot : IEquatable<MeleeSlot>
                     if (LinkedSlots[i] != null && LinkedSlots[i].OccupiedLogic != null)
                     {
                         OccupiedLogic = LinkedSlots[i].OccupiedLogic;
-                        // Assumes the moved occupant has an AI; a unit without one would throw
-                        // here.
-                        OccupiedLogic.AI.Slot = this;
                         // Passes false so the linked slot doesn't refill itself in turn and set
                         // off a chain reaction.
                         LinkedSlots[i].Clear(false);
-                        break;
+                        // Assumes the moved occupant has an AI; a unit without one would throw
+                        // here. The linked slot's Clear took its slot and target, so both are set.
+                        OccupiedLogic.AI.SetSlot(this);
+                        return;
                     }
                 }
             }
         }
 
-        // This runs after the hand-over too, so the slot always ends up empty, even when an
-        // occupant was moved.
+        // Reached only when no occupant was moved in, so the slot ends up empty.
         OccupiedLogic = null;
     }
 
