@@ -113,6 +113,11 @@ public class MeshMerger : MonoBehaviour
         mesh.triangles = triangles;
         mesh.bindposes = bindPoses;
 
+        MeshRenderer ownRenderer = gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+        if (ownRenderer)
+        {
+            DestroyImmediate(ownRenderer);
+        }
         SkinnedMeshRenderer skinnedMesh = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
         // Off-screen updating keeps the bones from being culled on the bounds of the merged mesh.
         skinnedMesh.updateWhenOffscreen = true;
