@@ -175,6 +175,7 @@ public class MissionManager
         // Rebuilt from the profile database, so a mission removed from the profiles drops out of
         // this list even if its status was saved.
         m_MissionList = new Dictionary<int, Mission>();
+        m_MissionListByGameCenterID.Clear();
 
         foreach (var missionProfileKeyPair in ProfileDB.MissionProfile)
         {
@@ -194,8 +195,8 @@ public class MissionManager
 
             Mission mission = new Mission(missionProfile, status);
             m_MissionList.Add(mission.ID, mission);
-            // The map by platform ID is never cleared here, so a second load throws on duplicate
-            // IDs. Each profile needs a unique platform ID for the same reason.
+            // The map by platform ID is cleared above, so a second load refills it. Each profile
+            // needs a unique platform ID, or Add throws on duplicate IDs.
             m_MissionListByGameCenterID.Add(mission.Profile.GameCenterID, mission);
         }
     }
@@ -599,11 +600,13 @@ public class MissionManager
                     //팀 캐릭터 프로퍼티 가져오기
                     List<Profile_PC> charactersProperty = new List<Profile_PC>();
 
-                    // A slot with no matching profile adds null to this list, and the trait loops
-                    // below would then throw on it.
+                    // A slot with no matching profile, such as an empty slot, is left out of this
+                    // list.
                     foreach (int pcProfile in UserStatus.SelectedPlayerCharacters)
                     {
-                        charactersProperty.Add(ProfileDB.FindPCProfile(pcProfile));
+                        Profile_PC pcProperty = ProfileDB.FindPCProfile(pcProfile);
+                        if (pcProperty != null)
+                            charactersProperty.Add(pcProperty);
                     }
 
                     //팀 조건 : @~ 캐릭터가 포함되어있는가
