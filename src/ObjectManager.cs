@@ -194,6 +194,10 @@ public class ObjectManager : MonoBehaviour, ILogicalObject
 		lc.Owner = newOwner;
 
 		m_ObjectListByOwner[(int)lc.Owner].Add(lc);
+		if ( m_PlayerList[(int)lc.Owner] != null )
+		{
+			m_PlayerList[(int)lc.Owner].AddObject(lc);
+		}
 
 		MessageOwnerChange msg = new MessageOwnerChange(prevOwner, newOwner, lc);
 		m_TriggerManager.Send(msg);
