@@ -52,14 +52,14 @@ public class ReplayPlayer
                     {
                         SelectedCharacterList = new List<int>();
                         // Sets a default party before parsing. A file with a Characters element
-                        // but no Character entries returns here with that default kept.
+                        // but no Character entries skips the rest of this element with that default kept.
                         SelectedCharacterList.Add(KeyChain.PC_Farmer);
 
                         XMLNode keyNode = xmlNodeChild.GetNode(key + ">0");
                         XMLNodeList charNodeList = keyNode.GetNodeList("Character");
-                        // This return leaves Begin entirely, so no later keys in the file are
+                        // This moves on to the next key, so later keys in the file are still
                         // read.
-                        if (charNodeList == null) return;
+                        if (charNodeList == null) continue;
 
                         SelectedCharacterList.Clear();
                         foreach (XMLNode charNode in charNodeList)
@@ -73,7 +73,7 @@ public class ReplayPlayer
 
                         XMLNode keyNode = xmlNodeChild.GetNode(key + ">0");
                         XMLNodeList actionNodeList = keyNode.GetNodeList("Action");
-                        if (actionNodeList == null) return;
+                        if (actionNodeList == null) continue;
 
                         foreach (XMLNode actionNode in actionNodeList)
                         {
@@ -107,7 +107,7 @@ public class ReplayPlayer
 
                         XMLNode keyNode = xmlNodeChild.GetNode(key + ">0");
                         XMLNodeList cameraNodeList = keyNode.GetNodeList("Camera");
-                        if (cameraNodeList == null) return;
+                        if (cameraNodeList == null) continue;
 
                         foreach (XMLNode cameraNode in cameraNodeList)
                         {
