@@ -562,9 +562,9 @@ public class ResultGUIListener : LCEventListenerC
 		duration			= CalcSetNumberDurationTime(0, money);
 		StartCoroutine(Co_SetNumber(m_TxtMoney, 0, money, duration, ""));
 
-		Vector3 pos	 = m_BtnNext.m_Transform.localPosition;
-		pos.x		+= 80;
-		m_BtnNext.m_Transform.localPosition = pos;
+		Vector3 pos	 = m_BtnGotoMain.m_Transform.localPosition;
+		pos.x		-= 80;
+		m_BtnGotoMain.m_Transform.localPosition = pos;
 		
 		pos			= m_BtnRetry.m_Transform.localPosition;
 		pos.x		+= 80;
@@ -574,7 +574,7 @@ public class ResultGUIListener : LCEventListenerC
 		
 		m_Owner.OnResultEffectEnd();
 		
-		m_BtnNext.gameObject.SetActiveRecursively(true);
+		m_BtnGotoMain.gameObject.SetActiveRecursively(true);
 		m_BtnRetry.gameObject.SetActiveRecursively(true);		
 		
 	}

@@ -182,6 +182,7 @@ public class BattleEndTests
 		ResultGUIListener result = Find<ResultGUIListener>();
 		Assert.False(revive.Enabled);
 		Assert.True(result.m_BtnRetry.gameObject.active);
+		Assert.True(result.m_BtnGotoMain.gameObject.active);
 		Assert.Equal(clears, UserStatus.GetStageStatus(KeyChain.StringKeyToIntKey("STAGE_EP1_TEXAS_FARM_2")).ClearCount);
 	}
 
