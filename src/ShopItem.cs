@@ -55,6 +55,11 @@ public class ShopItem : LCEventListenerC
 						m_TxtItemCost.m_TextObj.lineSpacing = 0.8f;
 					}
 
+					if (m_Data != null)
+					{
+						m_TxtName.Text = TextDB.FindText(m_Data.NameTextID);
+					}
+
 					// Each character past 11 shrinks the name box by 0.077. A 14-character name
 					// scales it to 1 - 3 * 0.077 = 0.769, and 24 or more characters gives zero or
 					// negative scale.
@@ -109,12 +114,12 @@ public class ShopItem : LCEventListenerC
 	{
 		m_Owned = false;
 
-		// This runs before m_Data is assigned, so on a first Init the name text is not set here.
+		// m_Data is assigned first so the name text is set here before the name box is scaled.
 		// The name is set again further down.
+		m_Data = data;
 		SetLanguage();
 
 		m_Owner = owner;
-		m_Data = data;
 
 		m_IAP_ID = data.IAP_ID;
 
