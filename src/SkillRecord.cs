@@ -30,7 +30,7 @@ public class SkillRecord
     {
         get
         {
-            return m_Timer.Enabled;
+            return m_Timer != null && m_Timer.Enabled;
         }
     }
 
