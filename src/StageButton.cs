@@ -152,9 +152,9 @@ public class StageButton : LCButtonC
 	public void Refresh()
 	{
 		StageStatus l_Stage = UserStatus.GetStageStatus(m_StageID);
-		// The null check here does not cover the lines below, which read l_Stage directly.
+		// Each read of l_Stage below also checks for a missing status.
 		IsLocked(l_Stage != null && l_Stage.State == StageState.Locked);
-		if (l_Stage.State == StageState.Unlocked)
+		if (l_Stage != null && l_Stage.State == StageState.Unlocked)
 		{
 			IsNew(true);
 			if (l_Stage.IsClearEffect == false)
@@ -167,7 +167,7 @@ public class StageButton : LCButtonC
 		{
 			IsNew(false);
 		}
-		IsAllClear(l_Stage.IsCleared, l_Stage.HighRating);
+		IsAllClear(l_Stage != null && l_Stage.IsCleared, l_Stage != null ? l_Stage.HighRating : 0);
 	}
 
 	private void OnEnable()

@@ -280,8 +280,8 @@ public class StageUIListener : LCEventListenerC
                     button.ConnectListener(this, eID, stage.Category);
                     StageStatus status = UserStatus.GetStageStatus(stage.ID);
                     button.IsLocked(status != null && status.State == StageState.Locked);
-                    button.IsNew(status.State == StageState.Unlocked);
-                    button.IsAllClear(UserStatus.GetStageStatus(stage.ID).IsCleared, UserStatus.GetStageStatus(stage.ID).HighRating);
+                    button.IsNew(status != null && status.State == StageState.Unlocked);
+                    button.IsAllClear(status != null && status.IsCleared, status != null ? status.HighRating : 0);
                     
                     button.transform.parent = m_StageNodeParent;
                     button.m_StageID = stage.ID;
