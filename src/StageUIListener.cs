@@ -320,8 +320,8 @@ public class StageUIListener : LCEventListenerC
 
         m_EpisodeData = profile;
 
-        // Relies on ClearData having reset the minimum to 400; e.g. with 5 columns (max index 4),
-        // 400 - 4*114 = -56.
+        // Relies on ClearData having reset the minimum to the maximum; e.g. with 5 columns (max index 4),
+        // -400 - 4*114 = -856.
         m_StageGridMin -= Grid_x * m_MaxGrid_x;
         m_StageNodeParent.localPosition = new Vector3(m_StageGridMax, m_StageNodeParent.localPosition.y, m_StageNodeParent.localPosition.z);
         LinkedStage();
@@ -418,7 +418,7 @@ public class StageUIListener : LCEventListenerC
     private void ClearData()
     {
         eID = 0;
-        m_StageGridMin = 400f;
+        m_StageGridMin = m_StageGridMax;
 
         m_NextBtn.m_MeshRenderer.material.SetFloat("_Colored", 0.0f);
         m_NextBtn.collider.enabled = false;

@@ -199,9 +199,11 @@ public class MenuFlowTests
 		Assert.Contains("\n  Narrative\n    m_NarrativeText \"A quiet night on the farm.\"", output);
 		Assert.Contains("m_NarrativeText \"Lights fall from the sky.\"", output);
 		Assert.DoesNotContain("CashInfo", output.Substring(0, output.LastIndexOf("DataInitializer")));
-		// Back on stage select with the next stage chosen; a touch on the story's button chooses it again.
+		// Back on stage select with the next stage chosen and scrolled to the grid's left; a drag of one
+		// column brings the story's button back, and a touch on it chooses it again.
 		Assert.Contains("m_TxtStageName \"Farm Lessons\"", output);
-		Assert.Contains("m_TxtStageName \"Strange Lights\"", Start.Run(TapToStart + "; touch began 424 411; touch ended 424 411; frames 5; screen", folder));
+		Assert.Contains("m_TxtStageName \"Strange Lights\"", Start.Run(TapToStart + "; touch began 480 335; touch moved 594 335; "
+			+ "touch ended 594 335; frames 60; touch began 80 411; touch ended 80 411; frames 5; screen", folder));
 		Assert.Contains("CashInfo", output.Substring(output.LastIndexOf("DataInitializer")));
 		string save = Start.ReadSave(folder);
 		Assert.Contains("<Item>STAGE_EP1_OPENING_NARRATIVE\t1\t1\t0\t100\t", save);
