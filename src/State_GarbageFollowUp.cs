@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves straight to the last order's target position, then dies on arrival.
+/// Moves straight to the position last chased, then dies on arrival.
 /// </summary>
 public class State_GarbageFollowUp : IObjectState
 {
@@ -16,12 +16,9 @@ public class State_GarbageFollowUp : IObjectState
 
     public override void Enter()
     {
-        // With no target object, m_ChasePosition is never set on Enter.
-        Order order = m_Logic.LastOrder;
-        if (order.Target.Object != null)
-        {
-            m_ChasePosition = m_Logic.LastOrder.Target.AvailablePosition;
-        }
+        // m_ChasePosition is set on Enter, with or without a target object: a lost target's
+        // order holds no position, so the chase state's last one is taken.
+        m_ChasePosition = ((State_Chase)m_Logic.StateList[(int)ObjectState.Chase]).m_ChasePosition;
     }
 
     public override void Update()
