@@ -78,7 +78,7 @@ public class State_IdleDropObject : IObjectState
                                                         GameConstants.DropObjectPickUpDistance, false);
 
         // With auto-eat on, every tick delivers the item to the current PC without any range
-        // check, and the code after this still runs.
+        // check, and the update ends there.
         if (GameConstants.IsAutoEatDropObject)
         {
             LogicComponent logicComponent = m_ObjectManager.CurrentPC;
@@ -88,7 +88,7 @@ public class State_IdleDropObject : IObjectState
             m_Logic.Send(new MessageCollect(logicComponent, m_Logic as LogicComponent_DropObject));
             
             m_Logic.Transition(ObjectState.CollectionCinematic);
-
+            return;
         }
 
         // 만약 지금 현재 조종하고 있는 캐릭터라면 Pickup함
