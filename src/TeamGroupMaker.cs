@@ -126,16 +126,16 @@ public class TeamGroupMaker : MonoBehaviour {
 		vertices[3] = new Vector3(width/2, height/2, 0);
 		vertices[7] = new Vector3(width/2, -height/2, 0);
 		
-		// Example: with width 200, m_UVRatio 0.25 and m_CutPos 30, x runs 100, 50, 20, -130; the
-		// right quad is 50 wide and the left quad is 150 wide.
-		vertices[2] = new Vector3((width/2)-(width*m_UVRatio), height/2, 0);
-		vertices[6] = new Vector3((width/2)-(width*m_UVRatio), -height/2, 0);
+		// Example: with width 200, m_UVRatio 0.25 and m_CutPos 30, x runs 100, -50, -80, -130; the
+		// right quad is 150 wide and the left quad is 50 wide.
+		vertices[2] = new Vector3((width/2)-(width*(1-m_UVRatio)), height/2, 0);
+		vertices[6] = new Vector3((width/2)-(width*(1-m_UVRatio)), -height/2, 0);
 		
-		vertices[1] = new Vector3((width/2)-(width*m_UVRatio)-m_CutPos , height/2, 0);
-		vertices[5] = new Vector3((width/2)-(width*m_UVRatio)-m_CutPos , -height/2, 0);
+		vertices[1] = new Vector3((width/2)-(width*(1-m_UVRatio))-m_CutPos , height/2, 0);
+		vertices[5] = new Vector3((width/2)-(width*(1-m_UVRatio))-m_CutPos , -height/2, 0);
 
-		vertices[0] = new Vector3(vertices[1].x - (width*(1-m_UVRatio)),height/2,0);		
-		vertices[4] = new Vector3(vertices[1].x - (width*(1-m_UVRatio)),-height/2,0);
+		vertices[0] = new Vector3(vertices[1].x - (width*m_UVRatio),height/2,0);		
+		vertices[4] = new Vector3(vertices[1].x - (width*m_UVRatio),-height/2,0);
 		
 	
 		mesh.vertices = vertices;
@@ -167,14 +167,14 @@ public class TeamGroupMaker : MonoBehaviour {
 		vertices[3] = new Vector3(width/2, height/2, 0);
 		vertices[7] = new Vector3(width/2, -height/2, 0);
 		
-		vertices[2] = new Vector3((width/2)-(width*m_UVRatio), height/2, 0);
-		vertices[6] = new Vector3((width/2)-(width*m_UVRatio), -height/2, 0);
+		vertices[2] = new Vector3((width/2)-(width*(1-m_UVRatio)), height/2, 0);
+		vertices[6] = new Vector3((width/2)-(width*(1-m_UVRatio)), -height/2, 0);
 		
-		vertices[1] = new Vector3((width/2)-(width*m_UVRatio)-m_CutPos , height/2, 0);
-		vertices[5] = new Vector3((width/2)-(width*m_UVRatio)-m_CutPos , -height/2, 0);
+		vertices[1] = new Vector3((width/2)-(width*(1-m_UVRatio))-m_CutPos , height/2, 0);
+		vertices[5] = new Vector3((width/2)-(width*(1-m_UVRatio))-m_CutPos , -height/2, 0);
 		
-		vertices[0] = new Vector3(vertices[1].x - (width*(1-m_UVRatio)),height/2,0);		
-		vertices[4] = new Vector3(vertices[1].x - (width*(1-m_UVRatio)),-height/2,0);
+		vertices[0] = new Vector3(vertices[1].x - (width*m_UVRatio),height/2,0);		
+		vertices[4] = new Vector3(vertices[1].x - (width*m_UVRatio),-height/2,0);
 		
 		if(m_MeshFilter != null)
 		{
