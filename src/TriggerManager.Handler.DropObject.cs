@@ -183,6 +183,9 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
     
     public void SkillHandler_CollectFruit(LogicComponent lc, Target target)
     {
+        if (target.Object == null)
+            return;
+        
         int grade = ((LogicComponent_DropObject)lc).Grade;
         
         // A player pickup adds double the grade, while any other owner subtracts the grade without
