@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 // =============================================================================
-// Serializer (the rest of the partial class in DataDB.2.cs)
+// Serializer (the rest of the partial class in DataDB.ShopRowsAndTableLoader.cs)
 // =============================================================================
 
 public partial class XMLSerializer<T> where T:new()
