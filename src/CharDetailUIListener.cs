@@ -196,7 +196,7 @@ public class CharDetailUIListener : LCEventListenerC, IPopup {
 		pos.y -= m_ItemLineSpace;
 		m_Biography.transform.localPosition = pos;
 
-		// PosY is the bottom of the biography text. The scroll limit adds 400 of slack below it.
+		// PosY is the bottom of the biography text. The scroll range is its depth less the 400-unit view.
 		float PosY = pos.y + m_TxtBiography_Desc.m_Transform.localPosition.y - m_TxtBiography_Desc.m_LineCount * m_TxtLineSpace;
 		m_Max = m_Min + Mathf.Abs(PosY + 400);
 	}

@@ -66,8 +66,8 @@ public class LCProgressBarC : MonoBehaviour
         // hits 1 because Lerp clamps it.
         while (pValue != progressValue)
         {
-            // Lerps from the live currentValue, so the start point shifts if another call moves it
-            // mid-animation.
+            // Lerps from currentValue, which nothing sets, so every animation starts from 0 (the
+            // tutorial's hold gauge fills from empty on each pass).
             pValue = Mathf.Lerp(currentValue, progressValue, beginValue);
             SetValue(pValue);
             beginValue += Time.deltaTime / time;

@@ -98,7 +98,7 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
         if (list2.Count > 0)
         {
             // Same-side units are knocked back with the same power and time but take only 5% of
-            // the damage. Unlike the stomp, the caster is not filtered out of this list.
+            // the damage. The caster is in this list too, but KnockBack passes it over.
             KnockBack(lc, list2, ImpactType.Blow, damage * 0.05f, kbPower, kbTime, true, false, ObjectDirection.Right);
         }
         

@@ -795,7 +795,7 @@ public partial class TriggerManager : MessageHandler, ILogicalObject
 		LogicalVector2 v2 = lc.CalcRelativePositon(ObjectDirection.Front, new LogicalVector2(25.0f, 0.0f));
 		List<LogicComponent> blade2List = m_ObjectManager.FindObjectInRect(OwnerType.Enemy, v2 - v1, v2 + v1);
 		if (blade2List.Count > 0) {
-			// Victims are always knocked to the right, whatever way the caster faces.
+			// The direction is unused (isForceDirection is false): victims are pushed away from the caster.
 			KnockBack(lc, blade2List, ImpactType.Weapon, damage2, 500.0f, 0.2f, true, false, ObjectDirection.Right);
 		}
 	}
