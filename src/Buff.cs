@@ -305,6 +305,12 @@ public class Buff : SimpleMessageHandler
     /// </summary>
     public void ChangeBuffTarget(LogicComponent lc)
     {
+        // An on-hit buff moves its registration to the new unit.
+        if (m_OnHitRecord != null)
+        {
+            m_Logic.Unregister(this);
+            lc.Register(this);
+        }
         m_Logic = lc;
         m_Duration = new GameTimer(m_Data.Duration);
     }
