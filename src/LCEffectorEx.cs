@@ -67,8 +67,8 @@ public class LCEffectorExC : MonoBehaviour
 
 
 	/// <summary>
-	/// Shared by every running effect; when one ends or is stopped, the loops of all the others end
-	/// too.
+	/// Set when an effect starts and cleared when one ends or is stopped; each effect's loop keeps
+	/// its own flag.
 	/// </summary>
 	public bool			m_EffectStarted;
 
@@ -188,8 +188,9 @@ public class LCEffectorExC : MonoBehaviour
 		}
 		
 		m_EffectStarted = true;
+		bool effectRunning = true;
 		
-		while (m_EffectStarted)
+		while (effectRunning)
 		{
 			// Once and ClampForever run one more frame at progress 0 or 1, then leave the loop.
 			// Other wrap modes keep going until stopped.
@@ -198,11 +199,13 @@ public class LCEffectorExC : MonoBehaviour
 				if (effect.m_LoopType == WrapMode.Once)
 				{
 					m_EffectStarted = false;					
+					effectRunning = false;
 					prograss = 0;
 				}
 				else if (effect.m_LoopType == WrapMode.ClampForever)
 				{
 					m_EffectStarted = false;					
+					effectRunning = false;
 					prograss = 1;
 				}
 			}
